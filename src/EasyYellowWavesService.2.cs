@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Sorts descending and never returns 0, so equal keys can sit side by side in a sorted collection
+/// instead of clashing.
+/// </summary>
+public class DuplicateKeyComparer<TKey> : IComparer<TKey> where TKey : System.IComparable
+{
+     public int Compare(TKey x, TKey y)
+     {
+         int result = y.CompareTo(x);
+
+         if (result == 0)
+             return 1;   // Handle equality as beeing greater
+         else
+             return result;
+     }
+}
+
+public static class EnumerableExtensions
+{
+    public static IEnumerable<T> Shuffle<T>(
+        this IEnumerable<T> source)
+    {
+        return source.Shuffle(new System.Random());
+    }
+
+    public static IEnumerable<T> Shuffle<T>(
+        this IEnumerable<T> source,
+        System.Random rng)
+    {
+        if (source == null) throw new System.ArgumentNullException("source");
+        if (rng == null) throw new System.ArgumentNullException("rng");
+
+        return ShuffleIterator(source, rng);
+    }
+
+    /// <summary>
+    /// Fisher–Yates shuffle yielding lazily. Each step picks from the unused tail i..Count-1, then
+    /// moves buffer[i] into the used slot, so every element comes out exactly once.
+    /// </summary>
+    static IEnumerable<T> ShuffleIterator<T>(
+        this IEnumerable<T> source, System.Random rng)
+    {
+        // Copied first so the source collection is never reordered.
+        var buffer = source.ToList();
+        for (int i = 0; i < buffer.Count; i++)
+        {
+            int j = rng.Next(i, buffer.Count);
+            yield return buffer[j];
+
+            buffer[j] = buffer[i];
+        }
+    }
+}
