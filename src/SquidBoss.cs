@@ -679,7 +679,7 @@ public class SquidBoss : Boss
          FadeOutHealthBar();
          
          HandleScore(score);
-         HandleWeaponPickups(dropRate);
+         HandleWeaponPickups(dropRate, 10);
 
          circle.enabled = false;
          animator.SetBool("isDead", true);

@@ -40,14 +40,14 @@ public class Squid : Enemy {
             // Yielding the move coroutine waits until the squid arrives before shooting.
             yield return _moveToAnimationCurve.MoveToPoint(gameObject,
                 new Vector3(x: xPos + Random.Range(-0.15f, 0.15f), y: 0f, z: transform.position.z),
-                speed: Random.Range(4f, 5f));
+                duration: Random.Range(4f, 5f));
 
             animator.SetBool("isShooting", true);
             // The shot starts at the low point and keeps going during the slower climb back up.
             ubhShotCtrl.StartShotRoutine(0f);
             yield return _moveToAnimationCurve.MoveToPoint(gameObject,
                 new Vector3(x: xPos, y: 1.5f, z: transform.position.z),
-                speed: Random.Range(1.25f, 1.5f));
+                duration: Random.Range(1.25f, 1.5f));
             animator.SetBool("isShooting", false);
         }
 
