@@ -52,8 +52,8 @@ public class EnemyGroup : MonoBehaviour
         
         _enemySubGroups = GetComponentsInChildren<EnemySubGroup>().ToList();
 
-        // When randomized, sub-groups with zero or negative delay are left out of the shuffle.
-        // Only those with a positive delay are shuffled and activated in turn.
+        // When randomized, sub-groups with zero or negative delay are left out of the shuffle and
+        // activated first; those with a positive delay follow in shuffled order.
         if (randomizeGroup && _enemySubGroups.Any())
         {
             _shuffledEnemySubGroups = new List<EnemySubGroup>(_enemySubGroups);
@@ -63,7 +63,7 @@ public class EnemyGroup : MonoBehaviour
 
             _shuffledEnemySubGroups = _shuffledEnemySubGroups.Shuffle().ToList();
 
-            StartCoroutine(ParseEnemySubGroups(_shuffledEnemySubGroups));
+            StartCoroutine(ParseEnemySubGroups(_enemySubGroups.Concat(_shuffledEnemySubGroups).ToList()));
         }
         else
         {
@@ -156,6 +156,7 @@ public class EnemyGroup : MonoBehaviour
         }
 
         yield return new WaitUntil(EnemiesAreDead);
+        yield return StartCoroutine(Callback());
 
         // A 1 s pause comes before the group removes itself.
         if (bonusScore <= 0)

@@ -56,7 +56,6 @@ public class GuppyOption : GuppyObject {
     IEnumerator LoadScene() {
         if (forceWait > 0) {
             yield return new WaitForSeconds(forceWait);
-            SceneManager.LoadScene(sceneToSwitchTo);
         }
         yield return new WaitForSeconds(0f);
         SceneManager.LoadScene(sceneToSwitchTo);

@@ -43,6 +43,7 @@ public class LevelManager : MonoBehaviour
         _waveManager = FindObjectOfType<WaveManager>();
         _levelLoader = FindObjectOfType<LevelLoader>();
         _ubhObjectPool = FindObjectOfType<UbhObjectPool>();
+        _debugCanvas = FindObjectOfType<DebugCanvas>();
 
         if (playLevel)
         {
@@ -108,6 +109,7 @@ public class LevelManager : MonoBehaviour
     private IEnumerator SpawnGroups(List<EnemyGroup> enemyGroups)
     {
         List<EnemyGroup> instantiatedEnemyGroups = new List<EnemyGroup>();
+        if (_debugCanvas) DrawDebugText(enemyGroups);
 
         foreach (var enemyGroup in enemyGroups)
         {

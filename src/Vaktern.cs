@@ -19,6 +19,8 @@ public class Vaktern : Boss {
         DisplayHealthBar();
         DisplayBossName();
         PlayBossMusic(bossMusic, 0.25f);
+        _vakternPhase1.StartPhase();
+        enemyTarget = _vakternPhase1.targetTransform;
     }
 
     public override void Init() {

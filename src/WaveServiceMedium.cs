@@ -253,13 +253,13 @@ public class WaveServiceMedium : MonoBehaviour
   }
   IEnumerator Medium4()
   {
-    GameObject[] waveObjs = new GameObject[14];
+    GameObject[] waveObjs = new GameObject[16];
     waveObjs[0] = Instantiate(cyclopsRight, new Vector2(1, 0.75f), Quaternion.identity);
     waveObjs[1] = Instantiate(cyclopsLeft, new Vector2(-1, 0.75f), Quaternion.identity);
     waveObjs[2] = Instantiate(cyclopsRight, new Vector2(1.2f, 0.6f), Quaternion.identity);
     waveObjs[3] = Instantiate(cyclopsLeft, new Vector2(-1.2f, 0.6f), Quaternion.identity);
-    waveObjs[2] = Instantiate(cydrills, new Vector2(-0.5f, 3.5f), Quaternion.identity);
-    waveObjs[3] = Instantiate(cydrills, new Vector2(0.5f, 4.75f), Quaternion.identity);
+    waveObjs[14] = Instantiate(cydrills, new Vector2(-0.5f, 3.5f), Quaternion.identity);
+    waveObjs[15] = Instantiate(cydrills, new Vector2(0.5f, 4.75f), Quaternion.identity);
     yield return new WaitForSeconds(3.5f);
     waveObjs[4] = Instantiate(cydrills, new Vector2(0, 2.25f), Quaternion.identity);
     waveObjs[5] = Instantiate(cydrills, new Vector2(-0.25f, 3.5f), Quaternion.identity);

@@ -86,7 +86,7 @@ public class Wisp : Enemy
         this.toFollow = toFollow;
         // The offset is chosen once per StartMove call, so the wisp keeps the same place relative
         // to the target while it follows.
-        offset = BezierCurveManager.GetRandomVector3WithinRadius(toFollow.position, radius);
+        offset = BezierCurveManager.GetRandomVector3WithinRadius(Vector3.zero, radius);
 
         StartCoroutine(Move());
     }

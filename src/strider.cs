@@ -14,7 +14,7 @@ public class Strider : Enemy {
         isDead = false;
     }
 
-    private void Awake() {
+    public override void Init() {
         sr = GetComponent<SpriteRenderer>();
         box = GetComponent<BoxCollider2D>();
         animator = GetComponent<Animator>();

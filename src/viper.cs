@@ -15,7 +15,7 @@ public class Viper : Enemy {
         isDead = false;
     }
 
-    private void Awake() {
+    public override void Init() {
         sr = GetComponent<SpriteRenderer>();
         box = GetComponent<BoxCollider2D>();
         animator = GetComponent<Animator>();

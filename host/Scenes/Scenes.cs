@@ -1,0 +1,40 @@
+// The scene files: one builder per scene name the game loads, registered with the SceneManager stand-in.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Scenes
+{
+    public static readonly List<string> Names = new List<string>();
+
+    public static void RegisterAll()
+    {
+        Names.Clear();
+        Register("Title", TitleScene.Build);
+        Register("Tutorial", TutorialScene.Build);
+        Register("Main", MainScene.Build);
+        foreach (string level in LevelScenes.Levels)
+        {
+            string name = level;
+            Register(name, () => LevelScenes.Build(name));
+        }
+        Register(EndlessScene.Name, EndlessScene.Build);
+        Register(InitialsScene.Name, InitialsScene.Build);
+        Register("Score", ScoreScene.Build);
+    }
+
+    static void Register(string name, System.Action build)
+    {
+        Names.Add(name);
+        SceneManager.RegisterScene(name, build);
+    }
+
+    /// <summary>The orthographic main camera every scene has.</summary>
+    public static Camera MainCamera()
+    {
+        GameObject go = new GameObject("Main Camera");
+        go.tag = "MainCamera";
+        go.transform.position = new Vector3(0, 0, -10);
+        return go.AddComponent<Camera>();
+    }
+}

@@ -1,0 +1,6 @@
+public enum EnemyGroupDifficulty
+{
+    Easy,
+    Medium,
+    Hard
+}

@@ -1,0 +1,6 @@
+public enum MidBossDifficulty
+{
+    Easy,
+    Medium,
+    Hard
+}
