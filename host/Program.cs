@@ -68,6 +68,12 @@ public static class Program
                 PrintScreen();
                 nextScreen += 1f;
             }
+            if (Application.quitRequested)
+            {
+                FlushRepeats();
+                Console.WriteLine($"[{now,6:0.00}] Application.Quit: the game quits");
+                break;
+            }
         }
         FlushRepeats();
         return 0;
@@ -141,7 +147,7 @@ public static class Program
         FlushRepeats();
         string active = SceneManager.GetActiveScene().name;
         string[] extra = Scenes.Names.Where(n => n != active && SceneManager.GetSceneByName(n).isLoaded).ToArray();
-        Console.WriteLine($"=== {now:0.0}s  scene {active}{(extra.Length > 0 ? " + " + string.Join(" + ", extra) : "")}  timeScale {Time.timeScale}");
+        Console.WriteLine($"=== {now:0.0}s  scene {active}{(extra.Length > 0 ? " + " + string.Join(" + ", extra) : "")}  timeScale {Time.timeScale}{(Screen.fullScreen ? "" : "  windowed")}");
 
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {

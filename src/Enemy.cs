@@ -286,6 +286,7 @@ public class Enemy : MonoBehaviour
         } else if (_spriteRenderer)
         {
             flashSpriteRenderers.Add(_spriteRenderer);
+            renderers = flashSpriteRenderers;
         }
 
         renderers.ForEach(currentRenderer =>

@@ -40,11 +40,11 @@ public class Explosion : MonoBehaviour
     private void Awake()
     {
         _explosionController = FindObjectOfType<ExplosionController>();
-        _screenShakeController = FindObjectOfType<ScreenShakeController>();
     }
 
     private void OnEnable()
     {
+        _screenShakeController = FindObjectOfType<ScreenShakeController>();
         _onEnable.Invoke();
         // The variant is chosen again on every enable, so SetColor only tints the sprite picked
         // for the current activation.

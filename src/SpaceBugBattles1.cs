@@ -151,7 +151,7 @@ public class SpaceBugBattles1 : MonoBehaviour
         foreach (var enemy in allEnemies)
         {
             // Sends 100 damage to every object tagged Enemy to end the scene.
-            enemy.SendMessage("Damage", 100);
+            enemy.SendMessage("Damage", 100f);
         }
     }
 }

@@ -1,5 +1,5 @@
 // The level scenes LevelLoader loads additively into "Main": LevelManager (difficulty curve, mid-boss, bosses)
-// and WaveManager (easy, medium, hard and mid-boss enemy groups built from enemy prefabs).
+// and WaveManager (easy, medium, hard and mid-boss enemy groups holding enemy prefabs); and the pickup prefabs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,99 +13,101 @@ public static class LevelScenes
 
         WaveManager waves = Prefabs.Add<WaveManager>(new GameObject("Wave Manager"));
         waves._temporaryLevelBGM = new GameObject("Temporary Level BGM").AddComponent<AudioSource>();
-        waves.easyGroups = new List<EnemyGroup> { Group("Easy Spearheads", 2f, Row(3, 0.5f)), Group("Easy Bats", 2f, Row(2, 0.8f, "bat")) };
-        waves.mediumGroups = new List<EnemyGroup> { Group("Medium Spearheads", 2f, Row(5, 0.4f), Row(4, 0.5f)) };
-        waves.hardGroups = new List<EnemyGroup> { Group("Hard Mix", 2f, Row(6, 0.35f), Row(3, 0.8f, "bat")) };
-        waves.midBosses = new List<EnemyGroup> { BossGroup("Mid-Boss", MidBossDifficulty.Medium) };
+        waves.easyGroups = new List<EnemyGroup>
+        {
+            Group("Easy Spearheads", 2f, false, 0, Row("Spearhead", 3, 0.5f, 1.5f)),
+            Group("Easy Bats", 2f, false, 0, Row("Bat", 2, 0.8f, 1.5f)),
+        };
+        // Randomized: the delay-0 row comes first, the others in shuffled order.
+        waves.mediumGroups = new List<EnemyGroup>
+        {
+            Group("Medium Spearheads", 2f, true, 0, Row("Spearhead", 4, 0.4f, 0f), Row("Spearhead", 3, 0.5f, 1f), Row("Bat", 2, 1f, 1f)),
+        };
+        waves.hardGroups = new List<EnemyGroup>
+        {
+            Group("Hard Mix", 2f, false, 1000, Row("Spearhead", 5, 0.35f, 1f), Row("Bat", 3, 0.8f, 1f)),
+        };
+        waves.midBosses = new List<EnemyGroup> { MidBossGroup() };
         waves.level1Groups = new List<EnemyGroup>();
 
-        // Waves 0..n-1 read (easy, medium, hard) counts from the curve; it steepens with the level.
+        // Four waves (the curve's length, 4.5, cut to whole waves), read at 0..3: (easy, medium, hard) counts, cut to
+        // whole numbers, that rise with the level.
         GameObject managerObject = new GameObject($"Level {number} Manager");
         LevelManager level = Prefabs.Add<LevelManager>(managerObject);
         level.difficultyCurve = Prefabs.Curve(
-            (0, 1, 0, 0),
-            (2, 2, number - 1, 0),
-            (4, 2, 1, number - 1),
-            (5, 1, 1, 1));
+            (0, 1.5f, 0.5f, 0.5f),
+            (1, 1.5f, number - 0.5f, 0.5f),
+            (2, 1.5f, 1.5f, number - 0.5f),
+            (3, 1.5f, 1.5f, 1.5f),
+            (4.5f, 1.5f, 1.5f, 1.5f));
         Prefabs.Set(level, "_levelNumber", number);
         Prefabs.Set(level, "_midBossIndex", 2);
-        Prefabs.Set(level, "_bosses", new List<EnemyGroup> { BossGroup("Level Boss", MidBossDifficulty.Hard) });
+        Prefabs.Set(level, "_bosses", new List<EnemyGroup> { Bosses.Get("DevilsPulpit").GetComponent<EnemyGroup>() });
         Prefabs.Set(level, "_levelAudio", managerObject.AddComponent<AudioSource>());
     }
 
-    /// <summary>A row of enemies across the top, for a sub-group.</summary>
-    static (string kind, Vector3[] at) Row(int count, float spacing, string kind = "spearhead")
+    /// <summary>A row of one enemy class across the top, for a sub-group that waits delay after it.</summary>
+    static (string kind, Vector3[] at, float delay) Row(string kind, int count, float spacing, float delay)
     {
         var at = new Vector3[count];
         for (int i = 0; i < count; i++)
         {
             at[i] = new Vector3((i - (count - 1) / 2f) * spacing, 1.2f);
         }
-        return (kind, at);
+        return (kind, at, delay);
     }
 
-    /// <summary>An EnemyGroup prefab: one EnemySubGroup child per row, its enemies below it, hidden until their turn.</summary>
-    static EnemyGroup Group(string name, float delay, params (string kind, Vector3[] at)[] rows)
+    /// <summary>An EnemyGroup prefab: one EnemySubGroup child per row, the enemy prefabs nested below it.</summary>
+    static EnemyGroup Group(string name, float delay, bool randomize, int bonusScore, params (string kind, Vector3[] at, float delay)[] rows)
     {
         EnemyGroup group = Prefabs.Make<EnemyGroup>(name, null, g => g.delay = delay);
+        group.randomizeGroup = randomize;
+        group.bonusScore = bonusScore;
         for (int r = 0; r < rows.Length; r++)
         {
             EnemySubGroup sub = Prefabs.Add<EnemySubGroup>(Prefabs.Child(group.gameObject, "Sub Group " + r, Vector3.zero));
-            sub.delay = 1.5f;
+            sub.delay = rows[r].delay;
             foreach (Vector3 at in rows[r].at)
             {
-                EnemyAt(sub.gameObject, rows[r].kind, at);
+                Nest(Enemies.Get(rows[r].kind), sub.gameObject, at);
             }
         }
         return group;
     }
 
-    static EnemyGroup BossGroup(string name, MidBossDifficulty difficulty)
+    /// <summary>A mid-boss group: one MidBoss of medium health.</summary>
+    static EnemyGroup MidBossGroup()
     {
-        EnemyGroup group = Prefabs.Make<EnemyGroup>(name, null, g => g.delay = 1f);
+        EnemyGroup group = Prefabs.Make<EnemyGroup>("Mid-Boss", null, g => g.delay = 1f);
         group.isBossGroup = true;
         EnemySubGroup sub = Prefabs.Add<EnemySubGroup>(Prefabs.Child(group.gameObject, "Sub Group", Vector3.zero));
-        MidBoss boss = Prefabs.Child<MidBoss>(sub.gameObject, name, new Vector3(0, 0.8f), null, typeof(BoxCollider2D));
+        MidBoss boss = Prefabs.Child<MidBoss>(sub.gameObject, "Mid-Boss", new Vector3(0, 0.8f), null, typeof(BoxCollider2D));
         boss.gameObject.tag = Enemy.ENEMY_TAG;
-        Prefabs.Set(boss, "_midBossDifficulty", difficulty);
-        Drops(boss);
+        Prefabs.Set(boss, "_midBossDifficulty", MidBossDifficulty.Medium);
+        boss.smallEnergyPickup = Pickup();
         return group;
     }
 
-    static Enemy EnemyAt(GameObject parent, string kind, Vector3 at)
+    /// <summary>A prefab instance inside another prefab (Unity's nested prefab): a copy made without waking it.</summary>
+    static GameObject Nest(GameObject prefab, GameObject parent, Vector3 localPosition)
     {
-        Enemy enemy;
-        if (kind == "bat")
-        {
-            Bat bat = Prefabs.Child<Bat>(parent, "Bat", at);
-            bat.score = 100;
-            enemy = bat;
-        }
-        else
-        {
-            Spearhead spearhead = Prefabs.Child<Spearhead>(parent, "Spearhead", at);
-            spearhead.shotLeft = Prefabs.Add<UbhShotCtrl>(Prefabs.Child(spearhead.gameObject, "Shot Left", new Vector3(-0.05f, 0)));
-            spearhead.shotRight = Prefabs.Add<UbhShotCtrl>(Prefabs.Child(spearhead.gameObject, "Shot Right", new Vector3(0.05f, 0)));
-            enemy = spearhead;
-        }
-        enemy.gameObject.tag = Enemy.ENEMY_TAG;
-        Drops(enemy);
-        return enemy;
-    }
-
-    /// <summary>The energy drop an enemy leaves (GenericPickup on a child, as Enemy.HandleWeaponPickups reads it).</summary>
-    static void Drops(Enemy enemy)
-    {
-        enemy.smallEnergyPickup = Pickup();
+        prefab.SetActive(false);
+        GameObject copy = Object.Instantiate(prefab);
+        prefab.SetActive(true);
+        copy.name = prefab.name;
+        copy.transform.SetParent(parent.transform);
+        copy.transform.localPosition = localPosition;
+        copy.SetActive(true);
+        return copy;
     }
 
     static GameObject pickup;
 
+    /// <summary>The small energy drop enemies leave: GenericPickup on a child (it destroys its parent), a glow renderer for red or green.</summary>
     public static GameObject Pickup()
     {
         if (pickup == null)
         {
-            // The pickup sits on a child (it destroys its parent); a second renderer shows red or green.
             GameObject root = Engine.CreatePrefab("Small Energy Pickup");
             GenericPickup generic = Prefabs.Child<GenericPickup>(root, "Pickup", Vector3.zero, null,
                 typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CircleCollider2D), typeof(AudioSource));
@@ -115,11 +117,33 @@ public static class LevelScenes
             generic.red = new Color(1, 0.3f, 0.3f, 1);
             generic.green = new Color(0.4f, 1, 0.4f, 1);
             generic.color = generic.grey;
+            generic.floatSpeed = 1.5f;
+            generic.autoMoveTowardsPlayer = true;
             generic.willDespawn = true;
             Prefabs.Child(generic.gameObject, "Glow", Vector3.zero).AddComponent<SpriteRenderer>();
             generic.trail = Prefabs.Make<SpriteTrail>("Pickup Trail").gameObject;
             pickup = root;
         }
         return pickup;
+    }
+
+    static GameObject pixel;
+
+    /// <summary>An upgrade pixel: PXL (circle to start homing, box to collect) under its drifting PXLParent.</summary>
+    public static GameObject Pixel()
+    {
+        if (pixel == null)
+        {
+            PXLParent parent = Prefabs.Make<PXLParent>("PXL Parent");
+            PXL pxl = Prefabs.Child<PXL>(parent.gameObject, "PXL", Vector3.zero, null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CircleCollider2D));
+            pxl.GetComponent<Rigidbody2D>().gravityScale = 0;
+            pxl.GetComponent<CircleCollider2D>().isTrigger = true;
+            BoxCollider2D box = pxl.GetComponent<BoxCollider2D>();
+            box.size = new Vector2(0.1f, 0.1f);
+            box.isTrigger = true;
+            box.enabled = false;
+            pixel = parent.gameObject;
+        }
+        return pixel;
     }
 }

@@ -26,9 +26,11 @@ public static class MainScene
         Prefabs.Set(loader, "_screenWipe", screenWipe);
 
         EndlessScene.Bosses(new GameObject("Boss Manager"));
+        Bosses.HealthBar(Prefabs.Ui(null, "Boss Canvas", Vector3.zero));
+        global::Effects.Background();
     }
 
-    /// <summary>Explosions with their pools, screen shake, background.</summary>
+    /// <summary>Explosions with their pools (shared assets), screen shake, the enemies' sounds.</summary>
     public static void Effects(Camera camera)
     {
         GameObject effects = new GameObject("Effects");
@@ -36,8 +38,9 @@ public static class MainScene
         Prefabs.Set(shake, "cameraTransform", camera.transform);
 
         ExplosionController explosions = Prefabs.Add<ExplosionController>(effects);
-        explosions.explosionPoolSmall = Prefabs.Pool("Explosion Small", Explosion("Explosion Small"));
-        explosions.explosionPoolMedium = Prefabs.Pool("Explosion Medium", Explosion("Explosion Medium"));
+        explosions.explosionPoolSmall = global::Effects.Pool("Explosion Small", () => Explosion("Explosion Small"));
+        explosions.explosionPoolMedium = global::Effects.Pool("Explosion Medium", () => Explosion("Explosion Medium"));
+        global::Effects.EnemySounds(effects);
 
         ExplosionManager manager = Prefabs.Add<ExplosionManager>(effects);
         manager.explosions = new List<OneOffSprite> { OneOff("Big Explosion") };
@@ -83,7 +86,32 @@ public static class MainScene
         PauseOption(cursor, "Resume", 0).eventsOnSelect.AddListener(pause.UnpauseGame);
         PauseOption(cursor, "Retry", 1).eventsOnSelect.AddListener(pause.RetryLevel);
         PauseOption(cursor, "Title", 2).eventsOnSelect.AddListener(pause.ReturnToTitle);
+        GameOverBoard(canvas, pause);
         return pause;
+    }
+
+    /// <summary>
+    /// The in-game Steam board (game over in a Steam build): the player's rank and the entries
+    /// around it, hidden until it fades in, then its restart menu: retry, title.
+    /// </summary>
+    static void GameOverBoard(GameObject canvas, PauseManager pause)
+    {
+        GameObject board = Prefabs.Ui(canvas, "Game Over Leaderboard", new Vector3(0, 0.3f));
+        SteamLeaderboardFrontEnd frontEnd = Prefabs.Add<SteamLeaderboardFrontEnd>(board);
+        frontEnd.inGame = true;
+        frontEnd.leaderboardTextBox = Prefabs.Image(board, "Leaderboard Box", Vector3.zero, new Color(0, 0, 0, 0));
+        frontEnd.leaderboardHeader = Prefabs.Text(board, "Leaderboard Header", new Vector3(0, 0.9f), "", 0f);
+        frontEnd.leaderboardPositions = Prefabs.Text(board, "Leaderboard Positions", new Vector3(-1, 0), "", 0f);
+        frontEnd.leaderboardNames = Prefabs.Text(board, "Leaderboard Names", new Vector3(0, 0), "", 0f);
+        frontEnd.leaderboardScores = Prefabs.Text(board, "Leaderboard Scores", new Vector3(1, 0), "", 0f);
+
+        GameObject cursorObject = Prefabs.Ui(board, "Restart Cursor", new Vector3(-1, -1f));
+        cursorObject.AddComponent<Image>();
+        GuppyCursor cursor = Prefabs.Add<GuppyCursor>(cursorObject);
+        frontEnd.hasMenu = true;
+        frontEnd.restartMenu = cursor;
+        PauseOption(cursor, "Restart", 0).eventsOnSelect.AddListener(pause.RetryLevel);
+        PauseOption(cursor, "Quit To Title", 1).eventsOnSelect.AddListener(pause.ReturnToTitle);
     }
 
     static GuppyOption PauseOption(GuppyCursor cursor, string label, int row)
@@ -129,9 +157,23 @@ public static class MainScene
         Prefabs.Text(restart, "Restart Text", Vector3.zero, "");
     }
 
+    // The project's layers for the ship and its shots (Physics 2D matrix): the shots (and the drones' detection
+    // zones) pass through the ship, each other and the enemies' shots.
+    public const int PlayerLayer = 8;
+    public const int PlayerShotLayer = 11;
+
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Layers()
+    {
+        Physics2D.IgnoreLayerCollision(PlayerLayer, PlayerShotLayer);
+        Physics2D.IgnoreLayerCollision(PlayerShotLayer, PlayerShotLayer);
+        Physics2D.IgnoreLayerCollision(PlayerShotLayer, Enemies.EnemyBulletLayer);
+    }
+
     /// <summary>
-    /// The ship "Player": the Player and its controls, hitbox, special weapons, and one shoot-point
-    /// set with a PlayerShotGroup per weapon level (0 to 5), firing pooled PlayerBullets.
+    /// The ship "Player": the Player and its controls, the special weapons (charge shot,
+    /// honing beam, drones), a main shoot-point set with a PlayerShotGroup per weapon level (0 to 5) and a
+    /// narrower focus set that replaces it while focusing, firing pooled PlayerBullets.
     /// </summary>
     public static Player Ship()
     {
@@ -139,37 +181,121 @@ public static class MainScene
             typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(AlveviaController));
         GameObject ship = player.gameObject;
         ship.GetComponent<Rigidbody2D>().gravityScale = 0;
-        player.chargeShot = Prefabs.Make<ChargeShot>("Charge Shot", null, null, typeof(Rigidbody2D), typeof(CircleCollider2D)).gameObject;
-        player.honingBeam = Prefabs.Make<HoningBeam>("Honing Beam", null, null, typeof(Rigidbody2D), typeof(BoxCollider2D)).gameObject;
-        player.droneBeam = Prefabs.Make<DroneBeam>("Drone Beam", null, null, typeof(Rigidbody2D), typeof(BoxCollider2D)).gameObject;
-        Prefabs.Add<PlayerDronesManager>(Prefabs.Child(ship, "Drones", Vector3.zero));
+        player.chargeShot = ChargeShotPrefab();
+        player.honingBeam = HoningBeamPrefab();
 
         PlayerHitbox hitbox = Prefabs.Child<PlayerHitbox>(ship, "Hitbox", Vector3.zero);
         hitbox.playerPrefsName = "hitboxMode";
 
         GameObject shots = Prefabs.Child(ship, "Shots", Vector3.zero);
-        Prefabs.Add<PlayerShotManager>(shots);
-        PlayerShootPoints main = Prefabs.Add<PlayerShootPoints>(Prefabs.Child(shots, "Main Shot", Vector3.zero));
-        main.PlayerBulletPoolReference = Prefabs.Pool("Player Bullet", Bullet());
-        for (int level = 0; level <= PlayerShotManager.MaxLevel; level++)
-        {
-            PlayerShotGroup group = Prefabs.Add<PlayerShotGroup>(Prefabs.Child(main.gameObject, "Level " + level, Vector3.zero));
-            group.damagePerShot = 1f;
-            // Level n fires n + 1 bullets side by side.
-            for (int i = 0; i <= level; i++)
-            {
-                Prefabs.Child(group.gameObject, "Point " + i, new Vector3((i - level / 2f) * 0.05f, 0.1f));
-            }
-        }
+        PlayerShotManager manager = Prefabs.Add<PlayerShotManager>(shots);
+        GameObject main = ShootPoints(shots, "Main Shot", 0.05f, 1f);
+        GameObject focus = ShootPoints(shots, "Focus Shot", 0.02f, 1.5f);
+        Prefabs.Set(manager, "_focusShots", new List<GameObject> { focus });
+        Prefabs.Set(manager, "_disabledWhileFocused", new List<GameObject> { main });
+        SetLayer(ship, PlayerLayer);
+
+        Drones(ship);
         return player;
     }
 
-    static GameObject Bullet()
+    /// <summary>A shoot-point set: level n fires n + 1 bullets side by side, spacing apart.</summary>
+    static GameObject ShootPoints(GameObject shots, string name, float spacing, float damage)
     {
-        PlayerBullet bullet = Prefabs.Make<PlayerBullet>("Player Bullet", null, b => b.bulletSpeed = new Vector2(0, 200f),
+        PlayerShootPoints points = Prefabs.Add<PlayerShootPoints>(Prefabs.Child(shots, name, Vector3.zero));
+        points.PlayerBulletPoolReference = Prefabs.Pool("Player Bullet", Bullet<PlayerBullet>("Player Bullet"));
+        for (int level = 0; level <= PlayerShotManager.MaxLevel; level++)
+        {
+            PlayerShotGroup group = Prefabs.Add<PlayerShotGroup>(Prefabs.Child(points.gameObject, "Level " + level, Vector3.zero));
+            group.damagePerShot = damage;
+            for (int i = 0; i <= level; i++)
+            {
+                Prefabs.Child(group.gameObject, "Point " + i, new Vector3((i - level / 2f) * spacing, 0.1f));
+            }
+        }
+        return points.gameObject;
+    }
+
+    /// <summary>
+    /// The green special: two drones beside the ship (off until the special turns one on), each with a
+    /// detection zone, facing a point ahead of the ship when no enemy is near, firing aimed drone bullets.
+    /// </summary>
+    static void Drones(GameObject ship)
+    {
+        GameObject dronesObject = Prefabs.Child(ship, "Drones", Vector3.zero);
+        PlayerDronesManager drones = Prefabs.Add<PlayerDronesManager>(dronesObject);
+        Prefabs.Set(drones, "_energyCost", 25f);
+        Transform ahead = Prefabs.Child(ship, "Drone Target", new Vector3(0, 1f)).transform;
+        var list = new List<PlayerDrone>();
+        for (int i = 0; i < 2; i++)
+        {
+            PlayerDrone drone = Prefabs.Child<PlayerDrone>(dronesObject, "Drone " + (i + 1), new Vector3(i == 0 ? -0.12f : 0.12f, 0), null,
+                typeof(CircleCollider2D));
+            CircleCollider2D zone = drone.GetComponent<CircleCollider2D>();
+            zone.isTrigger = true;
+            zone.radius = 1f;
+            Prefabs.Set(drone, "_defaultTarget", ahead);
+            PlayerShootPoints points = Prefabs.Add<PlayerShootPoints>(drone.gameObject);
+            points.PlayerBulletPoolReference = Prefabs.Pool("Drone Bullet", Bullet<PlayerDroneBullet>("Drone Bullet", b => b.speed = 200f));
+            PlayerShotGroup group = Prefabs.Add<PlayerShotGroup>(Prefabs.Child(drone.gameObject, "Shot", Vector3.zero));
+            Prefabs.Child(group.gameObject, "Point", new Vector3(0, 0.03f));
+            list.Add(drone);
+        }
+        Prefabs.Set(drones, "_playerDrones", list);
+        SetLayer(dronesObject, PlayerShotLayer);
+    }
+
+    static GameObject Bullet<T>(string name, System.Action<T> configure = null) where T : PlayerBullet
+    {
+        T bullet = Prefabs.Make<T>(name, null, b => { b.bulletSpeed = new Vector2(0, 200f); configure?.Invoke(b); },
             typeof(Rigidbody2D), typeof(BoxCollider2D));
         bullet.GetComponent<Rigidbody2D>().gravityScale = 0;
         bullet.GetComponent<BoxCollider2D>().isTrigger = true;
+        bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.02f, 0.05f);
+        SetLayer(bullet.gameObject, PlayerShotLayer);
         return bullet.gameObject;
+    }
+
+    /// <summary>The grey special: held on the ship, kinematic with its collider off until fired.</summary>
+    static GameObject ChargeShotPrefab()
+    {
+        ChargeShot shot = Prefabs.Make<ChargeShot>("Charge Shot", null, c => c.speed = 200f, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource));
+        Shot(shot.gameObject, 0.06f);
+        shot.GetComponent<Rigidbody2D>().isKinematic = true;
+        shot.GetComponent<CircleCollider2D>().enabled = false;
+        shot.trail = Prefabs.Make<OneOffSprite>("Charge Shot Trail", null, o => o.lifetime = 0.2f).gameObject;
+        shot.aoeIndicator = Prefabs.Make<OneOffSprite>("Charge Shot Splash", null, o => o.lifetime = 0.3f).gameObject;
+        return shot.gameObject;
+    }
+
+    /// <summary>
+    /// The red special: a beam that bursts into eight honing missiles. The missiles' own script is not
+    /// among the game's classes: each is a player Laser (hurts what it touches, then fades).
+    /// </summary>
+    static GameObject HoningBeamPrefab()
+    {
+        HoningBeam beam = Prefabs.Make<HoningBeam>("Honing Beam", null, b => b.speed = 150f, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource));
+        Shot(beam.gameObject, 0.04f);
+        Laser missile = Prefabs.Make<Laser>("Honing Missile", null, null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource));
+        Shot(missile.gameObject, 0.1f);
+        beam.honingMissile = missile.gameObject;
+        return beam.gameObject;
+    }
+
+    static void Shot(GameObject go, float radius)
+    {
+        go.GetComponent<Rigidbody2D>().gravityScale = 0;
+        CircleCollider2D circle = go.GetComponent<CircleCollider2D>();
+        circle.isTrigger = true;
+        circle.radius = radius;
+        SetLayer(go, PlayerShotLayer);
+    }
+
+    static void SetLayer(GameObject go, int layer)
+    {
+        foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+        {
+            t.gameObject.layer = layer;
+        }
     }
 }

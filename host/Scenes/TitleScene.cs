@@ -124,7 +124,7 @@ public static class TitleScene
         volume.playerPrefsName = "musicVolume";
         volume.sliderMax = 100;
 
-        Text tooltip = Prefabs.Text(menu.gameObject, "Tooltip", new Vector3(0, -1.2f), "");
+        Text tooltip = Prefabs.Text(Panels[menu.name], "Tooltip", new Vector3(0, -1.2f), "");
         foreach (var (label, action, type) in Rebinds)
         {
             GuppyOption rebind = Option<GuppyOption>(menu, label, row++, settings);
@@ -152,18 +152,25 @@ public static class TitleScene
         ("Shoot (Controller)", "Shoot", BindingSourceType.DeviceBindingSource),
     };
 
+    /// <summary>
+    /// A menu: a panel holding the options and, beside it, the cursor image that moves onto the
+    /// selected option (the options are not the cursor's children: it moves and is deactivated).
+    /// </summary>
     static GuppyCursor Cursor(GameObject canvas, string name, ApplicationSettings settings)
     {
-        GameObject go = Prefabs.Ui(canvas, name, new Vector3(-1, -0.5f));
+        Panels[name] = Prefabs.Ui(canvas, name.Replace(" Cursor", ""), new Vector3(0, -0.5f));
+        GameObject go = Prefabs.Ui(canvas, name, new Vector3(0, -0.5f));
         go.AddComponent<Image>();
         GuppyCursor cursor = Prefabs.Add<GuppyCursor>(go);
         cursor.onMove.AddListener(settings.PlayGuppyMove);
         return cursor;
     }
 
+    static readonly Dictionary<string, GameObject> Panels = new Dictionary<string, GameObject>();
+
     static T Option<T>(GuppyCursor cursor, string label, int row, ApplicationSettings settings) where T : GuppyOption
     {
-        GameObject go = Prefabs.Text(cursor.gameObject, label, new Vector3(0, -0.25f * row), label.ToUpperInvariant()).gameObject;
+        GameObject go = Prefabs.Text(Panels[cursor.name], label, new Vector3(0, -0.25f * row), label.ToUpperInvariant()).gameObject;
         T option = Prefabs.Add<T>(go);
         option.parentCursor = cursor;
         option.panel = go.GetComponent<RectTransform>();

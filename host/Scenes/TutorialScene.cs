@@ -26,6 +26,9 @@ public static class TutorialScene
         RandomSprite planet = Prefabs.Make<RandomSprite>("Planet");
         planet.planetTexture = Prefabs.Child(planet.gameObject, "Planet Texture", Vector3.zero);
         planet.planetTexture.AddComponent<SpriteRenderer>();
+        planet.useTexture = true;
+        planet.randomTextureX = 0.1f;
+        planet.randomTextureY = 0.1f;
         tutorial.planets = new[] { planet.gameObject };
         tutorial.shotController1 = Prefabs.Add<UbhShotCtrl>(Prefabs.Child(tutorialObject, "Bullet Curtain", new Vector3(0, 1.2f)));
         tutorial.joystick = Blank("Joystick Prompt");

@@ -172,6 +172,24 @@ namespace UnityEngine
         // Contacts of the last step: pair (lower creation index first) -> whether it is a trigger pair.
         private static Dictionary<(Collider2D, Collider2D), bool> contacts = NewContacts();
 
+        // The project's layer collision matrix (Physics 2D settings): pairs of layers that never touch.
+        private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore)
+            {
+                ignoredLayers.Add(pair);
+            }
+            else
+            {
+                ignoredLayers.Remove(pair);
+            }
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+
         [ModuleInitializer]
         internal static void Register()
         {
@@ -228,7 +246,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < shapes.Count && shapes[j].min.x <= a.max.x; j++)
                 {
                     Shape b = shapes[j];
-                    if ((a.body != null || b.body != null) && a.body != b.body && a.Overlaps(b))
+                    if ((a.body != null || b.body != null) && a.body != b.body && a.Overlaps(b)
+                        && !GetIgnoreLayerCollision(a.collider.gameObject.layer, b.collider.gameObject.layer))
                     {
                         touching.Add(a.index < b.index ? (a, b) : (b, a));
                     }

@@ -36,8 +36,17 @@ namespace UnityEngine
     {
         public static bool runInBackground { get; set; }
 
+        // Stand-in extra for host/tests: set by Quit (the host stops), cleared by Engine.Reset.
+        public static bool quitRequested { get; private set; }
+
+        static Application()
+        {
+            Engine.ResetHooks.Add(() => quitRequested = false);
+        }
+
         public static void Quit()
         {
+            quitRequested = true;
         }
     }
 

@@ -28,7 +28,7 @@ public class PhysicsTests
 
         // The trigger reaches the enemy's collider and sends it the bullet's damage, once while they overlap.
         Assert.True(Engine.RunUntil(() => enemy.health < 5f, 1f));
-        Assert.InRange(bullet.transform.position.y, 0.9f, 1.2f);
+        Assert.InRange(bullet.transform.position.y, 1f, 1.3f);
         Engine.Run(0.3f);
         Assert.Equal(4f, enemy.health);
 

@@ -1,0 +1,351 @@
+// The enemy prefabs (what Unity's enemy prefab assets hold): each Enemy subclass by class name, with its
+// colliders, body, animator, sounds, shot controllers with their shots and bullet prefabs, child prefabs and the
+// energy drop, plus the enemy bullets they fire. Built on first use and kept until Engine.Reset destroys them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Enemies
+{
+    // The project's layers for enemies and their shots: they pass through each other (Physics 2D matrix).
+    public const int EnemyLayer = 9;
+    public const int EnemyBulletLayer = 10;
+
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Layers()
+    {
+        Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyLayer);
+        Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyBulletLayer);
+        Physics2D.IgnoreLayerCollision(EnemyBulletLayer, EnemyBulletLayer);
+    }
+
+    static readonly Dictionary<string, GameObject> Cache = new Dictionary<string, GameObject>();
+    static readonly Dictionary<string, GameObject> Bullets = new Dictionary<string, GameObject>();
+
+    /// <summary>The prefab of the enemy class named className (e.g. "Cyclops1", "Spider").</summary>
+    public static GameObject Get(string className)
+    {
+        if (!Cache.TryGetValue(className, out GameObject prefab) || prefab == null)
+        {
+            prefab = Build(className);
+            Cache[className] = prefab;
+        }
+        return prefab;
+    }
+
+    /// <summary>Every enemy class that is not a boss, by name (the ones Get builds).</summary>
+    public static IEnumerable<string> Names => typeof(Enemy).Assembly.GetTypes()
+        .Where(t => typeof(Enemy).IsAssignableFrom(t) && !t.IsAbstract && !typeof(Boss).IsAssignableFrom(t))
+        .Select(t => t.Name);
+
+    static Type TypeOf(string className)
+    {
+        Type type = typeof(Enemy).Assembly.GetTypes().FirstOrDefault(t => t.Name == className)
+            ?? typeof(Enemy).Assembly.GetTypes().FirstOrDefault(t => string.Equals(t.Name, className, StringComparison.OrdinalIgnoreCase));
+        if (type == null || !typeof(Enemy).IsAssignableFrom(type))
+        {
+            throw new ArgumentException($"{className} is not an Enemy class");
+        }
+        return type;
+    }
+
+    static GameObject Build(string className)
+    {
+        Type type = TypeOf(className);
+        Enemy enemy = (Enemy)MakeOf(type, null, type.Name, Enemy.ENEMY_TAG, Extras(type));
+        // Sound effects: spawn, shot/move, hit (scripts index GetComponents<AudioSource>()).
+        enemy.gameObject.AddComponent<AudioSource>();
+        enemy.gameObject.AddComponent<AudioSource>();
+        Configure(enemy);
+        Fill(enemy);
+        Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
+        if (body != null)
+        {
+            body.gravityScale = 0;
+        }
+        Layer(enemy.gameObject, EnemyLayer);
+        return enemy.gameObject;
+    }
+
+    /// <summary>A chain of explosion points around the enemy (Enemy.explosionPointsParent).</summary>
+    static void ExplosionPoints(Enemy enemy, int count)
+    {
+        GameObject parent = Prefabs.Child(enemy.gameObject, "Explosion Points", Vector3.zero);
+        for (int i = 0; i < count; i++)
+        {
+            float angle = i * (float)Math.PI * 2 / count;
+            Prefabs.Child(parent, "Point " + i, new Vector3((float)Math.Cos(angle), (float)Math.Sin(angle)) * 0.08f);
+        }
+        enemy.explosionPointsParent = parent;
+    }
+
+    static void Layer(GameObject go, int layer)
+    {
+        go.layer = layer;
+        foreach (Transform child in go.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.layer = layer;
+        }
+    }
+
+    /// <summary>Per class: the children, parts and values its prefab holds.</summary>
+    static void Configure(Enemy enemy)
+    {
+        GameObject go = enemy.gameObject;
+        switch (enemy)
+        {
+            case Cyclops1 cyclops:
+                // The body (a Cyclops1Child) shows after waitTime and starts the spawn; the root has no collider of its own.
+                go.GetComponent<CircleCollider2D>().enabled = false;
+                Cyclops1Child body = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
+                body.tag = Enemy.ENEMY_TAG;
+                cyclops.animator = body.GetComponent<Animator>();
+                break;
+            case Cyclops3 cyclops:
+                go.GetComponent<CircleCollider2D>().enabled = false;
+                Cyclops1Child eye = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
+                eye.tag = Enemy.ENEMY_TAG;
+                break;
+            case Flounder:
+                DamageRelay relay = Prefabs.Child<DamageRelay>(go, "Drone Body", Vector3.zero, null, typeof(BoxCollider2D));
+                relay.tag = Enemy.ENEMY_TAG;
+                break;
+            case UmbrellaFish fish:
+                Prefabs.Child<HealingCircle>(go, "Healing Circle", Vector3.zero);
+                fish.warning = Warning();
+                // Its idle clip opens the umbrella and fires.
+                go.GetComponent<Animator>().AddEvent("isReady", 0.1f, "Attack");
+                break;
+            case SquidMed squid:
+                for (int i = 0; i < 8; i++)
+                {
+                    SmallEye small = Prefabs.Child<SmallEye>(go, "Eye " + i, Vector3.zero, null, typeof(CircleCollider2D));
+                    small.tag = Enemy.ENEMY_TAG;
+                    small.smallEnergyPickup = LevelScenes.Pickup();
+                }
+                squid.eggs = Get("SpiderEgg");
+                squid.warningSign = Warning();
+                squid.circleSpreadParent = Cached("Circle Spread Parent", () => Prefabs.Make<CirclingSpreadParent>("Circle Spread Parent").gameObject);
+                squid.circleSpread = CirclingSpread();
+                squid.circleSpreadEmpty = Cached("Circle Spread Empty", () => Engine.CreatePrefab("Circle Spread Empty"));
+                break;
+            case Spider spider:
+                spider.spiderEgg = Get("SpiderEgg");
+                spider.spiderFade = Cached("Spider Fade", () => Prefabs.Make<SpiderFade>("Spider Fade").gameObject);
+                break;
+            case Healer healer:
+                healer.ward = Get("HealingWard");
+                break;
+            case Squid:
+                Prefabs.Add<MoveToAnimationCurve>(go);
+                break;
+            case Wasp wasp:
+                wasp.wings = Prefabs.Child(go, "Wings", Vector3.zero).AddComponent<SpriteRenderer>();
+                ExplosionPoints(wasp, 4);
+                break;
+            case Asteroid asteroid:
+                asteroid.sprites = new List<Sprite> { new Sprite() };
+                break;
+            case SlimeBall slime:
+                // Bursting it frees a shot that flies for the player.
+                slime.playerBullet = Cached("Slime Laser", () => Prefabs.Make<Laser>("Slime Laser", null, null,
+                    typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AudioSource)).gameObject);
+                slime.playerBullet.GetComponent<Rigidbody2D>().gravityScale = 0;
+                slime.playerBullet.GetComponent<CircleCollider2D>().isTrigger = true;
+                break;
+            case WorkerBee bee:
+                bee.wings = Prefabs.Child(go, "Wings", Vector3.zero).AddComponent<SpriteRenderer>();
+                break;
+        }
+        foreach (string name in new[] { "score" })
+        {
+            FieldInfo f = enemy.GetType().GetField(name);
+            if (f != null && f.FieldType == typeof(float) && (float)f.GetValue(enemy) == 0)
+            {
+                f.SetValue(enemy, 100f);
+            }
+        }
+    }
+
+    /// <summary>Prefabs.Make / Prefabs.Child for a type known at run time.</summary>
+    static Component MakeOf(Type type, GameObject parent, string name, string tag, Type[] extra)
+    {
+        if (parent == null)
+        {
+            MethodInfo make = typeof(Prefabs).GetMethod(nameof(Prefabs.Make)).MakeGenericMethod(type);
+            return (Component)make.Invoke(null, new object[] { name, tag, null, extra });
+        }
+        MethodInfo child = typeof(Prefabs).GetMethods().First(m => m.Name == nameof(Prefabs.Child) && m.IsGenericMethod).MakeGenericMethod(type);
+        Component c = (Component)child.Invoke(null, new object[] { parent, name, Vector3.zero, null, extra });
+        if (tag != null)
+        {
+            c.gameObject.tag = tag;
+        }
+        return c;
+    }
+
+    /// <summary>Parts the class reaches with GetComponent that its fields do not show.</summary>
+    static Type[] Extras(Type type)
+    {
+        var extra = new List<Type> { typeof(AudioSource), typeof(ParticleSystem) };
+        switch (type.Name)
+        {
+            case "Asteroid":
+            case "Brain":
+            case "Cydrill":
+            case "Donut":
+            case "Spore":
+            case "WorkerBee":
+            case "Squid":
+            case "SquidMed":
+            case "SpiderEgg":
+            case "SlimeCapsuleParent":
+                extra.Add(typeof(Rigidbody2D));
+                break;
+        }
+        return extra.ToArray();
+    }
+
+    /// <summary>Serialized fields the prefab file fills: the drop, shot controllers, bullet and child prefabs.</summary>
+    static void Fill(Enemy enemy)
+    {
+        enemy.smallEnergyPickup = LevelScenes.Pickup();
+        for (Type t = enemy.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                bool serialized = (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && !f.IsInitOnly && !f.IsNotSerialized;
+                object value = f.GetValue(enemy);
+                if (!serialized || !(value is null || (value is UnityEngine.Object o && o == null) || (value is GameObject[] a && a.Length == 0)))
+                {
+                    continue;
+                }
+                if (f.FieldType == typeof(UbhShotCtrl))
+                {
+                    f.SetValue(enemy, Shot(enemy.gameObject, f.Name));
+                }
+                else if (f.FieldType == typeof(GameObject) && f.Name != "explosionPointsParent" && f.Name != "smallEnergyPickup")
+                {
+                    f.SetValue(enemy, f.Name.ToLowerInvariant().Contains("afterspread") ? AfterSpread()
+                        : f.Name.ToLowerInvariant().Contains("spread") ? Spread()
+                        : f.Name.ToLowerInvariant().Contains("tracer") ? Tracer()
+                        : EnemyBullet());
+                }
+                else if (f.FieldType == typeof(GameObject[]) && ((GameObject[])f.GetValue(enemy) ?? new GameObject[0]).Length == 0)
+                {
+                    f.SetValue(enemy, new[] { AfterSpread() });
+                }
+            }
+        }
+    }
+
+    /// <summary>A shot controller on a child: one straight shot down of pooled enemy bullets.</summary>
+    public static UbhShotCtrl Shot(GameObject parent, string name, int bullets = 3, float angle = 180f)
+    {
+        GameObject go = Prefabs.Child(parent, name, Vector3.zero);
+        UbhShotCtrl ctrl = Prefabs.Add<UbhShotCtrl>(go);
+        UbhLinearShot shot = go.AddComponent<UbhLinearShot>();
+        shot.m_bulletPrefab = UbhBulletPrefab();
+        shot.m_bulletNum = bullets;
+        shot.m_bulletSpeed = 2f;
+        shot.m_angle = angle;
+        ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = shot, m_afterDelay = 0.5f });
+        return ctrl;
+    }
+
+    static GameObject Cached(string name, Func<GameObject> build)
+    {
+        if (!Bullets.TryGetValue(name, out GameObject prefab) || prefab == null)
+        {
+            prefab = build();
+            Bullets[name] = prefab;
+        }
+        return prefab;
+    }
+
+    /// <summary>The bullet a UbhShotCtrl fires: moved by the pool, it hurts the Player or an Ally it touches.</summary>
+    public static GameObject UbhBulletPrefab()
+    {
+        return Cached("Enemy Ubh Bullet", () =>
+        {
+            UBHSpread spread = Prefabs.Make<UBHSpread>("Enemy Ubh Bullet", null, null, typeof(CircleCollider2D), typeof(Rigidbody2D));
+            Body(spread.gameObject, 0.05f);
+            return spread.gameObject;
+        });
+    }
+
+    /// <summary>EnemyBullet: pushed along its right axis, hurts the Player or an Ally it touches.</summary>
+    public static GameObject EnemyBullet()
+    {
+        return Cached("Enemy Bullet", () =>
+        {
+            EnemyBullet bullet = Prefabs.Make<EnemyBullet>("Enemy Bullet", null, b => b.speed = 100f, typeof(CircleCollider2D), typeof(Rigidbody2D));
+            Body(bullet.gameObject, 0.05f);
+            return bullet.gameObject;
+        });
+    }
+
+    /// <summary>Spread: a glowing shot pushed down its own axis, leaving a trail; hurts what it touches.</summary>
+    public static GameObject Spread()
+    {
+        return Cached("Spread", () =>
+        {
+            Spread spread = Prefabs.Make<Spread>("Spread", null, b =>
+            {
+                b.speed = 100f;
+                b.afterSpread = AfterSpread();
+                b.afterSpreadColor = Color.red;
+            }, typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(ParticleSystem));
+            Body(spread.gameObject, 0.04f);
+            return spread.gameObject;
+        });
+    }
+
+    /// <summary>Tracer: waits, then flies at the ship.</summary>
+    public static GameObject Tracer()
+    {
+        return Cached("Tracer", () =>
+        {
+            Tracer tracer = Prefabs.Make<Tracer>("Tracer", null, b =>
+            {
+                b.speed = 100f;
+                b.afterSpread = AfterSpread();
+                b.afterSpreadColor = Color.yellow;
+            }, typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(ParticleSystem));
+            Body(tracer.gameObject, 0.04f);
+            return tracer.gameObject;
+        });
+    }
+
+    public static GameObject CirclingSpread()
+    {
+        return Cached("Circling Spread", () =>
+        {
+            CirclingSpread spread = Prefabs.Make<CirclingSpread>("Circling Spread", null, b => b.afterSpread = AfterSpread(),
+                typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(ParticleSystem));
+            Body(spread.gameObject, 0.04f);
+            return spread.gameObject;
+        });
+    }
+
+    /// <summary>The fading dot a spread leaves behind (no collider).</summary>
+    public static GameObject AfterSpread()
+    {
+        return Cached("After Spread", () => Prefabs.Make<AfterSpread>("After Spread").gameObject);
+    }
+
+    /// <summary>The warning shown where a big enemy will come in.</summary>
+    public static GameObject Warning()
+    {
+        return Cached("Warning Sign", () => Prefabs.Make<WarningSign>("Warning Sign", null, w => w.warningTime = 1f, typeof(AudioSource)).gameObject);
+    }
+
+    static void Body(GameObject go, float radius)
+    {
+        go.GetComponent<Rigidbody2D>().gravityScale = 0;
+        go.GetComponent<CircleCollider2D>().radius = radius;
+        Layer(go, EnemyBulletLayer);
+    }
+}
