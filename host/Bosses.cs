@@ -32,8 +32,9 @@ public static partial class Bosses
         { "Fel", BuildFel },
         { "DeathComet", BuildDeathComet },
         { "TheHive", BuildTheHive },
+        { "VakternEye", BuildVakternEye },
         { "Triclops", () => Group("Triclops", BuildTriclops) },
-        { "BullFrog", () => Group("BullFrog", BuildBullFrog) },
+        { "BullFrog", BuildBullFrog },
         { "KnightMK1", () => Group("KnightMK1", BuildKnightMK1) },
         { "DevilsPulpit", () => Group("DevilsPulpit", BuildDevilsPulpit) },
     };
@@ -224,13 +225,6 @@ public static partial class Bosses
         return go;
     }
 
-    static GameObject BuildSquidBoss()
-    {
-        SquidBoss squid = Boss<SquidBoss>("SquidBoss", "CALAMARO", 300);
-        AutoFill(squid);
-        return squid.gameObject;
-    }
-
     static GameObject BuildLaughingDevil()
     {
         LaughingDevil devil = Boss<LaughingDevil>("LaughingDevil", "GOJIN", 600, typeof(CircleCollider2D), typeof(AudioSource));
@@ -258,6 +252,8 @@ public static partial class Bosses
         bomb.redCoverExplosion = ExplosionSprite();
         bomb.shotController = Shot(bomb.gameObject, "Bomb Burst", 0.2f, 6);
         Particles(bomb.gameObject, "Fuse");
+        // The bomb's clip removes it once its burst has flown.
+        bomb.GetComponent<Animator>().AddEvent("", bomb.countdown + 1.5f, "DestroyBulletBomb");
         clone.bulletBomb = bomb.gameObject;
         devil.gojinClone = clone.gameObject;
 
@@ -290,13 +286,6 @@ public static partial class Bosses
         return go;
     }
 
-    static GameObject BuildFel()
-    {
-        Fel fel = Boss<Fel>("Fel", "FEL", 300);
-        AutoFill(fel);
-        return fel.gameObject;
-    }
-
     static GameObject BuildDeathComet()
     {
         DeathComet comet = Boss<DeathComet>("DeathComet", "DEATH COMET", 300);
@@ -304,32 +293,11 @@ public static partial class Bosses
         return comet.gameObject;
     }
 
-    static GameObject BuildTheHive()
-    {
-        TheHive hive = Boss<TheHive>("TheHive", "THE HIVE", 300);
-        AutoFill(hive);
-        return hive.gameObject;
-    }
-
     static Enemy BuildTriclops(GameObject parent)
     {
         Triclops triclops = Prefabs.Child<Triclops>(parent, "Triclops", new Vector3(0, 0.8f));
         AutoFill(triclops);
         return triclops;
-    }
-
-    static Enemy BuildBullFrog(GameObject parent)
-    {
-        BullFrogPhase1 frog = Prefabs.Child<BullFrogPhase1>(parent, "BullFrog", new Vector3(0, 0.8f));
-        AutoFill(frog);
-        return frog;
-    }
-
-    static Enemy BuildKnightMK1(GameObject parent)
-    {
-        KnightMK1 knight = Prefabs.Child<KnightMK1>(parent, "KnightMK1", new Vector3(0, 0.8f));
-        AutoFill(knight);
-        return knight;
     }
 
     static Enemy BuildDevilsPulpit(GameObject parent)

@@ -111,7 +111,7 @@ public class EnemyGroup : MonoBehaviour
             }
         });
 
-        return results;
+        return results && GetComponentInChildren<Enemy>() == null;
     }
 
     private void IncrementEnemyKillCount(Enemy enemy)

@@ -35,6 +35,11 @@ public static class Scenes
         GameObject go = new GameObject("Main Camera");
         go.tag = "MainCamera";
         go.transform.position = new Vector3(0, 0, -10);
-        return go.AddComponent<Camera>();
+        // The ripple image effect, off until a boss's screech turns it on.
+        go.AddComponent<RippleEffect>().enabled = false;
+        Camera camera = go.AddComponent<Camera>();
+        // The pixel-perfect camera's 640 x 360 reference at 100 pixels a unit.
+        camera.orthographicSize = 1.8f;
+        return camera;
     }
 }

@@ -39,7 +39,7 @@ public class BossTests
         bool fired = false;
         bool result = Engine.RunUntil(() =>
         {
-            fired |= Object.FindObjectsOfType<UbhBullet>().Length > 0;
+            fired |= Object.FindObjectsOfType<UbhBullet>().Length > 0 || Object.FindObjectsOfType<EnemyBullet>().Length > 0;
             if (Engine.Frame % 15 == 0)
             {
                 foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().ToList())
@@ -66,6 +66,9 @@ public class BossTests
     [InlineData("Ogre")]
     [InlineData("Vaktern")]
     [InlineData("Gojin")]
+    [InlineData("VakternEye")]
+    [InlineData("Calamaro")]
+    [InlineData("Fel")]
     public void BossFromBossManagerEntersFightsDiesPaysOutAndHandsOn(string name)
     {
         TestWorld.Start();
@@ -81,13 +84,17 @@ public class BossTests
         Boss script = boss.GetComponent<Boss>();
         Engine.Run(1f);
 
+        Assert.True(errors.Count == 0, "TEMPDEBUG " + string.Join("\n", errors.Take(5)));
         BossWarning warning = manager.GetComponentInChildren<BossWarning>();
         Assert.Equal(script.bossName, warning.bossName.text);
         Assert.True(Object.FindObjectOfType<BossHealthBar>().GetComponentsInChildren<Image>()[2].color.a > 0.5f);
+        // Some bosses (Fel) fly in first and strike up their music later.
+        Engine.RunUntil(() => manager.bossMusic.isPlaying || manager.customTrack.isPlaying, 20f);
         AudioSource music = new[] { manager.bossMusic, manager.customTrack }.Single(track => track.isPlaying);
 
         bool shotsFired = false;
         Assert.True(Fight(() => boss == null, 5f, ref shotsFired), name + " never died");
+        Assert.True(errors.Count == 0, "TEMPDEBUG2 " + string.Join("\n", errors.Distinct().Take(5)));
         Assert.True(shotsFired);
         Assert.Empty(errors);
         Assert.True(Score() > 0);
@@ -95,6 +102,61 @@ public class BossTests
         // EndlessMode waits while the boss lives, then goes on; the boss music has faded out.
         Engine.Run(3f);
         Assert.False(music.isPlaying);
+    }
+
+    [Fact]
+    public void TheHiveSendsItsSwarmThenFightsBreaksIntoTheQueenAndDiesWithHer()
+    {
+        TestWorld.Start();
+        var errors = new List<string>();
+        BossManager manager = Arena(errors, Bosses.Get("TheHive"));
+        manager.Config(new BossConfig(1, 1, 1));
+        GameObject hive = manager.GetNextBoss();
+        TheHive script = hive.GetComponent<TheHive>();
+
+        // The intro waves (bees, then wasps that must be shot down) come before the name, the bar and the music.
+        bool shotsFired = false;
+        Assert.True(Fight(() => Object.FindObjectOfType<BossHealthBar>().GetComponentsInChildren<Image>()[2].color.a > 0.5f, 10f, ref shotsFired));
+        Assert.Equal("THE HIVE", manager.GetComponentInChildren<BossWarning>().bossName.text);
+        Assert.True(manager.customTrack.isPlaying);
+
+        // Breaking the segments cracks the hive open and releases the queen; her hits wear down both.
+        Assert.True(Fight(() => Object.FindObjectOfType<TheQueen>() != null, 5f, ref shotsFired));
+        Assert.Equal(2, script.currentPhase);
+        Assert.True(Fight(() => hive == null, 5f, ref shotsFired));
+        Assert.True(shotsFired);
+        Assert.Equal("", string.Join("\n", errors));
+        Assert.True(Score() >= 800);
+        Engine.Run(3f);
+        Assert.False(manager.customTrack.isPlaying);
+    }
+
+    [Theory]
+    [InlineData("BullFrog")]
+    [InlineData("KnightMK1")]
+    public void LevelBossGroupFightsThroughItsPhasesAndEndsItsWave(string name)
+    {
+        TestWorld.Start();
+        var errors = new List<string>();
+        Arena(errors, null);
+        EnemyGroup group = Object.Instantiate(Bosses.Get(name), Vector3.zero, Quaternion.identity).GetComponent<EnemyGroup>();
+        Engine.Run(1f);
+        if (name == "BullFrog")
+        {
+            Assert.Equal("BULLFROG", Object.FindObjectOfType<BossWarning>().bossName.text);
+        }
+
+        bool shotsFired = false, secondPhase = false;
+        // LevelManager's WaitForGroups ends once the group has destroyed itself.
+        Assert.True(Fight(() =>
+        {
+            secondPhase |= Object.FindObjectOfType<BullFrogPhase2>() != null || Object.FindObjectsOfType<PXL>().Length > 0;
+            return group == null;
+        }, 5f, ref shotsFired), name + " never ended");
+        Assert.True(secondPhase);
+        Assert.True(shotsFired);
+        Assert.Equal("", string.Join("\n", errors));
+        Assert.True(Score() > 0);
     }
 
     [Fact]

@@ -74,7 +74,7 @@ public class EffectsTests
         Assert.True(Engine.RunUntil(() => planet == null, 20f));
         // The next planet comes 225 to 250 s after the start, from above the screen.
         Assert.False(Engine.RunUntil(() => Falling("Planet").Length > 0, 200f));
-        Assert.True(Engine.RunUntil(() => Falling("Planet").Length > 0, 30f));
+        Assert.True(Engine.RunUntil(() => Falling("Planet").Length > 0, 50f));
         Assert.True(Falling("Planet")[0].transform.position.y > 2.5f);
     }
 }

@@ -89,11 +89,4 @@ static class Play
         }
         Engine.Step();
     }
-
-    /// <summary>ApplicationSettings' demo flag is static: a fresh start of a build that found Steam.</summary>
-    public static void SteamBuild()
-    {
-        typeof(ApplicationSettings).GetField("demoBuild", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-            .SetValue(null, false);
-    }
 }

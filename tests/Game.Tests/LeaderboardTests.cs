@@ -103,7 +103,6 @@ public class LeaderboardTests
     public void SteamGameOverShowsTheRankAmongItsNeighboursKeepsTheBestAndTitleShowsTheTopTen()
     {
         TestWorld.Start();
-        Play.SteamBuild();
         try
         {
             SignIn("Alvevia Pilot");

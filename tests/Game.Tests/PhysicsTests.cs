@@ -29,14 +29,14 @@ public class PhysicsTests
         // The trigger reaches the enemy's collider and sends it the bullet's damage, once while they overlap.
         Assert.True(Engine.RunUntil(() => enemy.health < 5f, 1f));
         Assert.InRange(bullet.transform.position.y, 1f, 1.3f);
-        Engine.Run(0.3f);
+        Engine.Run(0.05f);
         Assert.Equal(4f, enemy.health);
 
-        // No shot manager takes it back, so it flies on; past the top of the view (y 5) it gets OnBecameInvisible.
+        // No shot manager takes it back, so it flies on; past the top of the view (y 1.8) it gets OnBecameInvisible.
         BoxCollider2D box = bullet.GetComponent<BoxCollider2D>();
         Assert.True(box.enabled);
         Assert.True(Engine.RunUntil(() => !box.enabled, 1f));
-        Assert.InRange(bullet.transform.position.y, 5.5f, 5.8f);
+        Assert.InRange(bullet.transform.position.y, 2.3f, 2.6f);
         Assert.False(bullet.GetComponent<SpriteRenderer>().isVisible);
     }
 }

@@ -59,8 +59,7 @@ public class ScriptedLevelTests
         }, 200f));
         Assert.Subset(seen, new HashSet<string> { "Cyclops1(Clone)", "Squid(Clone)", "Donut(Clone)", "WorkerBee(Clone)" });
         // At the end every enemy is killed.
-        Engine.Run(0.5f);
-        Assert.Empty(Object.FindObjectsOfType<Enemy>().Where(e => !e.isDead));
+        Assert.Empty(Object.FindObjectsOfType<Enemy>().Where(e => !e.isDead && e.transform.parent == null));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Shared test set-up: a fresh engine, PlayerPrefs in a temp file, a seeded Random.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class TestWorld
@@ -10,5 +11,22 @@ public static class TestWorld
         Engine.Reset();
         PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), $"playerprefs-{Guid.NewGuid():N}.txt");
         UnityEngine.Random.InitState(seed);
+        NewProcess();
+    }
+
+    /// <summary>The game's static state starts over, as when the game is launched again.</summary>
+    public static void NewProcess()
+    {
+        SetStatic(typeof(ApplicationSettings), "demoBuild", false);
+        SetStatic(typeof(ApplicationSettings), "hardcoreEndlessMode", false);
+        SetStatic(typeof(SteamLeaderboard), "isReady", false);
+        GameVarsObject.Level = 1;
+        GameVarsObject.Score = 0;
+        GameVarsObject.Lives = 3;
+    }
+
+    static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
     }
 }

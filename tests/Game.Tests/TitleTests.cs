@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -125,8 +124,7 @@ static class TitlePlay
         {
             TestWorld.Start();
         }
-        // A new process: the game's static settings start over.
-        typeof(ApplicationSettings).GetField("demoBuild", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        TestWorld.NewProcess();
         Scenes.RegisterAll();
         SceneManager.LoadScene("Title");
         Engine.Step();
