@@ -286,20 +286,6 @@ public static partial class Bosses
         return go;
     }
 
-    static GameObject BuildDeathComet()
-    {
-        DeathComet comet = Boss<DeathComet>("DeathComet", "DEATH COMET", 300);
-        AutoFill(comet);
-        return comet.gameObject;
-    }
-
-    static Enemy BuildTriclops(GameObject parent)
-    {
-        Triclops triclops = Prefabs.Child<Triclops>(parent, "Triclops", new Vector3(0, 0.8f));
-        AutoFill(triclops);
-        return triclops;
-    }
-
     static Enemy BuildDevilsPulpit(GameObject parent)
     {
         DevilsPulpit pulpit = Prefabs.Child<DevilsPulpit>(parent, "DevilsPulpit", new Vector3(0, 2f), null, typeof(MoveToAnimationCurve), typeof(BoxCollider2D));

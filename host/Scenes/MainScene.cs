@@ -16,10 +16,12 @@ public static class MainScene
 
         GameObject wipe = new GameObject("Screen Wipe");
         wipe.AddComponent<SpriteRenderer>();
+        // As big as the 640 x 360 view, it waits and leaves just beyond its top and bottom edges.
+        wipe.transform.localScale = new Vector3(6.4f, 3.6f, 1f);
         Prefabs.Add<MoveToAnimationCurve>(wipe);
         ScreenWipe screenWipe = Prefabs.Add<ScreenWipe>(wipe);
-        Prefabs.Set(screenWipe, "_offScreenDestination", new Vector2(0, 3f));
-        Prefabs.Set(screenWipe, "_originalPosition", new Vector2(0, -3f));
+        Prefabs.Set(screenWipe, "_offScreenDestination", new Vector2(0, 4f));
+        Prefabs.Set(screenWipe, "_originalPosition", new Vector2(0, -4f));
 
         LevelLoader loader = Prefabs.Add<LevelLoader>(new GameObject("Level Loader"));
         Prefabs.Set(loader, "_levelsToLoad", new List<string>(LevelScenes.Levels));

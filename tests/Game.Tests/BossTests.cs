@@ -37,18 +37,22 @@ public class BossTests
     static bool Fight(System.Func<bool> done, float damage, ref bool shotsFired)
     {
         bool fired = false;
+        // Shots reach what was already in play at the last volley (a part spawned this frame has not started yet).
+        var inPlay = new HashSet<Enemy>();
         bool result = Engine.RunUntil(() =>
         {
             fired |= Object.FindObjectsOfType<UbhBullet>().Length > 0 || Object.FindObjectsOfType<EnemyBullet>().Length > 0;
             if (Engine.Frame % 15 == 0)
             {
-                foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().ToList())
+                List<Enemy> enemies = Object.FindObjectsOfType<Enemy>().ToList();
+                foreach (Enemy enemy in enemies)
                 {
-                    if (enemy && !enemy.isDead && enemy.GetComponents<Collider2D>().Any(c => c.enabled))
+                    if (enemy && inPlay.Contains(enemy) && !enemy.isDead && enemy.GetComponents<Collider2D>().Any(c => c.enabled))
                     {
                         enemy.Damage(damage);
                     }
                 }
+                inPlay = new HashSet<Enemy>(enemies);
             }
             return done();
         }, 120f);
@@ -84,7 +88,6 @@ public class BossTests
         Boss script = boss.GetComponent<Boss>();
         Engine.Run(1f);
 
-        Assert.True(errors.Count == 0, "TEMPDEBUG " + string.Join("\n", errors.Take(5)));
         BossWarning warning = manager.GetComponentInChildren<BossWarning>();
         Assert.Equal(script.bossName, warning.bossName.text);
         Assert.True(Object.FindObjectOfType<BossHealthBar>().GetComponentsInChildren<Image>()[2].color.a > 0.5f);
@@ -94,7 +97,6 @@ public class BossTests
 
         bool shotsFired = false;
         Assert.True(Fight(() => boss == null, 5f, ref shotsFired), name + " never died");
-        Assert.True(errors.Count == 0, "TEMPDEBUG2 " + string.Join("\n", errors.Distinct().Take(5)));
         Assert.True(shotsFired);
         Assert.Empty(errors);
         Assert.True(Score() > 0);
@@ -125,7 +127,7 @@ public class BossTests
         Assert.Equal(2, script.currentPhase);
         Assert.True(Fight(() => hive == null, 5f, ref shotsFired));
         Assert.True(shotsFired);
-        Assert.Equal("", string.Join("\n", errors));
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
         Assert.True(Score() >= 800);
         Engine.Run(3f);
         Assert.False(manager.customTrack.isPlaying);
@@ -146,17 +148,68 @@ public class BossTests
             Assert.Equal("BULLFROG", Object.FindObjectOfType<BossWarning>().bossName.text);
         }
 
-        bool shotsFired = false, secondPhase = false;
+        // BullFrog's second phase and its eyes' score; the knight's last phase and the pixels its death scatters.
+        bool shotsFired = false, phase2 = false, pixels = false;
         // LevelManager's WaitForGroups ends once the group has destroyed itself.
         Assert.True(Fight(() =>
         {
-            secondPhase |= Object.FindObjectOfType<BullFrogPhase2>() != null || Object.FindObjectsOfType<PXL>().Length > 0;
+            phase2 |= Object.FindObjectOfType<BullFrogPhase2>() != null || Object.FindObjectOfType<KnightMK1>()?.finalHealth < 50f;
+            pixels |= Object.FindObjectsOfType<PXL>().Length > 0;
             return group == null;
         }, 5f, ref shotsFired), name + " never ended");
-        Assert.True(secondPhase);
+        Assert.True(phase2);
         Assert.True(shotsFired);
-        Assert.Equal("", string.Join("\n", errors));
-        Assert.True(Score() > 0);
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
+        Assert.True(name == "BullFrog" ? Score() >= 1000 : pixels);
+    }
+
+    [Fact]
+    public void DeathCometFliesInThenFightsThroughItsThreePhasesDiesAndHandsOn()
+    {
+        TestWorld.Start();
+        var errors = new List<string>();
+        BossManager manager = Arena(errors, Bosses.Get("DeathComet"));
+        manager.Config(new BossConfig(0, 0, 1));
+        manager.PlayBossTransition();
+        Engine.Run(4f);
+        // BossManager spawns the DeathCometManager (EndlessMode waits on it); the comet flies in before the real one shows.
+        GameObject boss = manager.GetNextBoss();
+        Assert.True(Engine.RunUntil(() => manager.customTrack.isPlaying, 25f));
+        DeathComet comet = Object.FindObjectsOfType<DeathComet>().Single(c => c.realDeathComet == null);
+        Assert.Equal("DEATH COMET", manager.GetComponentInChildren<BossWarning>().bossName.text);
+
+        bool shotsFired = false;
+        Assert.True(Fight(() => comet.phase == 3, 5f, ref shotsFired));
+        Assert.True(shotsFired);
+        Assert.True(Fight(() => boss == null, 5f, ref shotsFired));
+        Assert.Empty(errors);
+        // The kill pays in Damage and again in Death.
+        Assert.True(Score() >= 3000);
+        Engine.Run(3f);
+        Assert.False(manager.customTrack.isPlaying);
+    }
+
+    [Fact]
+    public void TriclopsLevelBossGroupAttacksLosesItsHandsDiesAndEndsItsWave()
+    {
+        TestWorld.Start();
+        var errors = new List<string>();
+        BossManager manager = Arena(errors, null);
+        EnemyGroup group = Object.Instantiate(Bosses.Get("Triclops"), Vector3.zero, Quaternion.identity).GetComponent<EnemyGroup>();
+        Engine.Run(2f);
+        Triclops triclops = group.GetComponentInChildren<Triclops>();
+        Assert.Equal("TRICLOPS", manager.GetComponentInChildren<BossWarning>().bossName.text);
+        Assert.True(manager.bossMusic.isPlaying);
+
+        // Below 200 health the first hands blow up and the phase-2 hands slam until it dies.
+        bool shotsFired = false;
+        Assert.True(Fight(() => triclops.health <= 200, 2f, ref shotsFired));
+        Assert.True(shotsFired);
+        Engine.Run(3f);
+        Assert.Equal(2, group.GetComponentsInChildren<TriclopsHand>().Length);
+        Assert.True(Fight(() => group == null, 5f, ref shotsFired));
+        Assert.Empty(errors);
+        Assert.Equal(600, Score());
     }
 
     [Fact]

@@ -71,7 +71,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void TheTutorialWaitsForTheWarpDashThenTheGoalThenTheTargets()
+    public void TheTutorialWaitsForTheWarpDashThenTheGoalThenTheTargetsAndEndsInMain()
     {
         TestWorld.Start();
         Scenes.RegisterAll();
@@ -98,9 +98,25 @@ public class TitleTests
         Assert.StartsWith("Hold down the shoot button", prompt.text);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Bloop>().Length);
 
-        // The step waits while the targets live (the ship's shots end it).
+        // The step waits while the targets live; the ship's shots end it, and the later steps' targets
+        // fall the same way until the tutorial's end loads Main.
         Engine.Run(5f);
         Assert.StartsWith("Hold down the shoot button", prompt.text);
+        Input.SetKey(KeyCode.Z, true);
+        Assert.True(Engine.RunUntil(() => UnderATarget() && !prompt.text.StartsWith("Hold down the shoot button"), 10f));
+        Assert.StartsWith("Hold circle", prompt.text);
+        Assert.True(Engine.RunUntil(() => UnderATarget() && SceneManager.GetActiveScene().name == "Main", 60f));
+    }
+
+    /// <summary>Steers the ship under the first target still alive (a dying one has its collider off).</summary>
+    static bool UnderATarget()
+    {
+        Bloop target = Array.Find(UnityEngine.Object.FindObjectsOfType<Bloop>(), b => b.GetComponent<BoxCollider2D>().enabled);
+        Player ship = UnityEngine.Object.FindObjectOfType<Player>();
+        float dx = target != null && ship != null ? target.transform.position.x - ship.transform.position.x : 0f;
+        Input.SetKey(KeyCode.LeftArrow, dx < -0.05f);
+        Input.SetKey(KeyCode.RightArrow, dx > 0.05f);
+        return true;
     }
 
     [Fact]
