@@ -37,6 +37,8 @@ public static partial class Bosses
         { "BullFrog", BuildBullFrog },
         { "KnightMK1", () => Group("KnightMK1", BuildKnightMK1) },
         { "DevilsPulpit", () => Group("DevilsPulpit", BuildDevilsPulpit) },
+        { "Buggo", BuildBuggo },
+        { "SquidHeart", BuildSquidHeart },
     };
 
     /// <summary>

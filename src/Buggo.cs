@@ -230,8 +230,7 @@ public class Buggo : Enemy
 
     public override void Damage(float damage)
     {
-        // All damage goes to the hive, and this object keeps no health of its own. Once the hive
-        // is dead, each further hit repeats the explosions.
+        // All damage goes to the hive, and this object keeps no health of its own.
         theHive.Damage(damage);
 
         PlayEnemyHitSound();
@@ -240,8 +239,9 @@ public class Buggo : Enemy
         {
             StartCoroutine(Flash());
         }
-        else
+        else if (!isDead)
         {
+            isDead = true;
             StartCoroutine(ExplodeAllSegments());
             StartCoroutine(theHive.Death(transform.position));
             var explosionManager = FindObjectOfType<ExplosionManager>();

@@ -183,6 +183,8 @@ public static class MainScene
             typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(AlveviaController));
         GameObject ship = player.gameObject;
         ship.GetComponent<Rigidbody2D>().gravityScale = 0;
+        // The small hitbox the PlayerHitbox sprite shows (6 px), not the collider's 1 x 1 unit default.
+        ship.GetComponent<BoxCollider2D>().size = new Vector2(0.06f, 0.06f);
         player.chargeShot = ChargeShotPrefab();
         player.honingBeam = HoningBeamPrefab();
 

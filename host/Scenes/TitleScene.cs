@@ -29,7 +29,7 @@ public static class TitleScene
         title.logo = Prefabs.Image(canvas, "Logo", new Vector3(0, 0.8f), new Color(1, 1, 1, 0));
         title.tagLine = Prefabs.Image(canvas, "Tag Line", new Vector3(0, 0.4f), new Color(1, 1, 1, 0));
         title.version = Prefabs.Text(canvas, "Version", new Vector3(-2, -1.3f), "v1.0");
-        title.twitter = Prefabs.Text(canvas, "Twitter", new Vector3(2, -1.3f), "@SuperAlvevia");
+        title.twitter = Prefabs.Text(canvas, "Twitter", new Vector3(2, -1.3f), "");
         title.at = Prefabs.Image(canvas, "At", new Vector3(1.6f, -1.3f), Color.white);
         title.demoLeaderboard = Prefabs.Add<DemoLeaderboard>(Prefabs.Text(canvas, "Demo Leaderboard", new Vector3(0, 0.5f), "", 0f).gameObject);
         title.steamLeaderboardFrontEnd = SteamBoard(canvas);

@@ -17,7 +17,7 @@ namespace InControl
 
         public ReadOnlyCollection<PlayerAction> Actions => _actions.AsReadOnly();
 
-        public BindingListenOptions ListenOptions { get; set; } = new BindingListenOptions();
+        public BindingListenOptions ListenOptions { get; } = new BindingListenOptions();
 
         protected PlayerActionSet()
         {

@@ -1,4 +1,4 @@
-// Stand-in for Kino's AnalogGlitch image effect (Keijiro's Kino): a component holding the four glitch amounts; nothing is drawn.
+// Stand-in for Kino's AnalogGlitch image effect: a component holding the four glitch amounts; nothing is drawn.
 using UnityEngine;
 
 namespace Kino

@@ -58,7 +58,6 @@ namespace Steamworks
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodNone = 0,
         k_ELeaderboardUploadScoreMethodKeepBest = 1,
         k_ELeaderboardUploadScoreMethodForceUpdate = 2
     }
@@ -79,7 +78,6 @@ namespace Steamworks
     public struct LeaderboardScoreUploaded_t
     {
         public byte m_bSuccess;
-        public SteamLeaderboard_t m_hSteamLeaderboard;
         public int m_nScore;
         public byte m_bScoreChanged;
         public int m_nGlobalRankNew;
@@ -87,7 +85,6 @@ namespace Steamworks
 
     public struct LeaderboardScoresDownloaded_t
     {
-        public SteamLeaderboard_t m_hSteamLeaderboard;
         public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
         public int m_cEntryCount;
     }

@@ -49,7 +49,7 @@ namespace Steamworks
                     return default;
                 }
                 Board board = GetBoard(hSteamLeaderboard);
-                var result = new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore };
+                var result = new LeaderboardScoreUploaded_t { m_nScore = nScore };
                 if (board != null)
                 {
                     ulong user = SteamAPI.User.m_SteamID;
@@ -130,7 +130,6 @@ namespace Steamworks
             Downloads.Add(entries);
             return SteamAPI.Post(new LeaderboardScoresDownloaded_t
             {
-                m_hSteamLeaderboard = hSteamLeaderboard,
                 m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t((ulong)Downloads.Count),
                 m_cEntryCount = entries.Length
             });

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         private bool playing;
         private double startedAt;
-        private float pausedAt = -1f;
         private float cue;
 
         public AudioClip clip { get; set; }
@@ -19,27 +18,14 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool isPlaying => playing && pausedAt < 0f && clip != null && (loop || Elapsed < clip.length);
+        public bool isPlaying => playing && clip != null && (loop || Elapsed < clip.length);
 
         // The play position in seconds; set while stopped, it is where the next Play starts.
         public float time
         {
-            get
-            {
-                if (clip == null || clip.length <= 0f)
-                {
-                    return 0f;
-                }
-                float t = pausedAt >= 0f ? pausedAt : playing ? Elapsed : 0f;
-                return loop ? t % clip.length : System.Math.Min(t, clip.length);
-            }
             set
             {
-                if (pausedAt >= 0f)
-                {
-                    pausedAt = value;
-                }
-                else if (playing)
+                if (playing)
                 {
                     startedAt = Time.unscaledNow - value / System.Math.Max(pitch, 1e-6f);
                 }
@@ -55,7 +41,6 @@ namespace UnityEngine
         public void Play()
         {
             playing = true;
-            pausedAt = -1f;
             startedAt = Time.unscaledNow - cue / System.Math.Max(pitch, 1e-6f);
             cue = 0f;
         }
@@ -63,15 +48,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-            pausedAt = -1f;
-        }
-
-        public void Pause()
-        {
-            if (isPlaying)
-            {
-                pausedAt = Elapsed;
-            }
         }
     }
 
@@ -99,7 +75,5 @@ namespace UnityEngine.Audio
             values[name] = value;
             return true;
         }
-
-        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
     }
 }

@@ -10,11 +10,9 @@ namespace UnityEngine
         // Renderers inside the main camera's view at the last test.
         internal static HashSet<Renderer> visible = new HashSet<Renderer>(ReferenceEqualityComparer.Instance);
 
-        public bool orthographic { get; set; } = true;
-
         public float orthographicSize { get; set; } = 5f;
 
-        public float aspect { get; set; } = 16f / 9f;
+        public float aspect { get; } = 16f / 9f;
 
         public static Camera main
         {

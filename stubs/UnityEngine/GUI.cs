@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIStyleState, GUILayoutOption) and Gizmos: nothing is
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIStyleState) and Gizmos: nothing is
 // drawn. Host/tests press a button with GUI.Press(label): the Button with that label returns true once, in the next OnGUI
 // pass. GUI.Labels holds the labels and button texts drawn in the last OnGUI pass.
 using System.Collections.Generic;
@@ -65,23 +65,19 @@ namespace UnityEngine
         {
         }
 
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
+        public static void Label(string text, GUIStyle style)
         {
             GUI.Labels.Add(text);
         }
 
-        public static bool Button(string text, params GUILayoutOption[] options) => GUI.Clicked(text);
-    }
-
-    public sealed class GUILayoutOption
-    {
+        public static bool Button(string text) => GUI.Clicked(text);
     }
 
     public sealed class GUIStyle
     {
         public static GUIStyle none => new GUIStyle();
 
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public GUIStyleState normal { get; } = new GUIStyleState();
     }
 
     public class GUIStyleState

@@ -141,8 +141,6 @@ namespace UnityEngine
 
         // The other body's object when it has one, else the other collider's, as Unity's.
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-
-        public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit2D
@@ -150,8 +148,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
 
         public Vector2 point { get; set; }
-
-        public float distance { get; internal set; }
     }
 
     public struct LayerMask
@@ -167,7 +163,7 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+        public static Vector2 gravity { get; } = new Vector2(0f, -9.81f);
 
         // Contacts of the last step: pair (lower creation index first) -> whether it is a trigger pair.
         private static Dictionary<(Collider2D, Collider2D), bool> contacts = NewContacts();
@@ -224,7 +220,7 @@ namespace UnityEngine
                 if (t <= distance && t < bestT)
                 {
                     bestT = t;
-                    best = new RaycastHit2D { collider = s.collider, point = origin + dir * t, distance = t };
+                    best = new RaycastHit2D { collider = s.collider, point = origin + dir * t };
                 }
             }
             return best;

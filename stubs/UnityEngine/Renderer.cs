@@ -35,11 +35,7 @@ namespace UnityEngine
             set => materialValue = value;
         }
 
-        public Material sharedMaterial
-        {
-            get => materialValue ??= new Material();
-            set => materialValue = value;
-        }
+        public Material sharedMaterial => materialValue ??= new Material();
 
         // World bounds for the camera's view test: a unit square scaled by the transform; false when there is nothing to show.
         internal virtual bool GetBounds(out Vector2 min, out Vector2 max)

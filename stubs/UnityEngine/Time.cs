@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
 
         internal static void Reset()
         {

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -230,5 +231,66 @@ public class BossTests
         Assert.True(shotsFired);
         Assert.Empty(errors);
         Assert.Equal(500, Score());
+    }
+
+    [Fact]
+    public void BuggoShowsItsChainThenPassesItsHitsToTheHiveAndBlowsUpWithIt()
+    {
+        TestWorld.Start();
+        var errors = new List<string>();
+        Arena(errors, null);
+        // The hive whose second phase Buggo was: its first phase (which would release the queen) over, its bar
+        // shown, hit down to its second phase; Buggo inside it at the spawn location, linked back to it.
+        TheHive hive = Object.Instantiate(Bosses.Get("TheHive"), new Vector3(0, 0.5f), Quaternion.identity).GetComponent<TheHive>();
+        Engine.Step();
+        hive.StopAllCoroutines();
+        hive.DisplayHealthBar();
+        hive.PlayBossMusic(hive.bossMusic);
+        hive.Damage(hive.health - TheHive.PHASE_2_STARTING_HEALTH);
+        Assert.Equal(2, hive.currentPhase);
+        GameObject parent = Object.Instantiate(Bosses.Get("Buggo"), hive.buggoSpawnLocation.position, Quaternion.identity);
+        parent.transform.SetParent(hive.transform);
+        parent.GetComponentInChildren<Buggo>().theHive = hive;
+
+        // Every segment shows before any can be hit; broken ones fly off at the ship as the hive's health falls.
+        Engine.Run(1f);
+        Assert.All(parent.GetComponentsInChildren<BuggoSegment>(), s => Assert.False(s.circle.enabled));
+        bool shotsFired = false, detached = false;
+        Assert.True(Fight(() =>
+        {
+            detached |= Object.FindObjectsOfType<BuggoSegment>().Any(s => s.detached);
+            return hive == null;
+        }, 5f, ref shotsFired), string.Join("\n", errors));
+        Assert.True(detached);
+        Assert.True(shotsFired);
+        Assert.Empty(Object.FindObjectsOfType<BuggoSegment>());
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
+        // The hive's death pays once.
+        Assert.Equal(800, Score());
+    }
+
+    [Fact]
+    public void SquidHeartSettlesSpraysDiesAndGoesBackToTheTitle()
+    {
+        TestWorld.Start();
+        Scenes.RegisterAll();
+        var errors = new List<string>();
+        Arena(errors, null);
+        SquidHeart heart = Object.Instantiate(Bosses.Get("SquidHeart"), new Vector3(0, 2f), Quaternion.identity).GetComponent<SquidHeart>();
+
+        // It is closed to hits until it has glided to the middle.
+        bool shotsFired = false, sprayed = false;
+        float firstHit = 0f;
+        Assert.True(Fight(() =>
+        {
+            sprayed |= Object.FindObjectsOfType<Spread>().Length > 0;
+            firstHit = firstHit == 0f && heart.health < 50f ? Time.time : firstHit;
+            return heart.isDead;
+        }, 5f, ref shotsFired));
+        Assert.True(sprayed);
+        Assert.True(firstHit > 6f);
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Title", 10f));
+        Assert.NotNull(Object.FindObjectOfType<Title>());
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
     }
 }

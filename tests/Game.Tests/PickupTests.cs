@@ -112,7 +112,7 @@ public class PickupTests
     {
         Player player = Ship();
         GameObject far = Object.Instantiate(LevelScenes.Pixel(), new Vector3(0, 1f), Quaternion.identity);
-        GameObject near = Object.Instantiate(LevelScenes.Pixel(), new Vector3(0.8f, -1f), Quaternion.identity);
+        GameObject near = Object.Instantiate(LevelScenes.Pixel(), new Vector3(0.55f, -1f), Quaternion.identity);
         float nearStart = Vector3.Distance(near.GetComponentInChildren<PXL>().transform.position, player.transform.position);
         Engine.Run(1f);
 

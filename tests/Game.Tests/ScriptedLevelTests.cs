@@ -57,9 +57,13 @@ public class ScriptedLevelTests
             seen.UnionWith(Object.FindObjectsOfType<Enemy>().Select(e => e.name));
             return Private<bool>(level, "sceneEnd");
         }, 200f));
-        Assert.Subset(seen, new HashSet<string> { "Cyclops1(Clone)", "Squid(Clone)", "Donut(Clone)", "WorkerBee(Clone)" });
-        // At the end every enemy is killed.
-        Assert.Empty(Object.FindObjectsOfType<Enemy>().Where(e => !e.isDead && e.transform.parent == null));
+        // Each cyclops row is one of the two kinds at even odds.
+        Assert.Subset(seen, new HashSet<string> { "Squid(Clone)", "Donut(Clone)", "WorkerBee(Clone)" });
+        Assert.Contains(seen, name => name.StartsWith("Cyclops"));
+        // At the end every enemy is killed (a dying Cyclops3 keeps its own isDead and leaves 0.4 s later).
+        Enemy[] atEnd = Object.FindObjectsOfType<Enemy>().Where(e => !e.isDead && e.transform.parent == null).ToArray();
+        Engine.Run(0.5f);
+        Assert.All(atEnd, e => Assert.True(e == null || e.isDead));
     }
 
     [Fact]
