@@ -108,6 +108,13 @@ public static class Enemies
                 Cyclops1Child eye = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
                 eye.tag = Enemy.ENEMY_TAG;
                 break;
+            case Spearhead spearhead:
+                // Its side shots start by themselves (the shot controllers' start-on-awake option) and loop.
+                spearhead.shotLeft = Shot(go, "Shot Left", 3, 200f);
+                spearhead.shotRight = Shot(go, "Shot Right", 3, 160f);
+                spearhead.shotLeft.startOnAwake = spearhead.shotRight.startOnAwake = true;
+                spearhead.shotLeft.m_loop = spearhead.shotRight.m_loop = true;
+                break;
             case Flounder:
                 DamageRelay relay = Prefabs.Child<DamageRelay>(go, "Drone Body", Vector3.zero, null, typeof(BoxCollider2D));
                 relay.tag = Enemy.ENEMY_TAG;
