@@ -169,7 +169,7 @@ public static class Program
         }
 
         var shown = UnityEngine.Object.FindObjectsOfType<Transform>()
-            .Select(t => t.gameObject)
+            .Select(t => t.gameObject).Distinct()
             .Where(go => go.GetComponent<Text>() == null && go.GetComponent<Image>() == null)
             .Where(go => go.transform.parent == null || go.GetComponent<SpriteRenderer>() != null)
             .GroupBy(go => go.name);
