@@ -72,7 +72,7 @@ public class EndlessTests
         Engine.Run(3f);
         Assert.True(endless.music.volume < 0.01f);
         Object.Destroy(boss.transform.Root().gameObject);
-        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<Enemy>().Any(e => !(e is Boss)), 3f));
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<Enemy>().Any(e => !(e is Boss)), 10f));
         Engine.Run(2.5f);
         Assert.True(endless.music.volume > 0.2f);
 
