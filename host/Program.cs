@@ -12,14 +12,16 @@ public static class Program
 {
     const string Usage =
         "usage: dotnet run --project host -- [--seconds N] [--input FILE | --keys \"2.0 down Return; 2.1 up Return\"]\n" +
-        "                                    [--frame-time SECONDS] [--seed N]\n" +
-        "  input lines: <time> down|up <KeyCode or InControl.InputControlType name>  (';' or newline between presses)";
+        "                                    [--frame-time SECONDS] [--seed N] [--scene NAME]\n" +
+        "  input lines: <time> down|up <KeyCode or InControl.InputControlType name>, or <time> click <OnGUI button label>\n" +
+        "               (';' or newline between presses, '#' starts a comment)";
 
     struct Press
     {
         public float Time;
         public bool Down;
         public string Name;
+        public bool Click;
     }
 
     static float now;
@@ -32,6 +34,7 @@ public static class Program
         float frameTime = 1f / 60f;
         int seed = 1;
         string script = "";
+        string scene = "Title";
         for (int i = 0; i < args.Length; i++)
         {
             string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -42,6 +45,7 @@ public static class Program
                 case "--seed": seed = int.Parse(value, CultureInfo.InvariantCulture); i++; break;
                 case "--keys": script = value; i++; break;
                 case "--input": script = File.ReadAllText(value); i++; break;
+                case "--scene": scene = value; i++; break;
                 default: Console.Error.WriteLine(Usage); return args[i] == "--help" ? 0 : 2;
             }
         }
@@ -51,7 +55,12 @@ public static class Program
         UnityEngine.Random.InitState(seed);
         Debug.LogHandler = PrintLog;
         Scenes.RegisterAll();
-        SceneManager.LoadScene("Title");
+        if (!Scenes.Names.Contains(scene))
+        {
+            Console.Error.WriteLine($"no scene named \"{scene}\"; the scenes: {string.Join(", ", Scenes.Names.Select(n => $"\"{n}\""))}");
+            return 2;
+        }
+        SceneManager.LoadScene(scene);
 
         int next = 0;
         float nextScreen = 1f;
@@ -84,19 +93,19 @@ public static class Program
     static List<Press> ParseScript(string script)
     {
         var presses = new List<Press>();
-        foreach (string raw in script.Split(new[] { ';', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+        foreach (string raw in script.Split('\n').SelectMany(l => l.Split('#')[0].Split(';')))
         {
-            string line = raw.Split('#')[0].Trim();
+            string line = raw.Trim();
             if (line.Length == 0)
             {
                 continue;
             }
-            string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length != 3 || (parts[1] != "down" && parts[1] != "up"))
+            string[] parts = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length != 3 || (parts[1] != "down" && parts[1] != "up" && parts[1] != "click"))
             {
-                throw new FormatException($"bad input line \"{line}\": want <time> down|up <key>");
+                throw new FormatException($"bad input line \"{line}\": want <time> down|up <key> or <time> click <label>");
             }
-            presses.Add(new Press { Time = ParseFloat(parts[0]), Down = parts[1] == "down", Name = parts[2] });
+            presses.Add(new Press { Time = ParseFloat(parts[0]), Down = parts[1] == "down", Click = parts[1] == "click", Name = parts[2].Trim() });
         }
         return presses.OrderBy(p => p.Time).ToList();
     }
@@ -104,8 +113,12 @@ public static class Program
     static void Apply(Press press)
     {
         FlushRepeats();
-        Console.WriteLine($"[{now,6:0.00}] > {(press.Down ? "down" : "up")} {press.Name}");
-        if (Enum.TryParse(press.Name, out KeyCode key))
+        Console.WriteLine($"[{now,6:0.00}] > {(press.Click ? "click" : press.Down ? "down" : "up")} {press.Name}");
+        if (press.Click)
+        {
+            GUI.Press(press.Name);
+        }
+        else if (Enum.TryParse(press.Name, out KeyCode key))
         {
             Input.SetKey(key, press.Down);
         }
