@@ -82,4 +82,21 @@ public static class Effects
         Prefabs.Add<RotateConstantly>(debris.gameObject).rotateSpeed = 30f;
         return debris.gameObject;
     }
+
+    /// <summary>The puff a burst slime capsule leaves: it throws a few slime gibs and is gone after a second.</summary>
+    public static GameObject SlimeSteam()
+    {
+        OneOffSprite steam = Prefabs.Make<OneOffSprite>("Slime Steam", null, o => o.lifetime = 1f);
+        PrefabSpawner gibs = Prefabs.Add<PrefabSpawner>(steam.gameObject);
+        gibs.numberOfObjectsToSpawn = 4;
+        gibs.objectToSpawn = Prefabs.Make<Gib>("Slime Gib", null, g =>
+        {
+            g.sprites = new[] { new Sprite() };
+            g.randomForce = g.randomRotation = true;
+            g.minForce = 40f;
+            g.maxForce = 80f;
+            g.color = new Color(0.5f, 1f, 0.4f, 1f);
+        }).gameObject;
+        return steam.gameObject;
+    }
 }

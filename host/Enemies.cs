@@ -12,6 +12,8 @@ public static class Enemies
     // The project's layers for enemies and their shots: they pass through each other (Physics 2D matrix).
     public const int EnemyLayer = 9;
     public const int EnemyBulletLayer = 10;
+    // Cydrills' feelers (CydrillChild) meet only each other.
+    public const int FeelerLayer = 12;
 
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Layers()
@@ -19,6 +21,10 @@ public static class Enemies
         Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyLayer);
         Physics2D.IgnoreLayerCollision(EnemyLayer, EnemyBulletLayer);
         Physics2D.IgnoreLayerCollision(EnemyBulletLayer, EnemyBulletLayer);
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(FeelerLayer, layer, layer != FeelerLayer);
+        }
     }
 
     static readonly Dictionary<string, GameObject> Cache = new Dictionary<string, GameObject>();
@@ -53,6 +59,14 @@ public static class Enemies
 
     static GameObject Build(string className)
     {
+        if (className == "CaterpillarParent")
+        {
+            return Caterpillars();
+        }
+        if (className == "CydrillsParent")
+        {
+            return Cydrills();
+        }
         Type type = TypeOf(className);
         Enemy enemy = (Enemy)MakeOf(type, null, type.Name, Enemy.ENEMY_TAG, Extras(type));
         // Sound effects: spawn, shot/move, hit (scripts index GetComponents<AudioSource>()).
@@ -67,6 +81,36 @@ public static class Enemies
         }
         Layer(enemy.gameObject, EnemyLayer);
         return enemy.gameObject;
+    }
+
+    /// <summary>A caterpillar: a leader and the segments that each follow the one ahead, under the parent that waits for them all.</summary>
+    static GameObject Caterpillars()
+    {
+        GameObject root = Prefabs.Make<CaterpillarParent>("CaterpillarParent").gameObject;
+        Caterpillar ahead = null;
+        for (int i = 0; i < 4; i++)
+        {
+            Caterpillar segment = LevelScenes.Nest(Get("Caterpillar"), root, new Vector3(0.1f * i, 0)).GetComponent<Caterpillar>();
+            segment.isLeader = ahead == null;
+            segment.leader = ahead;
+            ahead = segment;
+        }
+        return root;
+    }
+
+    /// <summary>Three cydrills diving side by side; their feelers kill two that touch.</summary>
+    static GameObject Cydrills()
+    {
+        GameObject root = Prefabs.Make<CydrillsParent>("CydrillsParent").gameObject;
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject cydrill = LevelScenes.Nest(Get("Cydrill"), root, new Vector3(0.3f * (i - 1), 0.15f * Math.Abs(i - 1)));
+            CydrillChild feeler = Prefabs.Child<CydrillChild>(cydrill, "Feeler", Vector3.zero, null, typeof(CircleCollider2D));
+            feeler.GetComponent<CircleCollider2D>().isTrigger = true;
+            feeler.GetComponent<CircleCollider2D>().radius = 0.06f;
+            feeler.gameObject.layer = FeelerLayer;
+        }
+        return root;
     }
 
     /// <summary>A chain of explosion points around the enemy (Enemy.explosionPointsParent).</summary>
@@ -144,6 +188,22 @@ public static class Enemies
                 break;
             case Healer healer:
                 healer.ward = Get("HealingWard");
+                healer.speed = 1f;
+                break;
+            case Donut:
+                // It grows in from nothing before it can be hit.
+                go.transform.localScale = Vector3.zero;
+                break;
+            case SlimeCapsuleParent capsule:
+                capsule.force = 20f;
+                capsule.slimeBall = Get("SlimeBall");
+                capsule.steam = Effects.SlimeSteam();
+                foreach (bool up in new[] { true, false })
+                {
+                    SlimeCapsuleSegment half = Prefabs.Child<SlimeCapsuleSegment>(go, up ? "Top Half" : "Bottom Half", new Vector3(0, up ? 0.03f : -0.03f), s => s.up = up);
+                    half.force = 40f;
+                    half.GetComponent<Rigidbody2D>().isKinematic = true;
+                }
                 break;
             case Squid:
                 Prefabs.Add<MoveToAnimationCurve>(go);

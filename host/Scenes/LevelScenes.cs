@@ -15,17 +15,23 @@ public static class LevelScenes
         waves._temporaryLevelBGM = new GameObject("Temporary Level BGM").AddComponent<AudioSource>();
         waves.easyGroups = new List<EnemyGroup>
         {
-            Group("Easy Spearheads", 2f, false, 0, Row("Spearhead", 3, 0.5f, 1.5f)),
-            Group("Easy Bats", 2f, false, 0, Row("Bat", 2, 0.8f, 1.5f)),
+            Group("Easy Spearheads", 2f, false, 0, Row("Spearhead", 3, 0.5f, 1.5f), Row("Strider", 2, 1.6f, 1f)),
+            Group("Easy Bats", 2f, false, 0, Row("Bat", 2, 0.8f, 1.5f), Row("Pod", 2, 2f, 1f)),
         };
         // Randomized: the delay-0 row comes first, the others in shuffled order.
         waves.mediumGroups = new List<EnemyGroup>
         {
-            Group("Medium Spearheads", 2f, true, 0, Row("Spearhead", 4, 0.4f, 0f), Row("Spearhead", 3, 0.5f, 1f), Row("Bat", 2, 1f, 1f)),
+            Group("Medium Spearheads", 2f, true, 0, Row("Spearhead", 4, 0.4f, 0f), Row("Spearhead", 3, 0.5f, 1f), Row("Bat", 2, 1f, 1f),
+                Row("Cyclops3", 2, 1.2f, 1f), Row("Donut", 1, 0f, 1f), ("Brain", new[] { new Vector3(-1.2f, 0.9f) }, 1f),
+                ("Healer", new[] { new Vector3(-3.4f, 0.8f) }, 1f), ("SlimeCapsuleParent", new[] { new Vector3(3.4f, 0.6f) }, 1f)),
         };
+        // The spot where the Healer drops its ward.
+        Prefabs.Child(waves.mediumGroups[0].gameObject, "Nibiru", new Vector3(0.6f, 0.8f));
         waves.hardGroups = new List<EnemyGroup>
         {
-            Group("Hard Mix", 2f, false, 1000, Row("Spearhead", 5, 0.35f, 1f), Row("Bat", 3, 0.8f, 1f)),
+            // The caterpillar and the cydrills' parents count their children at Start, so these rows show at once (delay < 0).
+            Group("Hard Mix", 2f, false, 1000, Row("Spearhead", 5, 0.35f, 1f), Row("Bat", 3, 0.8f, 1f),
+                ("CaterpillarParent", new[] { new Vector3(2.6f, 1f) }, -1f), ("CydrillsParent", new[] { new Vector3(0, 2.2f) }, -1f)),
         };
         waves.midBosses = new List<EnemyGroup> { MidBossGroup() };
         waves.level1Groups = new List<EnemyGroup>();
@@ -89,7 +95,7 @@ public static class LevelScenes
     }
 
     /// <summary>A prefab instance inside another prefab (Unity's nested prefab): a copy made without waking it.</summary>
-    static GameObject Nest(GameObject prefab, GameObject parent, Vector3 localPosition)
+    public static GameObject Nest(GameObject prefab, GameObject parent, Vector3 localPosition)
     {
         prefab.SetActive(false);
         GameObject copy = Object.Instantiate(prefab);

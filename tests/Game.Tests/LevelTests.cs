@@ -139,7 +139,7 @@ public class LevelTests
 
         Assert.True(Engine.RunUntil(() =>
         {
-            foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().Where(seen.Add))
+            foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().Where(e => e.transform.parent?.name.StartsWith("Sub") == true && seen.Add(e)))
             {
                 order.Add(enemy.transform.parent.name);
             }
@@ -147,8 +147,8 @@ public class LevelTests
             return group == null;
         }, 30f));
 
-        // Row 0 (delay 0) first, then the two delayed rows, every enemy shown once.
-        Assert.Equal(9, order.Count);
+        // Row 0 (delay 0) first, then the delayed rows, every enemy shown once.
+        Assert.Equal(15, order.Count);
         Assert.All(order.Take(4), row => Assert.Equal("Sub Group 0", row));
         Assert.DoesNotContain("Sub Group 0", order.Skip(4));
     }
