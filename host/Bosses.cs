@@ -237,9 +237,11 @@ public static partial class Bosses
         devil.body = Part(go, "Body").GetComponent<SpriteRenderer>();
         devil.bodyScript = devil.body.gameObject.AddComponent<LaughingDevilBody>();
         devil.bodyParticles = Particles(go, "Body Particles");
-        devil.tearDrop = ExplosionSprite();
+        // The tear forms in its clip, then falls from where it formed.
+        devil.tearDrop = Prefabs.Make<TearSpawner>("Tear Spawner", null, t => t.tearDrop = ExplosionSprite()).gameObject;
         devil.demonFireParticles = Engine.CreatePrefab("Demon Fire");
         devil.demonFireParticles.AddComponent<ParticleSystem>();
+        devil.demonFireParticles.AddComponent<UbhAutoDespawnParticle>();
         devil.gravitySpitShot = Shot(go, "Gravity Spit", 0.3f, 5, typeof(UbhRandomShot));
 
         LaughingDevilClone clone = Prefabs.Make<LaughingDevilClone>("Gojin Clone", Enemy.ENEMY_TAG, null, typeof(CircleCollider2D));
@@ -262,6 +264,17 @@ public static partial class Bosses
         SwirlingVortex vortex = Prefabs.Make<SwirlingVortex>("Swirling Vortex");
         vortex.redCoverExplosion = ExplosionSprite();
         Prefabs.Set(vortex, "_ubhShotCtrl", Shot(vortex.gameObject, "Vortex Shot", 0.2f, 8));
+        // The portal a hand summons: it sinks, bursts and leaves the vortex.
+        VortexSpawner portal = Prefabs.Make<VortexSpawner>("Vortex Spawner", null, v =>
+        {
+            v.vortex = vortex.gameObject;
+            v.redCoverExplosion = ExplosionSprite();
+            v.speed = 20f;
+        }, typeof(Rigidbody2D), typeof(CircleCollider2D));
+        portal.GetComponent<Rigidbody2D>().gravityScale = 0;
+        portal.GetComponent<CircleCollider2D>().radius = 0.1f;
+        portal.gameObject.layer = Enemies.EnemyBulletLayer;
+        Particles(portal.gameObject, "Projectiles");
         MegaBomb mega = Prefabs.Make<MegaBomb>("Mega Bullet", null, null, typeof(AudioSource));
         mega.bombShot = Shot(mega.gameObject, "Mega Burst", 0.2f, 8);
         foreach (bool left in new[] { true, false })
@@ -272,7 +285,7 @@ public static partial class Bosses
             hand.hand = left ? "Left" : "Right";
             hand.explosionPointsParent = ExplosionPoints(hand.gameObject);
             Particles(hand.gameObject, "Hand Particles");
-            hand.vortex = vortex.gameObject;
+            hand.vortex = portal.gameObject;
             hand.megaBullet = mega.gameObject;
             AutoFill(hand);
             if (left)
@@ -311,6 +324,9 @@ public static partial class Bosses
         EnemySubGroup sub = Prefabs.Add<EnemySubGroup>(Prefabs.Child(group.gameObject, "Sub Group", Vector3.zero));
         Enemy enemy = boss(sub.gameObject);
         enemy.gameObject.tag = Enemy.ENEMY_TAG;
+        // The boss's name fades in as it comes into view.
+        Prefabs.Add<BossName>(Prefabs.Text(group.gameObject, "Boss Name", new Vector3(0, 0.3f), name.ToUpperInvariant()).gameObject);
+        enemy.OnVisible.AddListener(() => UnityEngine.Object.FindObjectOfType<BossName>().StartFadeIn());
         Drops(enemy);
         return group.gameObject;
     }

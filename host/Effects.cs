@@ -45,6 +45,8 @@ public static class Effects
         planets.planetsToSpawn = new List<GameObject> { Planet("Planet Red"), Planet("Planet Ringed") };
         DebrisSpawner debris = Prefabs.Add<DebrisSpawner>(go);
         debris.debrisToSpawn = new List<GameObject> { Debris("Debris Rock"), Debris("Debris Hull") };
+        // Star dust over the backgrounds, its texture scrolling down.
+        Prefabs.Child<UbhBackground>(go, "Star Dust", Vector3.zero);
         BackgroundManager manager = Prefabs.Add<BackgroundManager>(go);
         manager.scrollingBackgrounds = new List<GameObject>
         {
@@ -72,6 +74,8 @@ public static class Effects
         planet.randomTextureX = 0.1f;
         planet.randomTextureY = 0.1f;
         Prefabs.Add<FallingObject>(planet.gameObject);
+        Prefabs.Set(Prefabs.Add<RandomRotationOnStart>(planet.gameObject), "_rotations",
+            new List<Vector3> { Vector3.zero, new Vector3(0, 0, 90), new Vector3(0, 0, 180), new Vector3(0, 0, 270) });
         return planet.gameObject;
     }
 
@@ -98,5 +102,31 @@ public static class Effects
             g.color = new Color(0.5f, 1f, 0.4f, 1f);
         }).gameObject;
         return steam.gameObject;
+    }
+
+    /// <summary>
+    /// StarField's smallSun / bigSun: a SunParent sinking down the screen, two tiny suns pushed off it, spinning,
+    /// and a spawner throwing flares down at the ship.
+    /// </summary>
+    public static GameObject Sun(string name, int flares)
+    {
+        SunParent sun = Prefabs.Make<SunParent>(name, null, s => s.force = -0.004f);
+        for (int i = 0; i < 2; i++)
+        {
+            TinySun tiny = Prefabs.Child<TinySun>(sun.gameObject, "Tiny Sun " + i, new Vector3(0.15f * (2 * i - 1), 0), t => t.force = 20f, typeof(Rigidbody2D));
+            tiny.GetComponent<Rigidbody2D>().gravityScale = 0;
+        }
+        SolarFlare flare = Prefabs.Make<SolarFlare>("Solar Flare", null, f => f.force = 1f, typeof(Rigidbody2D), typeof(CircleCollider2D));
+        flare.GetComponent<Rigidbody2D>().gravityScale = 0;
+        flare.GetComponent<CircleCollider2D>().radius = 0.05f;
+        flare.gameObject.layer = Enemies.EnemyBulletLayer;
+        Prefabs.Child<PrefabSpawner>(sun.gameObject, "Flares", Vector3.zero, p =>
+        {
+            p.objectToSpawn = flare.gameObject;
+            p.numberOfObjectsToSpawn = flares;
+            p.timeToWaitBeforeSpawning = 1f;
+            p.timeBetweenSpawns = 1.5f;
+        });
+        return sun.gameObject;
     }
 }

@@ -113,6 +113,50 @@ public static class Enemies
         return root;
     }
 
+    /// <summary>
+    /// DeathComet's tentacle: a chain of TentacleNodes under the parent the leader places (start: -1 random side or top,
+    /// 2 from the top), each following the one ahead; hits on the body go to the head, and its death ripples down the chain.
+    /// A line trails the body from a direction that turns towards the second node.
+    /// </summary>
+    public static GameObject Tentacle(string name, int start)
+    {
+        GameObject root = Engine.CreatePrefab(name);
+        var nodes = new List<TentacleNode>();
+        for (int i = 0; i < 6; i++)
+        {
+            TentacleNode node = Prefabs.Child<TentacleNode>(root, "Node " + i, new Vector3(0, 0.1f * i), n =>
+            {
+                n.parent = root.transform;
+                n.isLeader = i == 0;
+                n.startPositionInt = start;
+                n.leader = i > 0 ? nodes[i - 1] : null;
+                n.headNode = i > 0 ? nodes[0] : n;
+                n.health = 20f;
+                n.childSR = Prefabs.Child(n.gameObject, "Outline", Vector3.zero).AddComponent<SpriteRenderer>();
+            });
+            node.tag = Enemy.ENEMY_TAG;
+            node.GetComponent<CircleCollider2D>().radius = 0.05f;
+            nodes.Add(node);
+        }
+        for (int i = 0; i < nodes.Count; i++)
+        {
+            nodes[i].previousNode = nodes[(i + 1) % nodes.Count];
+        }
+        TentacleBodyRotation direction = Prefabs.Child<TentacleBodyRotation>(nodes[0].gameObject, "Direction", Vector3.zero, d => d.speed = 10f);
+        direction.target = nodes[1].transform;
+        Tentacle line = Prefabs.Child<Tentacle>(root, "Line", Vector3.zero, t =>
+        {
+            t.length = nodes.Count;
+            t.targetDir = direction.transform;
+            t.targetDist = 0.1f;
+            t.smoothSpeed = 0.02f;
+            t.trailSpeed = 100f;
+        });
+        line.LineRenderer = line.gameObject.AddComponent<LineRenderer>();
+        Layer(root, EnemyLayer);
+        return root;
+    }
+
     /// <summary>A chain of explosion points around the enemy (Enemy.explosionPointsParent).</summary>
     static void ExplosionPoints(Enemy enemy, int count)
     {
@@ -189,6 +233,10 @@ public static class Enemies
             case Healer healer:
                 healer.ward = Get("HealingWard");
                 healer.speed = 1f;
+                break;
+            case HealingWard:
+                // It grows in where it is dropped.
+                Prefabs.Add<ScaleOnAnimationCurve>(go).scaleCurve = Prefabs.Curve((0, 0, 0, 0), (0.3f, 1, 1, 1));
                 break;
             case Donut:
                 // It grows in from nothing before it can be hit.

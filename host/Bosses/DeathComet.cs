@@ -63,8 +63,8 @@ public static partial class Bosses
         skull.ubhShotCtrl = Shot(skull.gameObject, "Skull Shot", 0.2f, 3, typeof(UbhRandomShot));
         Drops(skull);
         comet.skull = skull.gameObject;
-        comet.tentacle = Hazard("Tentacle", 4f);
-        comet.tentacleAbove = Hazard("Tentacle Above", 4f);
+        comet.tentacle = Enemies.Tentacle("Tentacle", -1);
+        comet.tentacleAbove = Enemies.Tentacle("Tentacle Above", 2);
         comet.spearhead = Enemies.Get("Spearhead");
         comet.humanFace = Prefabs.Make<OneOffSprite>("Human Face", null, f => f.lifetime = 0.9f).gameObject;
 
@@ -120,13 +120,5 @@ public static partial class Bosses
         sword.gameObject.AddComponent<AudioSource>();
         Shot(sword.gameObject, "Sword Bullet Trail", 0.1f, 2, typeof(UbhRandomShot));
         return sword.gameObject;
-    }
-
-    /// <summary>A reaching hazard (tentacle): hurts what it touches, gone after lifetime seconds.</summary>
-    static GameObject Hazard(string name, float lifetime)
-    {
-        OneOffSprite hazard = Prefabs.Make<OneOffSprite>(name, null, h => h.lifetime = lifetime, typeof(DamageArea), typeof(BoxCollider2D));
-        hazard.GetComponent<BoxCollider2D>().isTrigger = true;
-        return hazard.gameObject;
     }
 }

@@ -71,6 +71,11 @@ public static class EndlessScene
         warningObject.AddComponent<AudioSource>();
         BossWarning warning = Prefabs.Add<BossWarning>(warningObject);
         warning.bossName = Prefabs.Child(warningObject, "Boss Name", new Vector3(0, 0.5f)).AddComponent<TextMesh>();
+        // Drawn above the fight: the order its renderer takes as it wakes.
+        warning.bossName.gameObject.AddComponent<MeshRenderer>();
+        warning.bossName.gameObject.SetActive(false);
+        warning.bossName.gameObject.AddComponent<TextMeshSortOrder>().sortOrder = 100;
+        warning.bossName.gameObject.SetActive(true);
         warning.waveWarning = Prefabs.Child(warningObject, "Wave Warning", new Vector3(0, 0.3f)).AddComponent<TextMesh>();
         GameObject typed = Prefabs.Child(warningObject, "Warning Text", Vector3.zero);
         typed.AddComponent<TextMesh>();

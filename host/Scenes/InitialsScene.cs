@@ -14,6 +14,7 @@ public static class InitialsScene
         Prefabs.Add<AlveviaController>(enterObject);
         EnterInitials enter = Prefabs.Add<EnterInitials>(enterObject);
         enter.score = Prefabs.Text(canvas, "Score", new Vector3(0, 0.6f), "");
+        Prefabs.Add<TextBlink>(Prefabs.Text(canvas, "Enter Initials Prompt", new Vector3(0, 1f), "ENTER YOUR INITIALS").gameObject);
         enter.initials = new Initial[3];
         for (int i = 0; i < 3; i++)
         {
