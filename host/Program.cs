@@ -12,9 +12,10 @@ public static class Program
 {
     const string Usage =
         "usage: dotnet run --project host -- [--seconds N] [--input FILE | --keys \"2.0 down Return; 2.1 up Return\"]\n" +
-        "                                    [--frame-time SECONDS] [--seed N] [--scene NAME]\n" +
+        "                                    [--frame-time SECONDS] [--seed N] [--scene NAME] [--controller NAME]\n" +
         "  input lines: <time> down|up <KeyCode or InControl.InputControlType name>, or <time> click <OnGUI button label>\n" +
-        "               (';' or newline between presses, '#' starts a comment)";
+        "               (';' or newline between presses, '#' starts a comment)\n" +
+        "  --controller: the name of the controller that InControl controls come from (default \"XInput Controller\")";
 
     struct Press
     {
@@ -25,6 +26,7 @@ public static class Program
     }
 
     static float now;
+    static string controller = "XInput Controller";
     static string lastLog;
     static int repeats;
 
@@ -46,6 +48,7 @@ public static class Program
                 case "--keys": script = value; i++; break;
                 case "--input": script = File.ReadAllText(value); i++; break;
                 case "--scene": scene = value; i++; break;
+                case "--controller": controller = value; i++; break;
                 default: Console.Error.WriteLine(Usage); return args[i] == "--help" ? 0 : 2;
             }
         }
@@ -124,7 +127,7 @@ public static class Program
         }
         else if (Enum.TryParse(press.Name, out InControl.InputControlType control))
         {
-            InControl.InputManager.SetControl(control, press.Down ? 1f : 0f);
+            InControl.InputManager.SetControl(control, press.Down ? 1f : 0f, controller);
         }
         else
         {
@@ -154,7 +157,7 @@ public static class Program
         lastLog = null;
     }
 
-    /// <summary>The screen: scene, texts showing, GUI labels, active objects counted by name.</summary>
+    /// <summary>The screen: scene, texts showing, GUI labels, active objects counted by name (and a named sprite).</summary>
     static void PrintScreen()
     {
         FlushRepeats();
@@ -190,7 +193,8 @@ public static class Program
         {
             Vector3 p = group.First().transform.position;
             string count = group.Count() > 1 ? $" x{group.Count()}" : "";
-            Console.WriteLine($"  {group.Key}{count} ({p.x:0.00}, {p.y:0.00})");
+            Sprite sprite = group.First().GetComponent<SpriteRenderer>()?.sprite;
+            Console.WriteLine($"  {group.Key}{count} ({p.x:0.00}, {p.y:0.00}){(sprite != null ? $" sprite \"{sprite.name}\"" : "")}");
         }
     }
 

@@ -190,6 +190,8 @@ public static class MainScene
 
         PlayerHitbox hitbox = Prefabs.Child<PlayerHitbox>(ship, "Hitbox", Vector3.zero);
         hitbox.playerPrefsName = "hitboxMode";
+        hitbox.full = new Sprite { name = "Hitbox Full" };
+        hitbox.outline = new Sprite { name = "Hitbox Outline" };
 
         GameObject shots = Prefabs.Child(ship, "Shots", Vector3.zero);
         PlayerShotManager manager = Prefabs.Add<PlayerShotManager>(shots);

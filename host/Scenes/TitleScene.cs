@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using InControl;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 
 public static class TitleScene
@@ -123,6 +124,7 @@ public static class TitleScene
         GuppyChild volume = Child(volumeOption, GuppyChildType.Slider, "Music Volume Value");
         volume.playerPrefsName = "musicVolume";
         volume.sliderMax = 100;
+        volume.mixers.Add(new AudioMixer { name = "Music Mixer" });
 
         Text tooltip = Prefabs.Text(Panels[menu.name], "Tooltip", new Vector3(0, -1.2f), "");
         foreach (var (label, action, type) in Rebinds)

@@ -30,14 +30,18 @@ namespace InControl
             Engine.ResetHooks.Add(Clear);
         }
 
-        // Stand-in extra for the host/tests: the value (0..1) of a control of the active controller.
-        public static void SetControl(InputControlType control, float value)
+        // Stand-in extra for the host/tests: the value (0..1) of a control of the controller named device; as in
+        // InControl, the device that sends input becomes the active one.
+        public static void SetControl(InputControlType control, float value, string device = "XInput Controller")
         {
             Controls[control] = value;
+            if (value > 0f)
+            {
+                SetActiveDevice(device);
+            }
         }
 
-        // Stand-in extra for the host/tests: a controller of this name becomes the active device.
-        public static void SetActiveDevice(string name)
+        private static void SetActiveDevice(string name)
         {
             if (_activeDevice != null && _activeDevice.Name == name)
             {

@@ -29,5 +29,10 @@ public class HostTests
         Assert.Contains("1. KQZ - 0040000", board.text);
         Assert.Equal(1f, board.color.a, 3);
         Assert.Equal(0f, title.logo.color.a, 3);
+
+        // The "v1.0" button opens the patch notes.
+        GUI.Press("v1.0");
+        Engine.Run(0.1f);
+        Assert.Contains("v1.0 - Release.", GUI.Labels);
     }
 }

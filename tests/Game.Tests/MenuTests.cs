@@ -84,6 +84,7 @@ public class MenuTests
         Input.SetKey(KeyCode.LeftArrow, false);
         Engine.Step();
         Assert.Equal("97", volume.text);
+        Assert.Equal("97", PlayerPrefs.GetString("musicVolume"));
         Screen.SetResolution(1920, 1080, true);
 
         // A restart: the title reads the saved choices back and the ship's hitbox shows the outline.
@@ -94,12 +95,8 @@ public class MenuTests
         Assert.True(settings.arcadeStickMode.GetComponent<Animator>().GetBool("isSelected"));
 
         SceneManager.LoadScene("Tutorial");
-        Engine.Step();
-        PlayerHitbox hitbox = Object.FindObjectOfType<PlayerHitbox>();
-        hitbox.full = new Sprite();
-        hitbox.outline = new Sprite();
-        Engine.Step();
-        Assert.Same(hitbox.outline, hitbox.GetComponent<SpriteRenderer>().sprite);
+        Engine.Run(0.05f);
+        Assert.Equal("Hitbox Outline", Object.FindObjectOfType<PlayerHitbox>().GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]

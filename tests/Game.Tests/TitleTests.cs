@@ -126,6 +126,12 @@ public class TitleTests
         Scenes.RegisterAll();
         SceneManager.LoadScene("Tutorial");
         Engine.Run(2f);
+        // A press on a controller makes it the active device; the tutorial names it.
+        var log = new System.Collections.Generic.List<string>();
+        Debug.LogHandler = log.Add;
+        InControl.InputManager.SetControl(InControl.InputControlType.DPadLeft, 1f, "PlayStation 4 Controller");
+        Debug.LogHandler = null;
+        Assert.Equal(new[] { "Playstation Controller" }, log);
         TitlePlay.Press(KeyCode.Return);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
     }
