@@ -91,7 +91,7 @@ namespace Steamworks
             }
         }
 
-        // Engine.Reset: signed out, no pending calls, empty leaderboards.
+        // Engine.Reset: signed out, no pending calls, no boards found (their entries stay in the file).
         private static void ResetStandIn()
         {
             lock (Lock)

@@ -105,17 +105,15 @@ public class LeaderboardTests
         TestWorld.Start();
         try
         {
-            SignIn("Alvevia Pilot");
-            Scenes.RegisterAll();
-            SceneManager.LoadScene("Title");
-            Assert.True(Engine.RunUntil(SteamLeaderboard.IsReady, 2f));
-            // Fourteen rivals score 1000 to 14000.
+            // Earlier runs: fourteen rivals score 1000 to 14000; the board file keeps them for the pilot's run.
+            SteamTitle("Rival 0");
             for (int i = 1; i <= 14; i++)
             {
                 SignIn("Rival " + i);
                 SteamLeaderboard.UpdateScore(1000 * i);
             }
-            SignIn("Alvevia Pilot");
+            Engine.Reset();
+            SteamTitle("Alvevia Pilot");
 
             Player player = Play.InMain();
             Object.FindObjectOfType<PlayerScore>().AddToScore(2500);
@@ -153,6 +151,15 @@ public class LeaderboardTests
         {
             Environment.SetEnvironmentVariable("STEAM_STANDIN_USER", null);
         }
+    }
+
+    static void SteamTitle(string user)
+    {
+        TestWorld.NewProcess();
+        SignIn(user);
+        Scenes.RegisterAll();
+        SceneManager.LoadScene("Title");
+        Assert.True(Engine.RunUntil(SteamLeaderboard.IsReady, 2f));
     }
 
     static void SignIn(string user)

@@ -1,4 +1,4 @@
-// Shared test set-up: a fresh engine, PlayerPrefs in a temp file, a seeded Random.
+// Shared test set-up: a fresh engine, PlayerPrefs and the Steam boards in temp files, a seeded Random.
 using System;
 using System.IO;
 using System.Reflection;
@@ -10,6 +10,7 @@ public static class TestWorld
     {
         Engine.Reset();
         PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), $"playerprefs-{Guid.NewGuid():N}.txt");
+        Steamworks.SteamUserStats.Path = Path.Combine(Path.GetTempPath(), $"steamleaderboards-{Guid.NewGuid():N}.txt");
         UnityEngine.Random.InitState(seed);
         NewProcess();
     }
