@@ -190,7 +190,7 @@ public static class Program
         {
             Vector3 p = group.First().transform.position;
             string count = group.Count() > 1 ? $" x{group.Count()}" : "";
-            Console.WriteLine($"  {group.Key}{count} ({p.x:0.00}, {p.y:0.00})");
+            Console.WriteLine($"  {group.Key}{count} ({p.x:0.00}, {p.y:0.00}{(p.z != 0 ? $", {p.z:0.00}" : "")})");
         }
     }
 

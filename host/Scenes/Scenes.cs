@@ -21,6 +21,7 @@ public static class Scenes
         Register(EndlessScene.Name, EndlessScene.Build);
         Register(InitialsScene.Name, InitialsScene.Build);
         Register("Score", ScoreScene.Build);
+        PlayScenes.Register(Register);
     }
 
     static void Register(string name, System.Action build)
