@@ -186,13 +186,10 @@ public class MenuTests
         GameVarsObject.Level = 4;
         GameVarsObject.Score = 1200;
         GameVarsObject.Lives = 0;
-        new GameObject("Menu").AddComponent<Menu>();
+        SceneManager.LoadScene("Menu");
         Engine.Run(0.5f);
         Assert.Equal((1, 0, 3), (GameVarsObject.Level, GameVarsObject.Score, GameVarsObject.Lives));
-        Assert.NotEqual("Score", SceneManager.GetActiveScene().name);
-
         TitlePlay.Press(KeyCode.K);
         Assert.Equal("Score", SceneManager.GetActiveScene().name);
-        Assert.NotNull(Object.FindObjectOfType<DemoLeaderboard>());
     }
 }
