@@ -102,6 +102,7 @@ public static class PlayScenes
     {
         DamageCalculator dummy = Prefabs.Scene<DamageCalculator>(name, new Vector3(x, 0.5f), Enemy.ENEMY_TAG,
             d => d.calculationType = type, typeof(BoxCollider2D));
+        dummy.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
         dummy.hitsMesh = Prefabs.Child(dummy.gameObject, name + " Hits", new Vector3(0, 0.2f)).AddComponent<TextMesh>();
         dummy.damageMesh = Prefabs.Child(dummy.gameObject, name + " Damage", new Vector3(0, 0.3f)).AddComponent<TextMesh>();
         dummy.dpsHighMesh = Prefabs.Child(dummy.gameObject, name + " Peak", new Vector3(0, 0.4f)).AddComponent<TextMesh>();
