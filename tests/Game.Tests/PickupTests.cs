@@ -100,7 +100,10 @@ public class PickupTests
 
         Assert.Equal(100f, player.energy);
         Assert.Equal(100f, player.honingEnergy);
-        Assert.Equal(2, player.GetBulletCount());
+        // Two bullets a shot.
+        Input.SetKey(KeyCode.Z, true);
+        Engine.Step();
+        Assert.Equal(2, Object.FindObjectsOfType<PlayerBullet>().Length);
         // 0.1 less 0.02 three times, held at nextFireMin 0.05.
         Assert.Equal(0.05f, player.nextFire, 4);
         Assert.True(takenEnergy == null && takenDouble == null);
