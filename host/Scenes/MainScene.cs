@@ -163,6 +163,8 @@ public static class MainScene
     // zones) pass through the ship, each other and the enemies' shots.
     public const int PlayerLayer = 8;
     public const int PlayerShotLayer = 11;
+    // The screen's edges stop the ship alone.
+    public const int BoundaryLayer = 12;
 
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Layers()
@@ -170,6 +172,10 @@ public static class MainScene
         Physics2D.IgnoreLayerCollision(PlayerLayer, PlayerShotLayer);
         Physics2D.IgnoreLayerCollision(PlayerShotLayer, PlayerShotLayer);
         Physics2D.IgnoreLayerCollision(PlayerShotLayer, Enemies.EnemyBulletLayer);
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(BoundaryLayer, layer, layer != PlayerLayer);
+        }
     }
 
     /// <summary>
@@ -200,7 +206,27 @@ public static class MainScene
         SetLayer(ship, PlayerLayer);
 
         Drones(ship);
+        Boundaries();
         return player;
+    }
+
+    /// <summary>The screen's edges: solid walls just outside the 640 x 360 view (AspectRatioBoundaries pulls top and bottom in on 16:10 screens).</summary>
+    static void Boundaries()
+    {
+        GameObject go = new GameObject("Boundaries");
+        AspectRatioBoundaries boundaries = Prefabs.Add<AspectRatioBoundaries>(go);
+        boundaries.topBoundary = Wall(go, "Top Boundary", new Vector3(0, 1.9f), new Vector2(6.4f, 0.2f));
+        boundaries.bottomBoundary = Wall(go, "Bottom Boundary", new Vector3(0, -1.9f), new Vector2(6.4f, 0.2f));
+        Wall(go, "Left Boundary", new Vector3(-3.3f, 0), new Vector2(0.2f, 3.6f));
+        Wall(go, "Right Boundary", new Vector3(3.3f, 0), new Vector2(0.2f, 3.6f));
+    }
+
+    static GameObject Wall(GameObject parent, string name, Vector3 at, Vector2 size)
+    {
+        GameObject wall = Prefabs.Child(parent, name, at);
+        wall.AddComponent<BoxCollider2D>().size = size;
+        wall.layer = BoundaryLayer;
+        return wall;
     }
 
     /// <summary>A shoot-point set: level n fires n + 1 bullets side by side, spacing apart.</summary>

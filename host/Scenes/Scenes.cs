@@ -40,6 +40,8 @@ public static class Scenes
         Camera camera = go.AddComponent<Camera>();
         // The pixel-perfect camera's 640 x 360 reference at 100 pixels a unit.
         camera.orthographicSize = 1.8f;
+        go.AddComponent<UnityEngine.U2D.PixelPerfectCamera>();
+        Prefabs.Add<PixelPerfectCameraLoader>(go);
         return camera;
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D physics (Rigidbody2D, Collider2D and its shapes, Collision2D, Physics2D, RaycastHit2D, LayerMask):
-// each fixed step bodies move by velocity, forces and gravity, then overlapping colliders send trigger/collision messages.
+// each fixed step bodies move by velocity, forces and gravity, a wall (solid box, no body, no script) stops a dynamic body's
+// solid collider, then overlapping colliders send trigger/collision messages.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -250,6 +251,11 @@ namespace UnityEngine
                 }
             }
             touching.Sort((p, q) => p.Item1.index != q.Item1.index ? p.Item1.index.CompareTo(q.Item1.index) : p.Item2.index.CompareTo(q.Item2.index));
+            foreach ((Shape a, Shape b) in touching)
+            {
+                Block(a, b);
+                Block(b, a);
+            }
 
             Dictionary<(Collider2D, Collider2D), bool> now = NewContacts();
             foreach ((Shape a, Shape b) in touching)
@@ -289,6 +295,31 @@ namespace UnityEngine
                     Send(a, null, "OnTriggerExit2D", b);
                     Send(b, null, "OnTriggerExit2D", a);
                 }
+            }
+        }
+
+        // A wall (a solid box with no body and no script) stops a dynamic body's solid collider: pushed back out along the
+        // shallower axis. Other solid contacts only send their messages.
+        private static void Block(Shape moving, Shape wall)
+        {
+            if (wall.body != null || wall.circle || wall.collider.GetComponent<MonoBehaviour>() != null
+                || moving.body == null || moving.body.isKinematic || moving.collider.isTrigger || wall.collider.isTrigger)
+            {
+                return;
+            }
+            float left = moving.max.x - wall.min.x, right = wall.max.x - moving.min.x;
+            float down = moving.max.y - wall.min.y, up = wall.max.y - moving.min.y;
+            float x = left < right ? -left : right, y = down < up ? -down : up;
+            Vector2 v = moving.body.velocity;
+            if (Math.Abs(x) < Math.Abs(y))
+            {
+                moving.body.transform.position += new Vector3(x, 0f);
+                moving.body.velocity = new Vector2(0f, v.y);
+            }
+            else
+            {
+                moving.body.transform.position += new Vector3(0f, y);
+                moving.body.velocity = new Vector2(v.x, 0f);
             }
         }
 
