@@ -72,8 +72,10 @@ public static partial class Bosses
         psychedelic.particleSystems = new List<ParticleSystem>();
         for (int i = 0; i < 2; i++)
         {
-            // Each background is a particle system with its renderer.
+            // Each background is a particle system with its renderer; the manager plays them in turn.
             ParticleSystem particles = Particles(psychedelic.gameObject, "Background " + i);
+            ParticleSystem.MainModule main = particles.main;
+            main.playOnAwake = false;
             particles.gameObject.AddComponent<SpriteRenderer>();
             psychedelic.particleSystems.Add(particles);
         }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ParticleSystem: no drawing; while playing it emits rateOverTime particles a second (scaled time)
-// that live main.startLifetime seconds. It plays when its object becomes active (Unity's default playOnAwake)
+// that live main.startLifetime seconds. It plays when its object becomes active (main.playOnAwake, on by default)
 // unless a script played or stopped it in that frame; deactivation clears it. Play/Stop/IsAlive include child systems.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -14,6 +14,7 @@ namespace UnityEngine
         private float rate = 10f;
         private float lifetime = 5f;
         private bool emissionEnabled = true;
+        private bool playOnAwake = true;
         private float toEmit;
         private int seenFrame = int.MinValue;
         private int controlledFrame = int.MinValue;
@@ -113,7 +114,7 @@ namespace UnityEngine
             {
                 particles.Clear();
                 toEmit = 0f;
-                playing = true;
+                playing = playOnAwake;
             }
             seenFrame = Engine.Frame;
             particles.RemoveAll(batch => batch.expires <= Time.time);
@@ -154,6 +155,11 @@ namespace UnityEngine
             public MinMaxCurve startLifetime
             {
                 set => system.lifetime = value.constant;
+            }
+
+            public bool playOnAwake
+            {
+                set => system.playOnAwake = value;
             }
         }
 
