@@ -81,7 +81,7 @@ public static class Enemies
         enemy.explosionPointsParent = parent;
     }
 
-    static void Layer(GameObject go, int layer)
+    public static void Layer(GameObject go, int layer)
     {
         go.layer = layer;
         foreach (Transform child in go.GetComponentsInChildren<Transform>(true))
@@ -122,8 +122,9 @@ public static class Enemies
             case UmbrellaFish fish:
                 Prefabs.Child<HealingCircle>(go, "Healing Circle", Vector3.zero);
                 fish.warning = Warning();
-                // Its idle clip opens the umbrella and fires.
-                go.GetComponent<Animator>().AddEvent("isReady", 0.1f, "Attack");
+                // Its idle clip (the default state, looping once it has faded in) opens the umbrella and fires.
+                go.GetComponent<Animator>().AddEvent("", 3.5f, "Attack");
+                go.GetComponent<Animator>().AddLoop("", 4f);
                 break;
             case SquidMed squid:
                 for (int i = 0; i < 8; i++)
@@ -134,13 +135,21 @@ public static class Enemies
                 }
                 squid.eggs = Get("SpiderEgg");
                 squid.warningSign = Warning();
-                squid.circleSpreadParent = Cached("Circle Spread Parent", () => Prefabs.Make<CirclingSpreadParent>("Circle Spread Parent").gameObject);
+                squid.circleSpreadParent = Cached("Circle Spread Parent", () =>
+                {
+                    CirclingSpreadParent parent = Prefabs.Make<CirclingSpreadParent>("Circle Spread Parent");
+                    parent.GetComponent<Rigidbody2D>().gravityScale = 0;
+                    return parent.gameObject;
+                });
                 squid.circleSpread = CirclingSpread();
                 squid.circleSpreadEmpty = Cached("Circle Spread Empty", () => Engine.CreatePrefab("Circle Spread Empty"));
                 break;
             case Spider spider:
                 spider.spiderEgg = Get("SpiderEgg");
                 spider.spiderFade = Cached("Spider Fade", () => Prefabs.Make<SpiderFade>("Spider Fade").gameObject);
+                break;
+            case Ghost ghost:
+                ghost.yellowEye = Get("Eye");
                 break;
             case Healer healer:
                 healer.ward = Get("HealingWard");
@@ -337,10 +346,22 @@ public static class Enemies
         });
     }
 
-    /// <summary>The fading dot a spread leaves behind (no collider).</summary>
+    /// <summary>The dot a spread leaves behind (no collider): it shrinks away.</summary>
     public static GameObject AfterSpread()
     {
-        return Cached("After Spread", () => Prefabs.Make<AfterSpread>("After Spread").gameObject);
+        return Cached("After Spread", () => Prefabs.Make<AfterSpread>("After Spread", null, a => a.isShrinking = true).gameObject);
+    }
+
+    /// <summary>The spawners' ghostWithEyes: a Ghost that brings its ring of eyes.</summary>
+    public static GameObject GhostWithEyes()
+    {
+        return Cached("Ghost With Eyes", () =>
+        {
+            GameObject ghost = Build("Ghost");
+            ghost.name = "Ghost With Eyes";
+            ghost.GetComponent<Ghost>().hasEyes = true;
+            return ghost;
+        });
     }
 
     /// <summary>The warning shown where a big enemy will come in.</summary>

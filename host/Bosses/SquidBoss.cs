@@ -71,6 +71,7 @@ public static partial class Bosses
         form.explosionPointsParent = ExplosionPoints(go);
         GameObject explosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
         explosion.AddComponent<SpriteRenderer>();
+        explosion.AddComponent<OneOffSprite>().lifetime = 2f;
         explosion.SetActive(false);
         Prefabs.Set(form, "bossExplosion", explosion);
         Drops(form);

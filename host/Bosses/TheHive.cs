@@ -69,6 +69,7 @@ public static partial class Bosses
         queen.explosionPointsParent = ExplosionPoints(go);
         GameObject explosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
         explosion.AddComponent<SpriteRenderer>();
+        explosion.AddComponent<OneOffSprite>().lifetime = 2f;
         explosion.SetActive(false);
         Prefabs.Set(queen, "bossExplosion", explosion);
         return go;

@@ -15,6 +15,7 @@ public static partial class Bosses
         triclops.explosionPointsParent = ExplosionPoints(go);
         triclops.bossExplosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
         triclops.bossExplosion.AddComponent<SpriteRenderer>();
+        triclops.bossExplosion.AddComponent<OneOffSprite>().lifetime = 2f;
         triclops.bossExplosion.SetActive(false);
         Prefabs.Set(triclops, "_soundManager", Sounds(go, "Snap", "Roar Fill"));
         Prefabs.Set(triclops, "_headAnimator", Part(go, "Head").GetComponent<Animator>());

@@ -10,11 +10,15 @@ public static class EndlessScene
 {
     public const string Name = "Endless";
 
-    /// <summary>The scripted list of the endless object's inspector; "loop" hands over to the endless waves.</summary>
+    /// <summary>
+    /// The scripted list of the endless object's inspector; "loop" hands over to the endless waves. Regular mode meets six
+    /// bosses (two of each tier); hardcore, from entry 13, two medium and a hard one.
+    /// </summary>
     public static readonly string[] Waves =
     {
         "easy", "easy", "boss", "double easy", "medium", "easy medium", "boss", "double medium",
-        "hard", "easy hard", "boss", "medium hard", "easy easy hard", "double hard", "boss", "loop",
+        "hard", "easy hard", "boss", "medium hard", "easy easy hard", "double hard", "boss", "hard", "boss", "medium hard", "boss",
+        "loop",
     };
 
     public static void Build()
@@ -25,6 +29,7 @@ public static class EndlessScene
         PauseManager pause = MainScene.Pause();
         MainScene.Hud();
         MainScene.Ship();
+        global::Effects.Background();
 
         GameObject endlessObject = new GameObject("Endless Mode");
         FillEnemies(Prefabs.Add<WaveServiceEasy>(endlessObject)).maxLevels = 36;
@@ -106,7 +111,7 @@ public static class EndlessScene
         {
             if (f.FieldType == typeof(GameObject) && EnemySlots.TryGetValue(f.Name, out string className))
             {
-                f.SetValue(spawner, Enemies.Get(className));
+                f.SetValue(spawner, f.Name == "ghostWithEyes" ? Enemies.GhostWithEyes() : Enemies.Get(className));
             }
         }
         return spawner;
