@@ -1,6 +1,7 @@
 // The level scenes LevelLoader loads additively into "Main": LevelManager (difficulty curve, mid-boss, bosses)
 // and WaveManager (easy, medium, hard and mid-boss enemy groups holding enemy prefabs); and the pickup prefabs.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class LevelScenes
@@ -42,7 +43,9 @@ public static class LevelScenes
             (4.5f, 1.5f, 1.5f, 1.5f));
         Prefabs.Set(level, "_levelNumber", number);
         Prefabs.Set(level, "_midBossIndex", 2);
-        Prefabs.Set(level, "_bosses", new List<EnemyGroup> { Bosses.Get("DevilsPulpit").GetComponent<EnemyGroup>() });
+        // Level 1 ends with DevilsPulpit, level 2 with KnightMK1, level 3 with Triclops or BullFrog.
+        string[][] bosses = { new[] { "DevilsPulpit" }, new[] { "KnightMK1" }, new[] { "Triclops", "BullFrog" } };
+        Prefabs.Set(level, "_bosses", bosses[number - 1].Select(b => Bosses.Get(b).GetComponent<EnemyGroup>()).ToList());
         Prefabs.Set(level, "_levelAudio", managerObject.AddComponent<AudioSource>());
     }
 
@@ -112,7 +115,11 @@ public static class LevelScenes
             GenericPickup generic = Prefabs.Child<GenericPickup>(root, "Pickup", Vector3.zero, null,
                 typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CircleCollider2D), typeof(AudioSource));
             generic.GetComponent<Rigidbody2D>().gravityScale = 0;
-            generic.GetComponent<CircleCollider2D>().isTrigger = true;
+            // Its small box is the trigger it collects by (and turns off once collected); the circle it looks up is unused.
+            BoxCollider2D box = generic.GetComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(0.1f, 0.1f);
+            generic.GetComponent<CircleCollider2D>().enabled = false;
             generic.grey = new Color(0.7f, 0.7f, 0.7f, 1);
             generic.red = new Color(1, 0.3f, 0.3f, 1);
             generic.green = new Color(0.4f, 1, 0.4f, 1);

@@ -29,8 +29,12 @@ public static class TutorialScene
         planet.useTexture = true;
         planet.randomTextureX = 0.1f;
         planet.randomTextureY = 0.1f;
+        Prefabs.Add<FallingObject>(planet.gameObject);
         tutorial.planets = new[] { planet.gameObject };
-        tutorial.shotController1 = Prefabs.Add<UbhShotCtrl>(Prefabs.Child(tutorialObject, "Bullet Curtain", new Vector3(0, 1.2f)));
+        // A column of bullets down the middle, between the ship's start spot and the goal, until the goal is reached.
+        tutorial.shotController1 = Enemies.Shot(tutorialObject, "Bullet Curtain", 4);
+        tutorial.shotController1.transform.localPosition = new Vector3(0, 1.2f);
+        tutorial.shotController1.m_loop = true;
         tutorial.joystick = Blank("Joystick Prompt");
         tutorial.warpDashTutorial = Blank("Warp Dash Prompt");
         tutorial.lOne = Blank("L1 Prompt");
