@@ -31,9 +31,9 @@ public static class TutorialScene
         planet.randomTextureY = 0.1f;
         Prefabs.Add<FallingObject>(planet.gameObject);
         tutorial.planets = new[] { planet.gameObject };
-        // A column of bullets down the middle, between the ship's start spot and the goal, until the goal is reached.
-        tutorial.shotController1 = Enemies.Shot(tutorialObject, "Bullet Curtain", 4);
-        tutorial.shotController1.transform.localPosition = new Vector3(0, 1.2f);
+        // A line of bullets streaming across the screen between the ship's start spot and the goal, until the goal is reached.
+        tutorial.shotController1 = Enemies.Shot(tutorialObject, "Bullet Curtain", 20, 270f);
+        tutorial.shotController1.transform.localPosition = new Vector3(-3.1f, -0.2f);
         tutorial.shotController1.m_loop = true;
         tutorial.joystick = Blank("Joystick Prompt");
         tutorial.warpDashTutorial = Blank("Warp Dash Prompt");
