@@ -74,6 +74,10 @@ public class PlayerTests
         PlayerBullet[] shots = Object.FindObjectsOfType<PlayerBullet>();
         Assert.NotEmpty(shots);
         Assert.All(shots, b => Assert.Equal(("Focus Shot Pool", 1.5f), (b.transform.parent.name, b.damage)));
+
+        // Held left, it stops at the screen's edge (the view is 6.4 units wide).
+        Hold(KeyCode.LeftArrow, 3f);
+        Assert.InRange(player.transform.position.x, -3.2f, -3.1f);
     }
 
     [Fact]
