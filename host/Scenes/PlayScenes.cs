@@ -6,8 +6,9 @@ using UnityEngine;
 
 public static class PlayScenes
 {
-    /// <summary>The bosses nothing in the game spawns, fought in their own arena too.</summary>
-    static readonly string[] UnspawnedBosses = { "VakternEye", "Buggo", "SquidHeart" };
+    /// <summary>The bosses nothing in the game spawns, fought in their own arena too (not Buggo: it fights as the hive's
+    /// second phase, which the hive no longer starts).</summary>
+    static readonly string[] UnspawnedBosses = { "VakternEye", "SquidHeart" };
 
     public static void Register(System.Action<string, System.Action> register)
     {
@@ -32,6 +33,8 @@ public static class PlayScenes
     static void StarField()
     {
         StarField level = EndlessScene.ScriptedLevel<StarField>();
+        level.smallSun = Effects.Sun("Small Sun", 2);
+        level.bigSun = Effects.Sun("Big Sun", 4);
         level.starSpawnTimes = new List<float> { 1f, 2f };
         level.startsToSpawn = new List<string> { "small", "big" };
         level.enemySpawnTimes = new List<float> { 1.5f, 2.5f, 3f };

@@ -9,7 +9,7 @@ public class ScriptedLevelTests
     [InlineData("DemoLevel", "warpDashTutorial(Clone)")]
     [InlineData("LowOrbit", "warpDashTutorial(Clone)")]
     [InlineData("SpaceBugBattles1", "Donut(Clone)")]
-    [InlineData("StarField", "bigSun(Clone)")]
+    [InlineData("StarField", "Big Sun(Clone)")]
     [InlineData("YellowWaves", "Ghost(Clone)")]
     [InlineData("Template", null)]
     public void ScriptedLevelSceneSpawnsWhatItsScriptSays(string scene, string spawned)
