@@ -91,11 +91,18 @@ public static partial class Bosses
         boss.health = health;
         Drops(boss);
         boss.explosionPointsParent = ExplosionPoints(boss.gameObject);
-        boss.bossExplosion = Prefabs.Child(boss.gameObject, "Boss Explosion", Vector3.zero);
-        boss.bossExplosion.AddComponent<SpriteRenderer>();
-        boss.bossExplosion.AddComponent<OneOffSprite>().lifetime = 2f;
-        boss.bossExplosion.SetActive(false);
+        boss.bossExplosion = BossExplosion(boss.gameObject);
         return boss;
+    }
+
+    /// <summary>The big explosion a boss shows where it dies: off until then, gone 2 s after.</summary>
+    static GameObject BossExplosion(GameObject boss)
+    {
+        GameObject explosion = Prefabs.Child(boss, "Boss Explosion", Vector3.zero);
+        explosion.AddComponent<SpriteRenderer>();
+        explosion.AddComponent<OneOffSprite>().lifetime = 2f;
+        explosion.SetActive(false);
+        return explosion;
     }
 
     static GameObject BuildBuddy()
@@ -328,8 +335,7 @@ public static partial class Bosses
         Enemy enemy = boss(sub.gameObject);
         enemy.gameObject.tag = Enemy.ENEMY_TAG;
         // The boss's name fades in as it comes into view.
-        Prefabs.Add<BossName>(Prefabs.Text(group.gameObject, "Boss Name", new Vector3(0, 0.3f), name.ToUpperInvariant()).gameObject);
-        enemy.OnVisible.AddListener(() => UnityEngine.Object.FindObjectOfType<BossName>().StartFadeIn());
+        enemy.OnVisible.AddListener(Prefabs.Add<BossName>(Prefabs.Text(group.gameObject, "Boss Name", new Vector3(0, 0.3f), name.ToUpperInvariant()).gameObject).StartFadeIn);
         Drops(enemy);
         return group.gameObject;
     }

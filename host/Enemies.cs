@@ -13,7 +13,7 @@ public static class Enemies
     public const int EnemyLayer = 9;
     public const int EnemyBulletLayer = 10;
     // Cydrills' feelers (CydrillChild) meet only each other.
-    public const int FeelerLayer = 12;
+    public const int FeelerLayer = 13;
 
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Layers()

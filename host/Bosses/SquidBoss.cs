@@ -69,11 +69,7 @@ public static partial class Bosses
         form.eyeBallShot = Shot(go, "Eyeball Shot", 0.5f, 6, typeof(UbhSinWaveBulletNwayShot));
         form.explosions = new List<GameObject> { ExplosionSprite() };
         form.explosionPointsParent = ExplosionPoints(go);
-        GameObject explosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
-        explosion.AddComponent<SpriteRenderer>();
-        explosion.AddComponent<OneOffSprite>().lifetime = 2f;
-        explosion.SetActive(false);
-        Prefabs.Set(form, "bossExplosion", explosion);
+        Prefabs.Set(form, "bossExplosion", BossExplosion(go));
         Drops(form);
         return go;
     }

@@ -67,11 +67,7 @@ public static partial class Bosses
         queen.waspSting = Prefabs.Child(go, "Wasp Sting", Vector3.zero).AddComponent<AudioSource>();
         queen.spinShotSound = Prefabs.Child(go, "Spin Shot Sound", Vector3.zero).AddComponent<AudioSource>();
         queen.explosionPointsParent = ExplosionPoints(go);
-        GameObject explosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
-        explosion.AddComponent<SpriteRenderer>();
-        explosion.AddComponent<OneOffSprite>().lifetime = 2f;
-        explosion.SetActive(false);
-        Prefabs.Set(queen, "bossExplosion", explosion);
+        Prefabs.Set(queen, "bossExplosion", BossExplosion(go));
         return go;
     }
 }

@@ -13,10 +13,7 @@ public static partial class Bosses
         triclops.health = 400;
         triclops.GetComponent<FollowAnimationCurve>().animationCurve = Sway(0.2f, 0.05f, 6f);
         triclops.explosionPointsParent = ExplosionPoints(go);
-        triclops.bossExplosion = Prefabs.Child(go, "Boss Explosion", Vector3.zero);
-        triclops.bossExplosion.AddComponent<SpriteRenderer>();
-        triclops.bossExplosion.AddComponent<OneOffSprite>().lifetime = 2f;
-        triclops.bossExplosion.SetActive(false);
+        triclops.bossExplosion = BossExplosion(go);
         Prefabs.Set(triclops, "_soundManager", Sounds(go, "Snap", "Roar Fill"));
         Prefabs.Set(triclops, "_headAnimator", Part(go, "Head").GetComponent<Animator>());
         Prefabs.Set(triclops, "_eyeAnimator", Part(go, "Eyes").GetComponent<Animator>());

@@ -178,7 +178,7 @@ namespace UnityEngine
             }
             if (value is UnityEvent unityEvent)
             {
-                return unityEvent.Copy();
+                return unityEvent.Copy(o => map.TryGetValue(o, out Object copy) ? copy : o);
             }
             if (value is Array array)
             {

@@ -24,7 +24,13 @@ namespace UnityEngine.Events
             }
         }
 
-        // Instantiate gives the copy its own list with the same listeners.
-        internal UnityEvent Copy() => new UnityEvent { listeners = new List<UnityAction>(listeners) };
+        // Instantiate gives the copy its own list; a listener on an object of the copied hierarchy calls that object's
+        // copy, as Unity's persistent listeners do.
+        internal UnityEvent Copy(Func<Object, Object> map) => new UnityEvent
+        {
+            listeners = listeners.ConvertAll(call => call.Target is Object o && map(o) != o
+                ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), map(o), call.Method)
+                : call)
+        };
     }
 }
