@@ -98,6 +98,8 @@ public class Tutorial : MonoBehaviour
         // frame that is already leaving the scene.
         if (controller.PlayerPressedStart())
         {
+            // Start also pauses the ship in this frame; the level must not open paused.
+            Time.timeScale = 1;
             SceneManager.LoadScene("Main");
             return;
         }

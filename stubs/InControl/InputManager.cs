@@ -34,6 +34,7 @@ namespace InControl
         // InControl, the device that sends input becomes the active one.
         public static void SetControl(InputControlType control, float value, string device = "XInput Controller")
         {
+            Input.controllerButtonDown |= value > 0f && GetControl(control) <= 0f;
             Controls[control] = value;
             if (value > 0f)
             {

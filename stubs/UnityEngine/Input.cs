@@ -54,10 +54,17 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !previousKeys.Contains(key);
 
+        // Set by InControl's stand-in when a controller button goes down; Unity's anyKeyDown counts those too.
+        internal static bool controllerButtonDown;
+
         public static bool anyKeyDown
         {
             get
             {
+                if (controllerButtonDown)
+                {
+                    return true;
+                }
                 foreach (KeyCode key in keys)
                 {
                     if (!previousKeys.Contains(key))
@@ -97,6 +104,7 @@ namespace UnityEngine
         {
             previousKeys.Clear();
             previousKeys.UnionWith(keys);
+            controllerButtonDown = false;
         }
 
         internal static void Reset()

@@ -186,7 +186,7 @@ public class MenuTests
         SceneManager.LoadScene("Menu");
         Engine.Run(0.5f);
         Assert.Equal((1, 0, 3), (GameVarsObject.Level, GameVarsObject.Score, GameVarsObject.Lives));
-        TitlePlay.Press(KeyCode.K);
+        TitlePlay.Press(InControl.InputControlType.Action1);
         Assert.Equal("Score", SceneManager.GetActiveScene().name);
     }
 }

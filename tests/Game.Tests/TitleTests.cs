@@ -120,20 +120,22 @@ public class TitleTests
     }
 
     [Fact]
-    public void StartSkipsTheTutorialToMain()
+    public void AControllersStartSkipsTheTutorialToARunningMain()
     {
         TestWorld.Start();
         Scenes.RegisterAll();
         SceneManager.LoadScene("Tutorial");
         Engine.Run(2f);
-        // A press on a controller makes it the active device; the tutorial names it.
+        // A press on a controller makes it the active device; the tutorial names it. On a pad,
+        // Start is also the ship's pause.
         var log = new System.Collections.Generic.List<string>();
         Debug.LogHandler = log.Add;
-        InControl.InputManager.SetControl(InControl.InputControlType.DPadLeft, 1f, "PlayStation 4 Controller");
+        TitlePlay.Press(InControl.InputControlType.Start);
         Debug.LogHandler = null;
         Assert.Equal(new[] { "Playstation Controller" }, log);
-        TitlePlay.Press(KeyCode.Return);
-        Assert.Equal("Main", SceneManager.GetActiveScene().name);
+        Assert.Equal(("Main", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
+        TitlePlay.Press(InControl.InputControlType.Start);
+        Assert.Equal(0f, Time.timeScale);
     }
 }
 
@@ -165,6 +167,14 @@ static class TitlePlay
         Input.SetKey(key, true);
         Engine.Run(0.1f);
         Input.SetKey(key, false);
+        Engine.Run(0.25f);
+    }
+
+    public static void Press(InControl.InputControlType control)
+    {
+        InControl.InputManager.SetControl(control, 1f, "PlayStation 4 Controller");
+        Engine.Run(0.1f);
+        InControl.InputManager.SetControl(control, 0f, "PlayStation 4 Controller");
         Engine.Run(0.25f);
     }
 
