@@ -44,6 +44,7 @@ public class DemoLevel : MonoBehaviour
     void Update() {
         // GetKey is true on every frame the key is held, not only the first.
         if (Input.GetKey("escape")) {
+            Time.timeScale = 1;
             SceneManager.LoadScene("Title");
         }
     }
