@@ -178,6 +178,8 @@ public static class EndlessScene
             GameObject canvas = Prefabs.Ui(null, "Level Canvas", Vector3.zero);
             LevelTitleText title = Prefabs.Add<LevelTitleText>(Prefabs.Text(canvas, "Level Title", new Vector3(0, 0.3f), "LEVEL", 0f).gameObject);
             title.startOnLevelLoad = false;
+            Bosses(new GameObject("Boss Manager"));
+            global::Bosses.HealthBar(canvas);
 
             GameObject go = new GameObject(typeof(T).Name);
             go.AddComponent<AudioSource>();
