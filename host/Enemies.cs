@@ -472,6 +472,17 @@ public static class Enemies
         });
     }
 
+    /// <summary>The spawners' cyclops2: a Cyclops3 named as SpaceBugBattles1 looks for it.</summary>
+    public static GameObject Cyclops2()
+    {
+        return Cached("Cyclops2", () =>
+        {
+            GameObject cyclops = Build("Cyclops3");
+            cyclops.name = "Cyclops2";
+            return cyclops;
+        });
+    }
+
     /// <summary>The warning shown where a big enemy will come in.</summary>
     public static GameObject Warning()
     {

@@ -116,7 +116,7 @@ public static class EndlessScene
         {
             if (f.FieldType == typeof(GameObject) && EnemySlots.TryGetValue(f.Name, out string className))
             {
-                f.SetValue(spawner, f.Name == "ghostWithEyes" ? Enemies.GhostWithEyes() : Enemies.Get(className));
+                f.SetValue(spawner, f.Name == "ghostWithEyes" ? Enemies.GhostWithEyes() : f.Name == "cyclops2" ? Enemies.Cyclops2() : Enemies.Get(className));
             }
         }
         return spawner;
