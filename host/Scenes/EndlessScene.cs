@@ -116,7 +116,7 @@ public static class EndlessScene
         {
             if (f.FieldType == typeof(GameObject) && EnemySlots.TryGetValue(f.Name, out string className))
             {
-                f.SetValue(spawner, f.Name == "ghostWithEyes" ? Enemies.GhostWithEyes() : Enemies.Get(className));
+                f.SetValue(spawner, f.Name == "ghostWithEyes" ? Enemies.GhostWithEyes() : f.Name == "cyclops2" ? Enemies.Cyclops2() : Enemies.Get(className));
             }
         }
         return spawner;
@@ -178,6 +178,8 @@ public static class EndlessScene
             GameObject canvas = Prefabs.Ui(null, "Level Canvas", Vector3.zero);
             LevelTitleText title = Prefabs.Add<LevelTitleText>(Prefabs.Text(canvas, "Level Title", new Vector3(0, 0.3f), "LEVEL", 0f).gameObject);
             title.startOnLevelLoad = false;
+            Bosses(new GameObject("Boss Manager"));
+            global::Bosses.HealthBar(canvas);
 
             GameObject go = new GameObject(typeof(T).Name);
             go.AddComponent<AudioSource>();
