@@ -189,12 +189,19 @@ public static class Enemies
                 go.GetComponent<CircleCollider2D>().enabled = false;
                 Cyclops1Child body = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
                 body.tag = Enemy.ENEMY_TAG;
+                body.GetComponent<BoxCollider2D>().size = new Vector2(0.24f, 0.24f);
                 cyclops.animator = body.GetComponent<Animator>();
                 break;
             case Cyclops3 cyclops:
                 go.GetComponent<CircleCollider2D>().enabled = false;
                 Cyclops1Child eye = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
                 eye.tag = Enemy.ENEMY_TAG;
+                eye.GetComponent<BoxCollider2D>().size = new Vector2(0.24f, 0.24f);
+                break;
+            case Cydrill:
+            case SpiderEgg:
+                // Small bodies that hurt the ship on contact: boxes their sprites' size.
+                go.GetComponent<BoxCollider2D>().size = new Vector2(0.12f, 0.12f);
                 break;
             case Spearhead spearhead:
                 // Its side shots start by themselves (the shot controllers' start-on-awake option) and loop.
@@ -215,6 +222,7 @@ public static class Enemies
                 go.GetComponent<Animator>().AddLoop("", 4f);
                 break;
             case SquidMed squid:
+                go.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
                 for (int i = 0; i < 8; i++)
                 {
                     SmallEye small = Prefabs.Child<SmallEye>(go, "Eye " + i, Vector3.zero, null, typeof(CircleCollider2D));

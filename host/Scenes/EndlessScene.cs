@@ -104,7 +104,7 @@ public static class EndlessScene
         { "caterpillarLeft", "Caterpillar" }, { "caterpillarRight", "Caterpillar" },
         { "caterpillerLeft", "Caterpillar" }, { "caterpillerRight", "Caterpillar" },
         { "spider", "Spider" }, { "flayer", "Flayer" }, { "viper", "Viper" },
-        { "cydrill", "Cydrill" }, { "cydrills", "Cydrill" }, { "ghost", "Ghost" }, { "ghostWithEyes", "Ghost" },
+        { "cydrill", "Cydrill" }, { "cydrills", "CydrillsParent" }, { "ghost", "Ghost" }, { "ghostWithEyes", "Ghost" },
         { "starburst", "StarBurst" }, { "bat", "Bat" }, { "wasp", "Wasp" }, { "yellowEye", "Eye" },
         { "spaceBug1", "WorkerBee" }, { "spaceBug2", "WorkerBee" }, { "donut", "Donut" },
     };
