@@ -269,6 +269,8 @@ public static partial class Bosses
         bomb.GetComponent<Animator>().AddEvent("", bomb.countdown + 1.5f, "DestroyBulletBomb");
         clone.bulletBomb = bomb.gameObject;
         devil.gojinClone = clone.gameObject;
+        Enemies.Layer(clone.gameObject, Enemies.EnemyLayer);
+        Enemies.Layer(bomb.gameObject, Enemies.EnemyLayer);
 
         SwirlingVortex vortex = Prefabs.Make<SwirlingVortex>("Swirling Vortex");
         vortex.redCoverExplosion = ExplosionSprite();

@@ -25,6 +25,7 @@ public static partial class Bosses
         segment.orangeBlank = Prefabs.Make<Blank>("Orange Blank", null, b => b.deathTime = 0.2f).gameObject;
         segment.explosionPointsParent = ExplosionPoints(segment.gameObject);
         Drops(segment);
+        Enemies.Layer(segment.gameObject, Enemies.EnemyLayer);
         buggo.buggoSegment = segment.gameObject;
         Drops(buggo);
         return root;

@@ -68,6 +68,7 @@ public static partial class Bosses
             animator.AddEvent("isOpen", 0.3f, "StartShotRoutine", 0f);
             phase2.frown = frown;
         }
+        Enemies.Layer(go, Enemies.EnemyLayer);
         return go;
     }
 }

@@ -62,6 +62,7 @@ public static partial class Bosses
         skull.GetComponent<CircleCollider2D>().enabled = false;
         skull.ubhShotCtrl = Shot(skull.gameObject, "Skull Shot", 0.2f, 3, typeof(UbhRandomShot));
         Drops(skull);
+        Enemies.Layer(skull.gameObject, Enemies.EnemyLayer);
         comet.skull = skull.gameObject;
         comet.tentacle = Enemies.Tentacle("Tentacle", -1);
         comet.tentacleAbove = Enemies.Tentacle("Tentacle Above", 2);
@@ -104,6 +105,7 @@ public static partial class Bosses
         AutoFill(comet);
         // The real comet does not fly in.
         comet.realDeathComet = null;
+        Enemies.Layer(go, Enemies.EnemyLayer);
         return go;
     }
 

@@ -71,6 +71,7 @@ public static partial class Bosses
         form.explosionPointsParent = ExplosionPoints(go);
         Prefabs.Set(form, "bossExplosion", BossExplosion(go));
         Drops(form);
+        Enemies.Layer(go, Enemies.EnemyLayer);
         return go;
     }
 

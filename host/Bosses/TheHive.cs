@@ -68,6 +68,7 @@ public static partial class Bosses
         queen.spinShotSound = Prefabs.Child(go, "Spin Shot Sound", Vector3.zero).AddComponent<AudioSource>();
         queen.explosionPointsParent = ExplosionPoints(go);
         Prefabs.Set(queen, "bossExplosion", BossExplosion(go));
+        Enemies.Layer(go, Enemies.EnemyLayer);
         return go;
     }
 }
