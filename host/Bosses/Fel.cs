@@ -107,6 +107,8 @@ public static partial class Bosses
     {
         OneOffSprite blank = Prefabs.Make<OneOffSprite>("Fel Blank", null, b => b.lifetime = 0.4f, typeof(DamageArea), typeof(CircleCollider2D));
         blank.GetComponent<CircleCollider2D>().isTrigger = true;
+        // Its burst, not half a unit: blanks land within y of plus or minus 1.25 (Fel.BlankAttack), so the bottom row stays clear.
+        blank.GetComponent<CircleCollider2D>().radius = 0.2f;
         return blank.gameObject;
     }
 
@@ -117,8 +119,12 @@ public static partial class Bosses
         foot.felBlank = blank;
         FelLeg leg = Prefabs.Make<FelLeg>("Fel Leg", Enemy.ENEMY_TAG);
         leg.GetComponent<CircleCollider2D>().isTrigger = true;
+        // Half the 0.15 that parts the segments (FelLeg.FixedUpdate): the chain hurts along its line, not half a unit round it.
+        leg.GetComponent<CircleCollider2D>().radius = 0.075f;
         leg.shootRight = Shot(leg.gameObject, "Shoot Right", 0.1f, 1);
         leg.shootLeft = Shot(leg.gameObject, "Shoot Left", 0.1f, 1);
+        leg.shootRight.GetComponentInChildren<UbhLinearShot>().m_angle = 270;
+        leg.shootLeft.GetComponentInChildren<UbhLinearShot>().m_angle = 90;
         leg.shootRandomRight = Shot(leg.gameObject, "Shoot Random Right", 0.1f, 1, typeof(UbhRandomShot));
         leg.shootRandomLeft = Shot(leg.gameObject, "Shoot Random Left", 0.1f, 1, typeof(UbhRandomShot));
         leg.shootAtPlayer = Shot(leg.gameObject, "Shoot At Player", 0.1f, 1, typeof(UbhLinearLockOnShot));
