@@ -26,6 +26,9 @@ public static partial class Bosses
         {
             TurretMK1 turret = Prefabs.Child<TurretMK1>(go, left ? "Turret Left" : "Turret Right", new Vector3(left ? -0.4f : 0.4f, -0.1f), null, typeof(BoxCollider2D));
             turret.gameObject.tag = Enemy.ENEMY_TAG;
+            // Both colliders its script turns off as it dies are its own size, round its shoot point.
+            turret.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+            turret.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.1f, -0.1f), new Vector2(0.1f, -0.1f), new Vector2(0.1f, 0.1f), new Vector2(-0.1f, 0.1f) };
             turret.isLeft = left;
             turret.spread = Enemies.Spread();
             turret.shootPoint = Prefabs.Child(turret.gameObject, "Shoot Point", new Vector3(0, -0.1f)).transform;
