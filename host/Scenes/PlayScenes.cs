@@ -1,7 +1,9 @@
 // The scenes no menu reaches, each started in the editor by pressing Play on it: the scripted levels, an arena for each
 // boss ("Boss NAME"), the yellow waves, the old start menu, the debug tools, the wave test and the trailer.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class PlayScenes
@@ -67,6 +69,23 @@ public static class PlayScenes
         manager.bossMusic.clip = AudioClip.Create("Boss Theme", 120f);
         manager.buddy = manager.ogre = manager.vaktern = manager.calamaro = Bosses.Get(name);
         manager.gojin = manager.fel = manager.deathComet = manager.theHive = Bosses.Get(name);
+        manager.StartCoroutine(OwnPoint(manager, name));
+    }
+
+    /// <summary>
+    /// BossManager lists its slots with their points in Start and picks a tier's slot at random: once it has, every tier
+    /// holds only the boss's own entry (a boss not on the list keeps the first slot, at the origin).
+    /// </summary>
+    static IEnumerator OwnPoint(BossManager manager, string name)
+    {
+        yield return null;
+        var tiers = (Dictionary<int, List<BossInfo>>)typeof(BossManager).GetField("bossList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+        BossInfo own = tiers.Values.SelectMany(t => t).FirstOrDefault(b => string.Equals(b.GetName(), name, System.StringComparison.OrdinalIgnoreCase)) ?? tiers[0][0];
+        foreach (List<BossInfo> tier in tiers.Values)
+        {
+            tier.Clear();
+            tier.Add(own);
+        }
     }
 
     /// <summary>YellowWavesManager with both services, each replaying its test wave.</summary>
