@@ -35,7 +35,7 @@ public class DebugToolsTests
         Engine.Step();
         Assert.Contains("Started Easy Wave 1", log);
         // Medium's test wave 4 (cyclopes and cydrills) and hard's 1 (small squids) come after 3 s (6 s at the slow-down's half speed).
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Cydrill(Clone)") != null && GameObject.Find("Squid(Clone)") != null, 7f));
+        Assert.True(Engine.RunUntil(() => GameObject.Find("CydrillsParent(Clone)") != null && GameObject.Find("Squid(Clone)") != null, 7f));
         Debug.LogHandler = null;
     }
 }
