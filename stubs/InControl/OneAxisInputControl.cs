@@ -38,16 +38,12 @@ namespace InControl
             {
                 return;
             }
-            bool firstRead = _frame < 0;
-            _frame = Engine.Frame;
-            _lastPressed = _pressed;
+            bool wasPressed = _pressed;
             _value = ReadValue();
             _pressed = Mathf.Abs(_value) >= PressThreshold;
             // A control held when its action set is made (a button kept down across a scene load) is no new press.
-            if (firstRead)
-            {
-                _lastPressed = _pressed;
-            }
+            _lastPressed = _frame < 0 ? _pressed : wasPressed;
+            _frame = Engine.Frame;
         }
     }
 }

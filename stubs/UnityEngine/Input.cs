@@ -113,6 +113,7 @@ namespace UnityEngine
             previousKeys.Clear();
             buttons.Clear();
             axes.Clear();
+            controllerButtonDown = false;
         }
     }
 }
