@@ -187,6 +187,7 @@ public static class Enemies
             case Cyclops1 cyclops:
                 // The body (a Cyclops1Child) shows after waitTime and starts the spawn; the root has no collider of its own.
                 go.GetComponent<CircleCollider2D>().enabled = false;
+                cyclops.enableColliderOnVisible = false;
                 Cyclops1Child body = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
                 body.tag = Enemy.ENEMY_TAG;
                 body.GetComponent<BoxCollider2D>().size = new Vector2(0.24f, 0.24f);
@@ -194,6 +195,7 @@ public static class Enemies
                 break;
             case Cyclops3 cyclops:
                 go.GetComponent<CircleCollider2D>().enabled = false;
+                cyclops.enableColliderOnVisible = false;
                 Cyclops1Child eye = Prefabs.Child<Cyclops1Child>(go, "Body", Vector3.zero, c => c.waitTime = 0.5f, typeof(BoxCollider2D));
                 eye.tag = Enemy.ENEMY_TAG;
                 eye.GetComponent<BoxCollider2D>().size = new Vector2(0.24f, 0.24f);
