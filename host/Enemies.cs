@@ -247,7 +247,15 @@ public static class Enemies
                 spider.spiderFade = Cached("Spider Fade", () => Prefabs.Make<SpiderFade>("Spider Fade").gameObject);
                 break;
             case Ghost ghost:
-                ghost.yellowEye = Get("Eye");
+                ghost.yellowEye = Cached("Yellow Eye", () =>
+                {
+                    GameObject eye = Build("Eye");
+                    eye.name = "Yellow Eye";
+                    eye.GetComponent<Eye>().spins = true;
+                    // Its collider is off until it has faded in, as the squid's pink eye.
+                    eye.GetComponent<Eye>().enableColliderOnVisible = false;
+                    return eye;
+                });
                 break;
             case Healer healer:
                 healer.ward = Get("HealingWard");

@@ -95,6 +95,29 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AGhostsEyesStartWithItUnhittableThenCircleIt()
+    {
+        var log = new List<string>();
+        World(log);
+        // A ship's shot where the ghost appears: its eyes are started (colliders off) before the physics step.
+        GameObject ghost = Object.Instantiate(Enemies.GhostWithEyes(), new Vector3(0, 0.5f), Quaternion.identity);
+        GameObject shot = Object.Instantiate(Object.FindObjectOfType<PlayerShootPoints>().PlayerBulletPoolReference.prefab, new Vector3(0, 0.5f), Quaternion.identity);
+        shot.GetComponent<PlayerBullet>().damage = 5f;
+        Engine.Step();
+        Eye[] eyes = Object.FindObjectsOfType<Eye>();
+        Assert.Equal(8, eyes.Length);
+        Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+
+        // Faded in, they circle the ghost 0.5 away.
+        Engine.Run(3f);
+        Vector3 before = eyes[0].transform.position;
+        Engine.Run(0.5f);
+        Assert.NotEqual(before, eyes[0].transform.position);
+        Assert.All(eyes, e => Assert.Equal(0.5f, Vector3.Distance(e.transform.position, ghost.transform.position), 2));
+        Debug.LogHandler = null;
+    }
+
+    [Fact]
     public void EnemyBulletsHurtTheShipButPassTheirOwnSide()
     {
         var log = new List<string>();
