@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +9,12 @@ using UnityEngine;
 public class CoroutineService : MonoBehaviour
 {
     private static MonoBehaviour instance;
+
+    /// <summary>
+    /// The wrapper the host runs for each routine, so stopping the routine stops its wrapper; an
+    /// entry goes with its routine.
+    /// </summary>
+    private static readonly ConditionalWeakTable<IEnumerator, Coroutine> wrappers = new ConditionalWeakTable<IEnumerator, Coroutine>();
 
     public static MonoBehaviour Instance
     {
@@ -27,14 +34,16 @@ public class CoroutineService : MonoBehaviour
     {
         // Instance is typed MonoBehaviour, so this calls Unity's instance method, not this static
         // one.
-        return Instance.StartCoroutine(Wrapper(routine));
+        Coroutine wrapper = Instance.StartCoroutine(Wrapper(routine));
+        wrappers.AddOrUpdate(routine, wrapper);
+        return wrapper;
     }
 
     public static void StopCoroutine(IEnumerator coroutine)
     {
-        if (coroutine != null)
+        if (coroutine != null && wrappers.TryGetValue(coroutine, out Coroutine wrapper))
         {
-            Instance.StopCoroutine(coroutine);
+            Instance.StopCoroutine(wrapper);
         }
     }
 

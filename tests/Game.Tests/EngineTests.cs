@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -46,5 +47,29 @@ public class EngineTests
         Assert.True(dropped == null);
         Assert.NotNull(GameObject.Find("Empty"));
         Assert.True(tear != null && GameObject.Find("Tear") == null);
+    }
+
+    [Fact]
+    public void ARoutineStartedThroughTheCoroutineServiceStopsWhenTheServiceIsAsked()
+    {
+        TestWorld.Start();
+        int steps = 0;
+        IEnumerator Count()
+        {
+            while (true)
+            {
+                steps++;
+                yield return null;
+            }
+        }
+        IEnumerator routine = Count();
+        CoroutineService.StartCoroutine(routine);
+        Engine.Run(0.1f);
+        Assert.True(steps > 1);
+
+        CoroutineService.StopCoroutine(routine);
+        int stoppedAt = steps;
+        Engine.Run(0.1f);
+        Assert.Equal(stoppedAt, steps);
     }
 }
