@@ -39,6 +39,7 @@ public class GameObjectPool : MonoBehaviour
         pool.ForEach(poolObject => {
             Destroy(poolObject);
         });
+        pool.Clear();
     }
 
     public List<GameObject> GetAllObjectsInPool()

@@ -113,4 +113,23 @@ public class BossTests
         // The hive's death pays once.
         Assert.Equal(800, int.Parse(Object.FindObjectOfType<PlayerScore>().GetComponent<UnityEngine.UI.Text>().text));
     }
+
+    /// <summary>Fel's bat swarm comes from its pool; clearing the pool destroys the bats and empties it.</summary>
+    [Fact]
+    public void ClearingFelsBatPoolDestroysTheBatsAndEmptiesIt()
+    {
+        TestWorld.Start();
+        Scenes.RegisterAll();
+        SceneManager.LoadScene("Boss Fel");
+        Engine.Step();
+        Object.FindObjectOfType<Player>().lives = 99;
+        GameObjectPool pool = null;
+        Assert.True(Engine.RunUntil(() => (pool = Object.FindObjectOfType<GameObjectPool>()) && pool.GetAllObjectsInPool().Count > 0, 60f));
+        var bats = new List<GameObject>(pool.GetAllObjectsInPool());
+
+        pool.ClearPool();
+        Assert.Empty(pool.GetAllObjectsInPool());
+        Engine.Step();
+        Assert.All(bats, bat => Assert.True(bat == null));
+    }
 }
