@@ -73,7 +73,7 @@ public class EnterInitials : MonoBehaviour
         // push them back out to title
         if (currentScoresAsIntegers.Count - 1 > 0)
         {
-            // The list sorts ascending, so the last key is the highest score, not the lowest.
+            // The comparer sorts descending, so the last key is the lowest score.
             int lastHighScore = currentScoresAsIntegers.Keys[currentScoresAsIntegers.Count - 1];
             // Only a full board of ten entries can turn the player away; with fewer, any nonzero
             // score is entered.
@@ -233,9 +233,8 @@ public class EnterInitials : MonoBehaviour
 
     IEnumerator BlackScreenFadeOut()
     {
-        // Stops at i = 1, so alpha ends at 0.1 (with fadeRate 0.1) and the overlay never becomes
-        // fully clear.
-        for (int i = 10; i > 0; i--)
+        // With fadeRate 0.1, alpha goes 1.0 to 0.0 in 11 steps, so the overlay ends fully clear.
+        for (int i = 10; i >= 0; i--)
         {
             blackScreen.color = new Color(0, 0, 0, fadeRate * i);
             yield return new WaitForSeconds(0.1f);
