@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Steamworks;
-using System.Threading;
 
 /// <summary>
 /// Static wrapper over one Steam leaderboard; results arrive through CallResult handlers that only
@@ -24,7 +23,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
     private static CallResult<LeaderboardFindResult_t> findResult = new CallResult<LeaderboardFindResult_t>();
     private static CallResult<LeaderboardScoreUploaded_t> uploadResult = new CallResult<LeaderboardScoreUploaded_t>();
 
-    private static Timer timer1;
+    private static SteamLeaderboard timer1;
 
     /// <summary>
     /// Does nothing unless Steam is initialised; isReady turns true only when the find call
@@ -225,12 +224,16 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
 
     public static void InitTimer()
     {
-        // Ticks every 1000 ms starting at once; the static field keeps the Timer referenced so it
-        // is not collected.
-        timer1 = new Timer(timer1_Tick, null, 0, 1000);
+        // The callbacks run from this kept-alive component's Update, on the main thread, as their
+        // handlers touch Unity objects; one serves every later Init.
+        if (timer1 == null)
+        {
+            timer1 = new UnityEngine.GameObject("SteamLeaderboard").AddComponent<SteamLeaderboard>();
+            DontDestroyOnLoad(timer1.gameObject);
+        }
     }
 
-    private static void timer1_Tick(System.Object state)
+    private void Update()
     {
         SteamAPI.RunCallbacks();
     }

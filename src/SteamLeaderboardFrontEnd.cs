@@ -278,6 +278,8 @@ public class SteamLeaderboardFrontEnd : MonoBehaviour
     /// </summary>
     public void UpdatePlayerScore(int score, bool fadeInLeaderboard)
     {
+        // A rank from an earlier upload would be stale.
+        playerRank = 0;
         SteamLeaderboard.UpdateScoreAndGetPlayerEntry(score);
         StartCoroutine("GetSurroundingEntries");
     }

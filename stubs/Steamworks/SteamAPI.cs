@@ -1,7 +1,6 @@
 // Stand-in for Steamworks.NET's SteamAPI: sign-in (only when env STEAM_STANDIN_USER names a user) and the queue of call results that RunCallbacks hands to their CallResults.
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 
 namespace Steamworks
@@ -12,7 +11,7 @@ namespace Steamworks
 
         private static ulong _nextCall = 1;
         private static readonly Dictionary<ulong, object> Results = new Dictionary<ulong, object>();
-        private static readonly Dictionary<ulong, (ICallResult callResult, int thread)> Waiting = new Dictionary<ulong, (ICallResult, int)>();
+        private static readonly Dictionary<ulong, ICallResult> Waiting = new Dictionary<ulong, ICallResult>();
         private static readonly Dictionary<ICallResult, ulong> CallOf = new Dictionary<ICallResult, ulong>();
 
         internal static bool SignedIn { get; private set; }
@@ -39,19 +38,16 @@ namespace Steamworks
             return SignedIn;
         }
 
-        // Hands each finished call to its CallResult. A result is handed over only on the thread that
-        // Set it (the game's thread), so handlers never touch game objects from another thread; a call
-        // from any other thread (the game's timer) leaves them queued.
+        // Hands each finished call to its CallResult, on the thread that calls RunCallbacks, as Steam does.
         public static void RunCallbacks()
         {
             var ready = new List<(ICallResult callResult, object result)>();
             lock (Lock)
             {
-                int thread = Thread.CurrentThread.ManagedThreadId;
-                foreach (ulong call in Waiting.Keys.Where(c => Results.ContainsKey(c) && Waiting[c].thread == thread).ToList())
+                foreach (ulong call in Waiting.Keys.Where(c => Results.ContainsKey(c)).ToList())
                 {
-                    ready.Add((Waiting[call].callResult, Results[call]));
-                    CallOf.Remove(Waiting[call].callResult);
+                    ready.Add((Waiting[call], Results[call]));
+                    CallOf.Remove(Waiting[call]);
                     Waiting.Remove(call);
                     Results.Remove(call);
                 }
@@ -86,7 +82,7 @@ namespace Steamworks
                 {
                     return;
                 }
-                Waiting[call.m_SteamAPICall] = (callResult, Thread.CurrentThread.ManagedThreadId);
+                Waiting[call.m_SteamAPICall] = callResult;
                 CallOf[callResult] = call.m_SteamAPICall;
             }
         }

@@ -1,5 +1,7 @@
 // Jobs 13 and 14: entering initials and the local leaderboard (demo build), the Steam leaderboard.
 using System;
+using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -149,6 +151,51 @@ public class LeaderboardTests
         }
         finally
         {
+            Environment.SetEnvironmentVariable("STEAM_STANDIN_USER", null);
+        }
+    }
+
+    [Fact]
+    public void ASecondSubmitShowsItsNewRankAndSteamResultsReachTheGameOnlyInItsFrames()
+    {
+        TestWorld.Start();
+        int game = Environment.CurrentManagedThreadId;
+        var elsewhere = new List<string>();
+        Debug.LogHandler = line => { if (Environment.CurrentManagedThreadId != game) lock (elsewhere) elsewhere.Add(line); };
+        try
+        {
+            SteamTitle("Rival 0");
+            for (int i = 1; i <= 3; i++)
+            {
+                SignIn("Rival " + i);
+                SteamLeaderboard.UpdateScore(1000 * i);
+            }
+            Engine.Reset();
+            SteamTitle("Alvevia Pilot");
+
+            Player player = Play.InMain();
+            PlayerScore score = Object.FindObjectOfType<PlayerScore>();
+            score.AddToScore(2500);
+            SteamLeaderboardFrontEnd board = Object.FindObjectOfType<SteamLeaderboardFrontEnd>();
+            Play.LoseAllLives(player);
+            Assert.True(Engine.RunUntil(() => board.restartMenu.isEnabled, 5f));
+            AssertRows(board, 1, 4, 2, "Alvevia Pilot", "2500");
+
+            // The same board takes a second, better score: its new rank and neighbours show, even after a frame
+            // that takes longer than a second.
+            score.AddToScore(5000);
+            score.UpdateSteamLeaderboard();
+            Thread.Sleep(1500);
+            Assert.True(Engine.RunUntil(() => board.leaderboardScores.text.Contains("7500"), 3f));
+            AssertRows(board, 1, 4, 1, "Alvevia Pilot", "7500");
+            lock (elsewhere)
+            {
+                Assert.Empty(elsewhere);
+            }
+        }
+        finally
+        {
+            Debug.LogHandler = null;
             Environment.SetEnvironmentVariable("STEAM_STANDIN_USER", null);
         }
     }
