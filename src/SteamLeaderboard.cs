@@ -27,7 +27,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
 
     /// <summary>
     /// Does nothing unless Steam is initialised; isReady turns true only when the find call
-    /// completes.
+    /// completes and has found the board.
     /// </summary>
     public static void Init()
     {
@@ -39,7 +39,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
                 UnityEngine.Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
                 currentLeaderboard = pCallback.m_hSteamLeaderboard;
                 UnityEngine.Debug.Log("STEAM LEADERBOARDS: " + currentLeaderboard);
-                isReady = true;
+                isReady = !failure && pCallback.m_bLeaderboardFound != 0;
             });
 
             InitTimer();
@@ -65,7 +65,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
             leaderboardDownloadResult.Set(steamAPICall_T, (pCallback, failure) =>
             {
                 List<PlayerLeaderboardEntry> newEntries = new List<PlayerLeaderboardEntry>();
-                for (int i = 0; i < pCallback.m_cEntryCount; i++)
+                for (int i = 0; !failure && i < pCallback.m_cEntryCount; i++)
                 {
                     LeaderboardEntry_t leaderboardEntry_T;
                     // One-int details buffer per entry; uploads here send no details.
@@ -107,7 +107,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
         {
             UnityEngine.Debug.Log("Getting surrounding entries " + pCallback.m_cEntryCount);
 
-            for (int i = 0; i < pCallback.m_cEntryCount; i++)
+            for (int i = 0; !failure && i < pCallback.m_cEntryCount; i++)
             {
                 LeaderboardEntry_t leaderboardEntry_T;
                 int[] pDetails = new int[1];
@@ -127,7 +127,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
     /// <summary>
     /// Requests a 21-rank window around the player, e.g. rank 25 gives ranks 15 to 35.
     /// </summary>
-    public static void GetSurroundingEntries(int playerEntry, SteamLeaderboardFrontEnd frontEnd)
+    public static void GetSurroundingEntries(int playerEntry, SteamLeaderboardFrontEnd frontEnd, bool fadeIn)
     {
         SteamAPICall_t steamAPICall_T = DownloadEntries(currentLeaderboard, playerEntry - 10, playerEntry + 10);
         leaderboardDownloadResult.Set(steamAPICall_T, (pCallback, failure) =>
@@ -136,7 +136,7 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
 
             UnityEngine.Debug.Log("Getting surrounding entries");
 
-            for (int i = 0; i < pCallback.m_cEntryCount; i++)
+            for (int i = 0; !failure && i < pCallback.m_cEntryCount; i++)
             {
                 LeaderboardEntry_t leaderboardEntry_T;
                 int[] pDetails = new int[1];
@@ -155,8 +155,8 @@ public class SteamLeaderboard : UnityEngine.MonoBehaviour
                 }
             }
 
-            // Shown as the regular board, fading in text and box.
-            frontEnd.PassBackScores(newEntries, false, true, true);
+            // Shown as the regular board, fading in text and box when asked.
+            frontEnd.PassBackScores(newEntries, false, fadeIn, true);
         });
     }
 

@@ -176,14 +176,14 @@ public class SteamLeaderboardFrontEnd : MonoBehaviour
     /// <summary>
     /// playerRank 0 means no rank has arrived yet; polls every 0.1 s until one does.
     /// </summary>
-    IEnumerator GetSurroundingEntries()
+    IEnumerator GetSurroundingEntries(bool fadeIn)
     {
         while(!SteamLeaderboard.IsReady() || playerRank == 0)
         {
             yield return new WaitForSeconds(0.1f);
         }
 
-        SteamLeaderboard.GetSurroundingEntries(playerRank, this);
+        SteamLeaderboard.GetSurroundingEntries(playerRank, this, fadeIn);
     }
 
     public void StartFadeInRegular(bool fadeBox = false)
@@ -281,6 +281,6 @@ public class SteamLeaderboardFrontEnd : MonoBehaviour
         // A rank from an earlier upload would be stale.
         playerRank = 0;
         SteamLeaderboard.UpdateScoreAndGetPlayerEntry(score);
-        StartCoroutine("GetSurroundingEntries");
+        StartCoroutine("GetSurroundingEntries", fadeInLeaderboard);
     }
 }
