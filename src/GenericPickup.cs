@@ -247,6 +247,8 @@ public class GenericPickup : MonoBehaviour
             }
 
             pickUp.Play();
+            // A despawn blink must not show it again or destroy it before the sound is done.
+            StopCoroutine("Despawn");
             // Disabling the box stops a second collection while the object waits to be destroyed.
             box.enabled = false;
             sr.enabled = false;

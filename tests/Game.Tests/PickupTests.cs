@@ -79,6 +79,24 @@ public class PickupTests
     }
 
     [Fact]
+    public void ADropCollectedWhileBlinkingOutStaysHiddenUntilItsSoundIsDone()
+    {
+        Ship();
+        Input.SetKey(KeyCode.Z, true);
+        Engine.Step();
+        GenericPickup drop = Drop(GenericPickup.GREY, new Vector3(0, -0.7f));
+        SpriteRenderer sr = drop.GetComponent<SpriteRenderer>();
+        // Blinking out from 3 s on: the ship stops firing and the drop homes in on it.
+        Engine.Run(4f);
+        Input.SetKey(KeyCode.Z, false);
+        Assert.True(Engine.RunUntil(() => !drop.GetComponent<BoxCollider2D>().enabled, 0.5f));
+        bool shown = false;
+        Engine.RunUntil(() => { shown |= sr.enabled; return drop == null; }, 0.9f);
+        Assert.False(shown);
+        Assert.True(drop != null);
+    }
+
+    [Fact]
     public void EnergyFireRateAndDoubleShotChangeTheShipOnTouch()
     {
         Player player = Ship();
