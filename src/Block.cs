@@ -55,14 +55,16 @@ public class Block : MonoBehaviour
     }
 
     /// <summary>
-    /// It becomes solid and visible again whatever its health was before.
+    /// It becomes solid and visible again once its health is above zero, whatever it was before.
     /// </summary>
     public void Heal(float x) {
         health += x;
         if (health > maxHealth) {
             health = maxHealth;
         }
-        spriteRenderer.enabled = true;
-        box.isTrigger = false;
+        if (health > 0f) {
+            spriteRenderer.enabled = true;
+            box.isTrigger = false;
+        }
     }
 }

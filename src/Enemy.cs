@@ -328,7 +328,8 @@ public class Enemy : MonoBehaviour
 
     private void GetInheritedPlayer()
     {
-        inheritedPlayer = GameObject.Find("Player").GetComponent<Player>();
+        GameObject player = GameObject.Find("Player");
+        inheritedPlayer = player ? player.GetComponent<Player>() : null;
     }
 
     private string HandleWeaponType()

@@ -118,6 +118,39 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AnEnemyKilledWithNoShipAboutDiesWithoutADrop()
+    {
+        TestWorld.Start();
+        Engine.Build(() => MainScene.Effects(Scenes.MainCamera()));
+        GameObject bat = Object.Instantiate(Enemies.Get("Bat"), new Vector3(0, 0.5f), Quaternion.identity);
+        Engine.Step();
+        bat.GetComponent<Enemy>().Damage(100f);
+        Engine.Run(0.5f);
+        Assert.True(bat == null);
+        Assert.Null(Object.FindObjectOfType<GenericPickup>());
+    }
+
+    [Fact]
+    public void ABlockHealedTooLittleStaysHiddenAndPassableAndAFullHealRestoresIt()
+    {
+        TestWorld.Start();
+        Block block = null;
+        Engine.Build(() => block = Prefabs.Scene<Block>("Block", Vector3.zero, null, null, typeof(BoxCollider2D)));
+        Engine.Step();
+        block.Damage(20f);
+        Engine.Run(0.2f);
+        block.SendMessage("Heal", 5f);
+        Engine.Step();
+        Assert.True(block.GetComponent<BoxCollider2D>().isTrigger);
+        Assert.False(block.GetComponent<SpriteRenderer>().enabled);
+
+        block.SendMessage("Heal", 20f);
+        Engine.Step();
+        Assert.False(block.GetComponent<BoxCollider2D>().isTrigger);
+        Assert.True(block.GetComponent<SpriteRenderer>().enabled);
+    }
+
+    [Fact]
     public void EnemyBulletsHurtTheShipButPassTheirOwnSide()
     {
         var log = new List<string>();
