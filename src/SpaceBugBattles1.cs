@@ -17,6 +17,8 @@ public class SpaceBugBattles1 : MonoBehaviour
     private bool phase3;
     private bool phase4;
     private bool sceneEnd;
+    // A phase's spawner is still running, so its phase is not over yet.
+    private bool spawning;
 
     // Start is called before the first frame update
     void Start()
@@ -34,7 +36,7 @@ public class SpaceBugBattles1 : MonoBehaviour
         {
             // Phase checks use Unity's "(Clone)" suffix, so they depend on the prefab names
             // matching these strings.
-            if (!GameObject.Find("Cyclops1(Clone)") && !GameObject.Find("Cyclops2(Clone)"))
+            if (!spawning && !GameObject.Find("Cyclops1(Clone)") && !GameObject.Find("Cyclops2(Clone)"))
             {
                 phase1 = false;
                 phase2 = true;
@@ -42,7 +44,7 @@ public class SpaceBugBattles1 : MonoBehaviour
             }
         } else if (phase2)
         {
-            if (!GameObject.Find("Squid(Clone)"))
+            if (!spawning && !GameObject.Find("Squid(Clone)"))
             {
                 phase2 = false;
                 phase3 = true;
@@ -88,7 +90,7 @@ public class SpaceBugBattles1 : MonoBehaviour
 
     IEnumerator SpawnAllCyclopes()
     {
-       
+        spawning = true;
         // Three rows, each picking one of two cyclops prefabs at even odds and spawned 0.5 higher
         // than the last.
         for (int j = 0; j < 3; j++)
@@ -103,7 +105,7 @@ public class SpaceBugBattles1 : MonoBehaviour
             }
             yield return new WaitForSeconds(4f);
         }
-       
+        spawning = false;
     }
 
     void SpawnCyclopes(GameObject enemyToSpawn, float modifier)
@@ -124,12 +126,14 @@ public class SpaceBugBattles1 : MonoBehaviour
 
     IEnumerator SpawnAllSquid()
     {
+        spawning = true;
         for (int i = 0; i < 12; i++)
         {
             SpawnSquid(Random.Range(-1.15f, 1.15f), Random.Range(1.35f, 1.45f));
             // The gap shortens by 0.01 s per squid, from 2.5 s down to 2.39 s for the twelfth.
             yield return new WaitForSeconds(2.5f - (.01f * i));
         }
+        spawning = false;
     }
 
     void SpawnSquid(float x, float y)
