@@ -104,7 +104,7 @@ public class Asteroid : Enemy
   public override void OnCollisionEnter2D(Collision2D collision) {
     if (collision.gameObject.tag == "Player" || collision.gameObject.tag == "Ally") {
 
-      if (!isHarmless) {
+      if (!isHarmless && !isDead) {
         collision.gameObject.SendMessage("Damage");
 
         isDead = true;

@@ -109,7 +109,7 @@ public class AsteroidHandler : MonoBehaviour
     // Asteroids enter from the side opposite their drift; difference flips the spawn spread so it
     // extends away from the screen on either side.
     Vector3 spawnPoint = spawnRightVector;
-    float difference = -1;
+    float difference = 1;
 
     if (direction.x > 0f) {
       spawnPoint = spawnLeftVector;

@@ -59,9 +59,8 @@ public class Caterpillar : Enemy
     IEnumerator Shoot()
     {
         yield return new WaitForSeconds(2f);
-        // This loop keeps going while the player exists, even after death, until the object is
-        // destroyed.
-        while(!isDead || player != null)
+        // This loop keeps going while this caterpillar lives and the player exists.
+        while(!isDead && player != null)
         {
             //! Prevent shoot off screen
             bool shouldShoot = true;

@@ -22,10 +22,13 @@ public class DuplicateKeyComparer<TKey> : IComparer<TKey> where TKey : System.IC
 
 public static class EnumerableExtensions
 {
+    // One generator for every call: time-seeded ones made in the same moment repeat one order.
+    static readonly System.Random random = new System.Random();
+
     public static IEnumerable<T> Shuffle<T>(
         this IEnumerable<T> source)
     {
-        return source.Shuffle(new System.Random());
+        return source.Shuffle(random);
     }
 
     public static IEnumerable<T> Shuffle<T>(

@@ -89,8 +89,8 @@ public class Eye : Enemy
     }
 
     /// <summary>
-    /// This sets the center before fading in. It triggers the angry-eye setup again, so that could
-    /// start a second AttackPlayer.
+    /// This sets the center before fading in. It triggers the angry-eye setup again, which restarts
+    /// AttackPlayer.
     /// </summary>
     public void PublicFadeIn(Vector3 target)
     {
@@ -122,6 +122,7 @@ public class Eye : Enemy
         }
         circle.enabled = true;
         if (isAngry) {
+            StopCoroutine("AttackPlayer");
             StartCoroutine("AttackPlayer");
             speed = UnityEngine.Random.Range(0.0005f, 0.0015f);
             range = UnityEngine.Random.Range(5.1f, 6.9f);
@@ -167,7 +168,7 @@ public class Eye : Enemy
 
 
             //Look
-            switch(UnityEngine.Random.Range(1, 4)) {
+            switch(UnityEngine.Random.Range(1, 5)) {
                 case 1:
                     HandleLook("lookRight", true);
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 2.5f));

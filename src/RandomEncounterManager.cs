@@ -35,7 +35,7 @@ public class RandomEncounterManager : MonoBehaviour
     if (encountersList.Count > 0) {
       int randomIndex = GetRandomEncounterIndex();
 
-      if (Random.Range(0, 100) <= encountersList[randomIndex].chance) {
+      if (Random.Range(0, 100) < encountersList[randomIndex].chance) {
         return randomIndex;
       }
     }

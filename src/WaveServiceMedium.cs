@@ -402,9 +402,9 @@ public class WaveServiceMedium : MonoBehaviour
     GameObject[] waveObjs = new GameObject[6];
     waveObjs[0] = Instantiate(ghostWithEyes, new Vector2(Random.Range(-1.5f, 1.5f), 0.25f), Quaternion.identity);
     waveObjs[1] = Instantiate(caterpillarLeftMed, new Vector2(-3, Random.Range(-0.25f, .8f)), Quaternion.identity);
-    waveObjs[2] = Instantiate(caterpillarLeftMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
+    waveObjs[2] = Instantiate(caterpillarRightMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
     waveObjs[3] = Instantiate(caterpillarLeftMed, new Vector2(-3, Random.Range(-0.25f, .8f)), Quaternion.identity);
-    waveObjs[4] = Instantiate(caterpillarLeftMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
+    waveObjs[4] = Instantiate(caterpillarRightMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
     // Spawning stays paused for this long while the first group is already active.
     yield return new WaitForSeconds(8f);
     waveObjs[5] = Instantiate(ghostWithEyes, new Vector2(Random.Range(-1.5f, 1.5f), 0.25f), Quaternion.identity);
@@ -453,7 +453,7 @@ public class WaveServiceMedium : MonoBehaviour
     yield return new WaitForSeconds(2f);
     waveObjs[3] = Instantiate(ghostWithEyes, new Vector2(0, 0.3f), Quaternion.identity);
     waveObjs[4] = Instantiate(caterpillarLeftMed, new Vector2(-3, Random.Range(-0.25f, .8f)), Quaternion.identity);
-    waveObjs[5] = Instantiate(caterpillarLeftMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
+    waveObjs[5] = Instantiate(caterpillarRightMed, new Vector2(2.8f, Random.Range(-0.25f, .8f)), Quaternion.identity);
     while (LoopWhileAliveArray(waveObjs))
     {
       yield return new WaitForSeconds(waveLoopTime);
