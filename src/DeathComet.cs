@@ -211,7 +211,7 @@ public class DeathComet : Boss
 
         yield return new WaitForSeconds(2f);
 
-        if (randomShot)
+        if (randomShot && !isDead)
         {
             StartCoroutine("RandomUBHShot");
         }
@@ -237,11 +237,11 @@ public class DeathComet : Boss
         // the phase at the next check.
         CheckForNextPhase();
 
-        if (phase == 1)
+        if (phase == 1 && !isDead)
         {
             StartCoroutine("FlyToNewPositon", true);
         }
-        else
+        else if (!isDead)
         {
             StartCoroutine("Phase2");
         }
@@ -360,7 +360,10 @@ public class DeathComet : Boss
                             : UnityEngine.Random.Range(1.7f, 1f),
                         UnityEngine.Random.Range(0f, 0.5f),
                         0f);
-                Instantiate(cross, positionToSpawnCross, Quaternion.identity);
+                if (!isDead)
+                {
+                    Instantiate(cross, positionToSpawnCross, Quaternion.identity);
+                }
             }
 
             yield return new WaitForSeconds(8f);
@@ -638,9 +641,6 @@ public class DeathComet : Boss
         {
             isDead = true;
             FadeOutHealthBar();
-            // Score and pickups are also given again in Death, so a kill pays out in both places.
-            HandleScore(score);
-            HandleWeaponPickups(dropRate, 10);
             circle.enabled = false;
             animator.SetBool("isDead", true);
             StartCoroutine("Death");

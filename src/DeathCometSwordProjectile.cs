@@ -38,7 +38,7 @@ public class DeathCometSwordProjectile : MonoBehaviour
             transform.LookAt2D(playerDir);
 
             //make the trail bullet face opposite the sword
-            swordBulletTrail.m_shotList[0].m_shotObj.GetComponent<UbhRandomShot>().m_randomCenterAngle = transform.rotation.z+90;
+            swordBulletTrail.m_shotList[0].m_shotObj.GetComponent<UbhRandomShot>().m_randomCenterAngle = transform.eulerAngles.z + 90;
             swordBulletTrail.StartShotRoutine(0);
 
             //scale up
@@ -58,7 +58,7 @@ public class DeathCometSwordProjectile : MonoBehaviour
     {
             rb.AddForce(transform.right * force);
             audio[FLY].Play();
-            swordBulletTrail.m_shotList[0].m_shotObj.GetComponent<UbhRandomShot>().m_randomCenterAngle = transform.rotation.z + 90;
+            swordBulletTrail.m_shotList[0].m_shotObj.GetComponent<UbhRandomShot>().m_randomCenterAngle = transform.eulerAngles.z + 90;
             swordBulletTrail.StartShotRoutine(0);
             StartCoroutine("Die");
     }

@@ -520,8 +520,11 @@ public class LaughingDevil : Boss
         ReleaseBullets();
         StartCoroutine("FadeOutDemonFire");
         bodyParticles.Stop();
-        // Assumes the demon fire was spawned, which happens only in Phase3.
-        demonFireParticlesSpawned.Stop();
+        // The demon fire is spawned only in Phase3.
+        if (demonFireParticlesSpawned)
+        {
+            demonFireParticlesSpawned.Stop();
+        }
         rightHand.KillHand();
         leftHand.KillHand();
         StartCoroutine("FadeOutBody");
@@ -542,7 +545,10 @@ public class LaughingDevil : Boss
         // afterwards.
         yield return StartCoroutine(_explosionController.Explode(_explosionController.explosionPoolMedium, explosionPoints, waitTime, explosionColor));
 
-        Destroy(demonFireParticlesSpawned.gameObject);
+        if (demonFireParticlesSpawned)
+        {
+            Destroy(demonFireParticlesSpawned.gameObject);
+        }
         Destroy(this.gameObject);
     }
 }

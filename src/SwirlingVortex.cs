@@ -22,7 +22,7 @@ public class SwirlingVortex : MonoBehaviour {
         // toward the player side.
         if (target.x < transform.position.x)
             spikeAngle = -spikeAngle;
-        transform.rotation = Quaternion.Euler (0f, 0f, Mathf.Rad2Deg*transform.rotation.z + spikeAngle);
+        transform.rotation = Quaternion.Euler (0f, 0f, transform.eulerAngles.z + spikeAngle);
         
         yield return new WaitForSeconds(1f);
         _ubhShotCtrl.StartShotRoutine(0f);
