@@ -77,7 +77,8 @@ public class OgreHand : Enemy
             _spriteRenderer.material.color = new Color(1f, 1f, 1f, 0.1f * i);
             yield return new WaitForSeconds(0.1f);
         }
-        _circleCollider2D.enabled = true;
+        // A hand that died while fading in stays unhittable.
+        _circleCollider2D.enabled = !isDead;
     }
 
     IEnumerator FadeOut()
@@ -169,8 +170,7 @@ public class OgreHand : Enemy
     }
 
     /// <summary>
-    /// Unlike the other attacks there is no isDead check at entry, so a dead hand still fades and
-    /// is moved back to its start.
+    /// Unlike the other attacks there is no isDead check at entry, so a dead hand still fades out.
     /// </summary>
     public IEnumerator PatternShot()
     {
@@ -197,14 +197,17 @@ public class OgreHand : Enemy
             // Fade Out
             yield return StartCoroutine(FadeOut());
         }
-        // Release
-        _animator.SetBool("ogrePalm", false);
-        transform.position = originalPosition;
-        _followAnimationCurve.isPlaying = true;
-        _followAnimationCurve.enabled = true;
+        // Release; skipped when dead, as in FingerGunAttack, so a dead hand is not faded back in.
+        if (!isDead)
+        {
+            _animator.SetBool("ogrePalm", false);
+            transform.position = originalPosition;
+            _followAnimationCurve.isPlaying = true;
+            _followAnimationCurve.enabled = true;
 
-        // Fade In
-        yield return StartCoroutine(FadeIn());
+            // Fade In
+            yield return StartCoroutine(FadeIn());
+        }
     }
 
     void Update()
@@ -251,13 +254,15 @@ public class OgreHand : Enemy
     }
 
     /// <summary>
-    /// Used when the boss dies; it skips the isDead check, so a hand already killed runs Die a
-    /// second time.
+    /// Used when the boss dies; a hand already killed does not run Die again.
     /// </summary>
     public void KillHand()
     {
-        isDead = true;
-        StartCoroutine(Die());
+        if (!isDead)
+        {
+            isDead = true;
+            StartCoroutine(Die());
+        }
     }
 
     IEnumerator Die()

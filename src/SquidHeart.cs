@@ -42,8 +42,9 @@ public class SquidHeart : Enemy
         if (isReady && !isDead)
         {
             // Orbits around its current position, with a phase taken from the time it became
-            // ready. The x radius is smaller than the y radius, so the path is an ellipse.
-            transform.Translate(new Vector3(0.009f * Mathf.Cos(2 * (time - Time.time)), 0.02f * Mathf.Sin(2 * (time - Time.time)), 0));
+            // ready. The x radius is smaller than the y radius, so the path is an ellipse; the
+            // speeds are per second (0.009 and 0.02 a frame at 60 frames a second).
+            transform.Translate(new Vector3(0.54f * Mathf.Cos(2 * (time - Time.time)), 1.2f * Mathf.Sin(2 * (time - Time.time)), 0) * Time.deltaTime);
         }
     }
 
