@@ -88,6 +88,7 @@ public class Triclops : Boss {
         _fingerGunsShotRight.StopShotRoutineAndPlayingShot();
         _fingerGunsShotLeft.StopShotRoutineAndPlayingShot();
         _spiralShot.StopShotRoutineAndPlayingShot();
+        _snapShot.StopShotRoutineAndPlayingShot();
         _holeShot.StopShotRoutineAndPlayingShot();
         _slamShotLeft.StopShotRoutineAndPlayingShot();
         _slamShotRight.StopShotRoutineAndPlayingShot();
@@ -204,7 +205,8 @@ public class Triclops : Boss {
     }
     
     IEnumerator FireFingerGun(TriclopsHand hand, int count, UbhShotCtrl shot, ParticleSystem particles) {
-        for (int i = 0; i < count; i++) {
+        // Stopping FingerGunsShot does not stop this child, so it checks the phase itself.
+        for (int i = 0; i < count && !finalPhaseStarted; i++) {
             hand.TriggerAnimation("Fire Finger Gun");
             particles.Play();
             shot.StartShotRoutine(0f);
@@ -351,16 +353,18 @@ public class Triclops : Boss {
         _soundManager.PlaySound("Roar Fill");
         ReleaseBullets();
         List<Transform> explosionPoints = GetExplosionPointsFromParent(explosionPointsGroup);
+        yield return new WaitForSeconds(1f);
         // The flicker lasts as long as the explosion chain: e.g. 20 points × 0.03s = 0.6s.
         StartCoroutine(Flicker(explosionPoints.Count * waitTime));
-        yield return new WaitForSeconds(1f);
         yield return StartCoroutine(_explosionController.Explode(
             _explosionController.explosionPoolMedium, explosionPoints, waitTime, explosionColor));
         // Unparented so Destroy(gameObject) below does not take the final explosion with it.
         bossExplosion.transform.parent = null;
         bossExplosion.SetActive(true);
+        // The hands are children of this object, so it waits for their chains (the same length)
+        // before it is destroyed.
         StartCoroutine(_rightHandPhase2.Explode());
-        StartCoroutine(_leftHandPhase2.Explode());
+        yield return StartCoroutine(_leftHandPhase2.Explode());
         Destroy(gameObject);
     }
 }

@@ -54,7 +54,8 @@ public class TriclopsHand : MonoBehaviour
     }
     
     public Coroutine MoveToPoint(Transform moveToPoint, float duration) {
-        return _moveToAnimationCurve.MoveToPoint(gameObject, moveToPoint.position, duration, true);
+        // The move is in local space, like the stored position, so the point is taken into it.
+        return _moveToAnimationCurve.MoveToPoint(gameObject, transform.parent.InverseTransformPoint(moveToPoint.position), duration, true);
     }
 
     public Coroutine ReturnToPreviousPosition(float duration = 1f) {
