@@ -21,7 +21,7 @@ public class Boss : Enemy
 
     public void DisplayHealthBar()
     {
-        // Looked up on each call; if none is found, UpdateHealthBar does nothing.
+        // Looked up on each call; if none is found, UpdateHealthBar and FadeOutHealthBar do nothing.
         bossHealthBar = FindObjectOfType<BossHealthBar>();
 
         if (bossHealthBar != null)
@@ -43,7 +43,10 @@ public class Boss : Enemy
 
     public void FadeOutHealthBar()
     {
-        bossHealthBar.StartFadeOut();
+        if (bossHealthBar != null)
+        {
+            bossHealthBar.StartFadeOut();
+        }
     }
 
     /// <summary>

@@ -68,6 +68,7 @@ public class BossHealthBar : MonoBehaviour
   /// </summary>
   IEnumerator FillHealth()
   {
+    isReady = false;
     healthBar.fillAmount = 0;
     delay.fillAmount = 0;
 

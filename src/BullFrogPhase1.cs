@@ -30,9 +30,10 @@ public class BullFrogPhase1 : Boss
 
         UpdateHealthBar(health);
 
-        // Health can keep dropping after zero, and each further hit starts another Die.
-        if (health <= 0)
+        // Health can keep dropping after zero; only the first hit there starts Die.
+        if (health <= 0 && !isDead)
         {
+            isDead = true;
             FadeOutHealthBar();
             StartCoroutine("Die");
         }

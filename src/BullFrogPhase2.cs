@@ -27,8 +27,9 @@ public class BullFrogPhase2 : Boss
 
         UpdateHealthBar(health);
 
-        if (health <= 0)
+        if (health <= 0 && !isDead)
         {
+            isDead = true;
             FadeOutHealthBar();
             StartCoroutine("Die");
         }

@@ -38,9 +38,10 @@ public class BulletBomb : Enemy
         if (!isDead)
         {
             Instantiate(redCoverExplosion, this.transform.position, Quaternion.identity);
-            // Only the sprite is hidden; the object stays so the shot controller can fire, and
+            // The sprite and collider go; the object stays so the shot controller can fire, and
             // DestroyBulletBomb is left to remove it.
             sr.enabled = false;
+            circle.enabled = false;
             shotController.StartShotRoutine();
         }
     }

@@ -529,11 +529,11 @@ public class Fel : Boss
             this.felFootLeft.Stretch(new Vector3(-BOTTOM_RIGHT.x, BOTTOM_RIGHT.y, 0))
         });
         // Every step checks isDead again because death can come during any wait. The foot null
-        // checks allow a foot to be destroyed during the fight, and the laser volleys are skipped
-        // while either foot is missing.
+        // checks allow a foot to be destroyed during the fight, and every volley is skipped while
+        // either foot is missing.
         while (!this.isDead)
         {
-            if (!this.isDead)
+            if (!this.isDead && this.felFootRight != null && this.felFootLeft != null)
             {
                 yield return new WaitForAll(new IEnumerator[]
                 {

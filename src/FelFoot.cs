@@ -228,6 +228,7 @@ public class FelFoot : MonoBehaviour
 
         // The foot goes last, after every leg has left its blank effect behind.
         Instantiate(felBlank, transform.position, Quaternion.identity);
+        Destroy(legObjectPool);
         Destroy(gameObject);
     }
 

@@ -467,7 +467,7 @@ public class SquidBoss : Boss
    private void Move()
    {
       var LEFT_SIDE = new Vector3(Random.Range(-1.7f, -0.9f), Random.Range(0.4f, 0.8f));
-      var RIGHT_SIDE = new Vector3(Random.Range(-0.9f, 1.7f), Random.Range(0.4f, 0.8f));
+      var RIGHT_SIDE = new Vector3(Random.Range(0.9f, 1.7f), Random.Range(0.4f, 0.8f));
 
       // Picks whichever of the two random points is farther from the current position, so each
       // move covers real ground.

@@ -72,8 +72,9 @@ public class Stinger : MonoBehaviour
                         new Vector3(transform.position.x, y, 0)) <= .2f ||
                     isDead);
         });
-        // Particle stop and death shot run together; this path does not destroy the object itself.
+        // Particle stop and death shot run together, then the stinger is gone.
         yield return new WaitForAll(new [] {StopParticles(), FireBulletsOnDeath()});
+        Destroy(gameObject);
     }
 
     private IEnumerator DestroyStinger(float waitTime = 0f)

@@ -289,9 +289,12 @@ public class VakternEye : Boss
         {
             // Drop positions are world coordinates mirrored on x, not offsets from the boss; the
             // fixed 0.4 gravity makes every orb fall.
-            Instantiate(vakternShotObj, new Vector3(-spawnPointOffset.x, spawnPointOffset.y, 0f), Quaternion.identity).GetComponent<VakternShot>().SetGravityScale(0.4f);
-            Instantiate(vakternShotObj, new Vector3(spawnPointOffset.x, spawnPointOffset.y, 0f), Quaternion.identity).GetComponent<VakternShot>().SetGravityScale(0.4f);
-            yield return new WaitForSeconds(0.2f);
+            if (!isDead)
+            {
+                Instantiate(vakternShotObj, new Vector3(-spawnPointOffset.x, spawnPointOffset.y, 0f), Quaternion.identity).GetComponent<VakternShot>().SetGravityScale(0.4f);
+                Instantiate(vakternShotObj, new Vector3(spawnPointOffset.x, spawnPointOffset.y, 0f), Quaternion.identity).GetComponent<VakternShot>().SetGravityScale(0.4f);
+                yield return new WaitForSeconds(0.2f);
+            }
         }
         
         StartCoroutine(NextForm());
