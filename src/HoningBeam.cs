@@ -49,6 +49,7 @@ public class HoningBeam : MonoBehaviour
                 sr.color = collision.gameObject.GetComponent<SpriteRenderer>().material.GetColor("_FlashColor");
             }
             // An early hit ends the beam before the timer, so no missiles spawn.
+            StopCoroutine("HoningBeamDie");
             StartCoroutine("Death");
         }
     }

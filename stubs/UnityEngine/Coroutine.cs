@@ -57,6 +57,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
+        internal string methodName;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private static readonly object NextFrame = new object();
         private object waitingFor;

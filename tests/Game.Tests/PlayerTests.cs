@@ -127,6 +127,20 @@ public class PlayerTests
     }
 
     [Fact]
+    public void AHoningBeamThatHitsBeforeItBurstsLaunchesNoMissiles()
+    {
+        TestWorld.Start();
+        Player player = Ship();
+        Enemy enemy = Target(player.transform.position + new Vector3(0, 0.15f), 100f);
+        Play.Press(KeyCode.Q);
+        Play.Press(KeyCode.Q);
+        Play.Press(KeyCode.X);
+        Assert.Equal(99f, enemy.health);
+        Assert.Empty(Object.FindObjectsOfType<Laser>());
+        Assert.Empty(Object.FindObjectsOfType<HoningBeam>());
+    }
+
+    [Fact]
     public void AWarpDashNeedsMovementAndAFullMeterDodgesHitsAndReachesTheTutorial()
     {
         TestWorld.Start();
