@@ -78,9 +78,9 @@ public class PlayerBullet : MonoBehaviour
             }
             else
             {
-                // Later keys are offsets from spawn; with spawn x 2 and key 1, mirrorOnX gives -3
+                // Later keys are offsets from spawn; with spawn x 2 and key 1, mirrorOnX gives 1
                 // instead of 3.
-                _animationCurveCopy.x.EditKeyframeValue(i, (_animationCurveCopy.x.keys[i].value + transform.position.x) * (mirrorOnX ? -1 : 1));
+                _animationCurveCopy.x.EditKeyframeValue(i, transform.position.x + _animationCurveCopy.x.keys[i].value * (mirrorOnX ? -1 : 1));
             }
         }
         _animationCoroutine = StartCoroutine(Animate());

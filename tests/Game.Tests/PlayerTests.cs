@@ -141,6 +141,24 @@ public class PlayerTests
     }
 
     [Fact]
+    public void ACurvedBulletFollowsItsCurveFromWhereItIsFiredAndAMirroredOneTheOtherWay()
+    {
+        TestWorld.Start();
+        foreach (bool mirror in new[] { false, true })
+        {
+            GameObject prefab = Prefabs.Make<PlayerBullet>("Curved Shot", null, b =>
+            {
+                b.useAnimationCurve = true;
+                b.mirrorOnX = mirror;
+                b.animationCurve = Prefabs.Curve((0, 0, 0, 0), (0.5f, 1, 0, 0));
+            }, typeof(Rigidbody2D), typeof(BoxCollider2D)).gameObject;
+            GameObject shot = Object.Instantiate(prefab, new Vector3(2f, 0), Quaternion.identity);
+            Engine.Run(1f);
+            Assert.Equal(mirror ? 1f : 3f, shot.transform.position.x, 3);
+        }
+    }
+
+    [Fact]
     public void AWarpDashNeedsMovementAndAFullMeterDodgesHitsAndReachesTheTutorial()
     {
         TestWorld.Start();
