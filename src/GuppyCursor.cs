@@ -55,10 +55,13 @@ public class GuppyCursor : GuppyObject {
         gameObject.SetActive(true);
     }
     public override void DisableGuppyObject() {
-        // Options are disabled directly, since once inactive this Update no longer pushes
-        // isEnabled to them.
+        // Options and their children are disabled directly, since once inactive this Update no
+        // longer pushes isEnabled to them.
         options.ForEach((GuppyOption option) => {
             option.DisableGuppyObject();
+        });
+        optionChildren.ForEach((GuppyChild optionChild) => {
+            optionChild.DisableGuppyObject();
         });
         isEnabled = false;
         inputReady = false;

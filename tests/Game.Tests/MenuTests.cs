@@ -55,6 +55,13 @@ public class MenuTests
         TitlePlay.Press(KeyCode.Return);
         Assert.True(main.isEnabled);
         Assert.False(options.gameObject.activeSelf);
+
+        // Disabled from outside its own Update (as the pause menu is), it disables its option children too.
+        TitlePlay.OpenOptions(main);
+        Assert.All(options.optionChildren, child => Assert.True(child.isEnabled));
+        options.DisableGuppyObject();
+        Assert.NotEmpty(options.optionChildren);
+        Assert.All(options.optionChildren, child => Assert.False(child.isEnabled));
         Assert.Equal("Options", main.options[main.selection].name);
     }
 
