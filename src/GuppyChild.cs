@@ -121,8 +121,8 @@ public class GuppyChild : GuppyObject {
         }
         else if (type == GuppyChildType.Select) {
             // Each selection advances one step and wraps; the resolution applies at once and keeps
-            // the current fullscreen mode.
-            if (isResolutionSelector) {
+            // the current fullscreen mode. A display narrower than 1280 has no sizes, so it stays.
+            if (isResolutionSelector && resolutions.Count > 0) {
                 if (resolutionsIndex < resolutions.Count - 1) {
                     resolutionsIndex++;
                 }

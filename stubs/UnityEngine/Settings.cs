@@ -13,7 +13,16 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
 
-        public static Resolution[] resolutions => new[]
+        // The display's modes, smallest first as Unity lists them; a stand-in extra: tests may set another
+        // display's, and Engine.Reset brings back this 1920x1080 one.
+        public static Resolution[] resolutions { get; set; } = Display1080();
+
+        static Screen()
+        {
+            Engine.ResetHooks.Add(() => resolutions = Display1080());
+        }
+
+        static Resolution[] Display1080() => new[]
         {
             new Resolution { width = 640, height = 360 }, new Resolution { width = 1280, height = 720 },
             new Resolution { width = 1920, height = 1080 },

@@ -107,6 +107,25 @@ public class MenuTests
     }
 
     [Fact]
+    public void OnADisplayNarrowerThan1280TheResolutionStaysAsItIs()
+    {
+        TestWorld.Start();
+        Screen.resolutions = new[] { new Resolution { width = 800, height = 600 }, new Resolution { width = 1024, height = 768 } };
+        Screen.SetResolution(1024, 768, true);
+        GuppyCursor main = TitlePlay.OpenMainMenu(fresh: false);
+        GuppyCursor options = TitlePlay.OpenOptions(main);
+        var logged = new System.Collections.Generic.List<string>();
+        System.Action<string> handler = Debug.LogHandler;
+        Debug.LogHandler = logged.Add;
+        TitlePlay.Press(KeyCode.DownArrow);
+        TitlePlay.Press(KeyCode.Return);
+        Debug.LogHandler = handler;
+        Screen.SetResolution(1920, 1080, true);
+        Assert.DoesNotContain(logged, line => line.StartsWith("Error"));
+        Assert.Equal("1024 x 768", options.options[options.selection].guppyChild.GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void EndlessAndHardcoreSetTheModeAndLoadTheEndlessScene()
     {
         GuppyCursor main = TitlePlay.OpenMainMenu();

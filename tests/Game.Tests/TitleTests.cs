@@ -178,9 +178,9 @@ static class TitlePlay
         Engine.Run(0.25f);
     }
 
-    public static GuppyCursor OpenMainMenu()
+    public static GuppyCursor OpenMainMenu(bool fresh = true)
     {
-        LoadTitle();
+        LoadTitle(fresh);
         GuppyPressStart pressStart = UnityEngine.Object.FindObjectOfType<GuppyPressStart>();
         Engine.Run(0.5f);
         Press(KeyCode.Return);
