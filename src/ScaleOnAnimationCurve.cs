@@ -62,6 +62,7 @@ public class ScaleOnAnimationCurve : MonoBehaviour {
             yield break;
         }
         
+        _finished = false;
         StartCoroutine(AnimationFinished());
         yield return new WaitForSeconds(spawnDelay);
         _initializationTime = Time.timeSinceLevelLoad;

@@ -51,6 +51,22 @@ public class EffectsTests
     }
 
     [Fact]
+    public void AHealingWardGrowsInAgainEachTimeItIsEnabled()
+    {
+        TestWorld.Start();
+        GameObject ward = Object.Instantiate(Enemies.Get("HealingWard"), Vector3.zero, Quaternion.identity);
+        for (int time = 0; time < 2; time++)
+        {
+            Engine.Step();
+            Assert.True(ward.transform.localScale.x < 0.2f);
+            Engine.Run(0.5f);
+            Assert.True(ward.transform.localScale.x > 0.8f);
+            ward.SetActive(false);
+            ward.SetActive(true);
+        }
+    }
+
+    [Fact]
     public void TheBackgroundScrollsAndDropsPlanetsAndDebrisThatLeaveTheScreen()
     {
         TestWorld.Start();
