@@ -55,7 +55,8 @@ public class TypeToTextMesh : MonoBehaviour
 	{
         yield return new WaitForSeconds(timeToStart);
 
-		foreach (string s in textToType)
+		// A copy, so a string appended meanwhile does not break this typing.
+		foreach (string s in textToType.ToArray())
 		{
 			foreach (char c in s.ToCharArray())
 			{

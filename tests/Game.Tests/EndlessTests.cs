@@ -205,6 +205,23 @@ public class EndlessTests
     }
 
     [Fact]
+    public void AnEncounterWarningGivenWhileAnotherIsBeingTypedLeavesTheFirstTypingIntact()
+    {
+        EndlessMode endless = LoadEndless(false);
+        TextMesh warning = endless.bossWarning.encounterWarning.GetComponent<TextMesh>();
+        var logged = new List<string>();
+        System.Action<string> handler = Debug.LogHandler;
+        Debug.LogHandler = logged.Add;
+        endless.bossWarning.StartDisplayEncounterWarning("Asteroid Field Approaching...");
+        Assert.True(Engine.RunUntil(() => warning.text == "Aste", 3f));
+        endless.bossWarning.StartDisplayEncounterWarning("Again");
+        Engine.Run(10f);
+        Debug.LogHandler = handler;
+        Assert.DoesNotContain(logged, line => line.Contains("TypeToTextMesh"));
+        Assert.Equal("", warning.text);
+    }
+
+    [Fact]
     public void HardcoreLowersTheDropChanceByAThird()
     {
         int Drops(bool hardcore)
