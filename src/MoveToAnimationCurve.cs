@@ -16,6 +16,7 @@ public class MoveToAnimationCurve : MonoBehaviour {
 
     public bool isFinished;
     public Vector3 storedDestination;
+    private Coroutine _timer;
 
     private void EvaluatePosition(GameObject gameObjectToManipulate, Vector3 newPosition, bool isLocal = false) {
 
@@ -41,6 +42,8 @@ public class MoveToAnimationCurve : MonoBehaviour {
     /// (destination), so a new move always starts from where the object is now.
     /// </summary>
     private void ResetAnimationCurve(GameObject gameObjectToManipulate, Vector3 destination, float duration, bool isLocal = false) {
+        // An earlier move's timer would end this move early.
+        if (_timer != null) { StopCoroutine(_timer); }
         isPlaying = true;
         isFinished = false;
         // Both fields start equal, so the elapsed time fed to the curve begins at zero.
@@ -71,14 +74,14 @@ public class MoveToAnimationCurve : MonoBehaviour {
     public Coroutine MoveToPoint(GameObject gameObjectToManipulate) {
         
         ResetAnimationCurve(gameObjectToManipulate, storedDestination, storedDuration, false);
-        StartCoroutine(TimeMoveToAnimation(storedDuration));
+        _timer = StartCoroutine(TimeMoveToAnimation(storedDuration));
         return StartCoroutine(MoveToPointCoroutine(gameObjectToManipulate, storedDestination, storedDuration, false));
 
     }
     public Coroutine MoveToPoint(GameObject gameObjectToManipulate, bool isLocal) {
         
         ResetAnimationCurve(gameObjectToManipulate, storedDestination, storedDuration, isLocal);
-        StartCoroutine(TimeMoveToAnimation(storedDuration));
+        _timer = StartCoroutine(TimeMoveToAnimation(storedDuration));
         return StartCoroutine(MoveToPointCoroutine(gameObjectToManipulate, storedDestination, storedDuration, isLocal));
 
     }
@@ -86,14 +89,14 @@ public class MoveToAnimationCurve : MonoBehaviour {
     public Coroutine MoveToPoint(GameObject gameObjectToManipulate, Vector3 destination, float duration) {
 
         ResetAnimationCurve(gameObjectToManipulate, destination, duration);
-        StartCoroutine(TimeMoveToAnimation(duration));
+        _timer = StartCoroutine(TimeMoveToAnimation(duration));
         return StartCoroutine(MoveToPointCoroutine(gameObjectToManipulate, destination, duration));
 
     }
     public Coroutine MoveToPoint(GameObject gameObjectToManipulate, Vector3 destination, float duration, bool isLocal) {
 
         ResetAnimationCurve(gameObjectToManipulate, destination, duration, isLocal);
-        StartCoroutine(TimeMoveToAnimation(duration));
+        _timer = StartCoroutine(TimeMoveToAnimation(duration));
         return StartCoroutine(MoveToPointCoroutine(gameObjectToManipulate, destination, duration, isLocal));
 
     }

@@ -65,6 +65,20 @@ public class LevelTests
     }
 
     [Fact]
+    public void AWipeStartedWhileTheLastMoveIsUnderWayStillCoversTheScreen()
+    {
+        TestWorld.Start();
+        Scenes.RegisterAll();
+        SceneManager.LoadScene("Main");
+        Engine.Run(0.5f);
+        // The wipe is still leaving the screen (its first move takes 1 s); the next move takes 2 s.
+        ScreenWipe wipe = Object.FindObjectOfType<ScreenWipe>();
+        wipe.StartCoroutine(wipe.PlayScreenWipe());
+        Engine.Run(2.1f);
+        Assert.InRange(wipe.transform.position.y, -0.05f, 0.05f);
+    }
+
+    [Fact]
     public void WaveCountsAreTheCurveTruncatedTimesTheLoopEasyFirst()
     {
         TestWorld.Start();
