@@ -59,7 +59,7 @@ public class EnemySpawnedPlayerBullet : Laser
 
     IEnumerator Death()
     {
-        if (UnityEngine.Random.Range(0.0f, 2f) == 1)
+        if (UnityEngine.Random.Range(0, 2) == 1)
         {
             Vector3 theScale = transform.localScale;
             theScale.x *= -1;
