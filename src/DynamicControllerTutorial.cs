@@ -3,11 +3,12 @@ using UnityEngine;
 
 public class DynamicControllerTutorial : MonoBehaviour
 {
+    System.Action<InputDevice> onActiveDeviceChanged;
 
     void Start()
     {
         // Names are compared exactly, so any other device string is logged as unrecognized.
-        InputManager.OnActiveDeviceChanged += inputDevice =>
+        onActiveDeviceChanged = inputDevice =>
         {
             if (inputDevice.Name == "PlayStation 4 Controller")
             {
@@ -23,6 +24,12 @@ public class DynamicControllerTutorial : MonoBehaviour
             }
             
         };
+        InputManager.OnActiveDeviceChanged += onActiveDeviceChanged;
+    }
+
+    void OnDestroy()
+    {
+        InputManager.OnActiveDeviceChanged -= onActiveDeviceChanged;
     }
 
     void Update()
