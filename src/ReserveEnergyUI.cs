@@ -109,7 +109,9 @@ public class ReserveEnergyUI : MonoBehaviour
 
     IEnumerator FlashText()
     {
-        // Flashes about three times at 0.25 s on/off; afterwards the text stays hidden.
+        // Flashes about three times at 0.25 s on/off; afterwards the text stays hidden until the
+        // next fill.
+        text.enabled = true;
         for (int j = 0; j < 3; j++)
         {
             if (isActive)
