@@ -55,6 +55,13 @@ public class MenuTests
         TitlePlay.Press(KeyCode.Return);
         Assert.True(main.isEnabled);
         Assert.False(options.gameObject.activeSelf);
+
+        // Disabled from outside its own Update (as the pause menu is), it disables its option children too.
+        TitlePlay.OpenOptions(main);
+        Assert.All(options.optionChildren, child => Assert.True(child.isEnabled));
+        options.DisableGuppyObject();
+        Assert.NotEmpty(options.optionChildren);
+        Assert.All(options.optionChildren, child => Assert.False(child.isEnabled));
         Assert.Equal("Options", main.options[main.selection].name);
     }
 
@@ -97,6 +104,25 @@ public class MenuTests
         SceneManager.LoadScene("Tutorial");
         Engine.Run(0.05f);
         Assert.Equal("Hitbox Outline", Object.FindObjectOfType<PlayerHitbox>().GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void OnADisplayNarrowerThan1280TheResolutionStaysAsItIs()
+    {
+        TestWorld.Start();
+        Screen.resolutions = new[] { new Resolution { width = 800, height = 600 }, new Resolution { width = 1024, height = 768 } };
+        Screen.SetResolution(1024, 768, true);
+        GuppyCursor main = TitlePlay.OpenMainMenu(fresh: false);
+        GuppyCursor options = TitlePlay.OpenOptions(main);
+        var logged = new System.Collections.Generic.List<string>();
+        System.Action<string> handler = Debug.LogHandler;
+        Debug.LogHandler = logged.Add;
+        TitlePlay.Press(KeyCode.DownArrow);
+        TitlePlay.Press(KeyCode.Return);
+        Debug.LogHandler = handler;
+        Screen.SetResolution(1920, 1080, true);
+        Assert.DoesNotContain(logged, line => line.StartsWith("Error"));
+        Assert.Equal("1024 x 768", options.options[options.selection].guppyChild.GetComponent<Text>().text);
     }
 
     [Fact]
