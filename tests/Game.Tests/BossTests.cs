@@ -118,11 +118,7 @@ public class BossTests
     [Fact]
     public void ClearingFelsBatPoolDestroysTheBatsAndEmptiesIt()
     {
-        TestWorld.Start();
-        Scenes.RegisterAll();
-        SceneManager.LoadScene("Boss Fel");
-        Engine.Step();
-        Object.FindObjectOfType<Player>().lives = 99;
+        Arena("Fel");
         GameObjectPool pool = null;
         Assert.True(Engine.RunUntil(() => (pool = Object.FindObjectOfType<GameObjectPool>()) && pool.GetAllObjectsInPool().Count > 0, 60f));
         var bats = new List<GameObject>(pool.GetAllObjectsInPool());
