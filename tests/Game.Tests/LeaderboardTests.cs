@@ -108,14 +108,7 @@ public class LeaderboardTests
         try
         {
             // Earlier runs: fourteen rivals score 1000 to 14000; the board file keeps them for the pilot's run.
-            SteamTitle("Rival 0");
-            for (int i = 1; i <= 14; i++)
-            {
-                SignIn("Rival " + i);
-                SteamLeaderboard.UpdateScore(1000 * i);
-            }
-            Engine.Reset();
-            SteamTitle("Alvevia Pilot");
+            RivalsThenPilot(14);
 
             Player player = Play.InMain();
             Object.FindObjectOfType<PlayerScore>().AddToScore(2500);
@@ -164,14 +157,7 @@ public class LeaderboardTests
         Debug.LogHandler = line => { if (Environment.CurrentManagedThreadId != game) lock (elsewhere) elsewhere.Add(line); };
         try
         {
-            SteamTitle("Rival 0");
-            for (int i = 1; i <= 3; i++)
-            {
-                SignIn("Rival " + i);
-                SteamLeaderboard.UpdateScore(1000 * i);
-            }
-            Engine.Reset();
-            SteamTitle("Alvevia Pilot");
+            RivalsThenPilot(3);
 
             Player player = Play.InMain();
             PlayerScore score = Object.FindObjectOfType<PlayerScore>();
@@ -198,6 +184,19 @@ public class LeaderboardTests
             Debug.LogHandler = null;
             Environment.SetEnvironmentVariable("STEAM_STANDIN_USER", null);
         }
+    }
+
+    /// <summary>Rivals 1..count score 1000 each apart in earlier runs; then the pilot signs in at the title.</summary>
+    static void RivalsThenPilot(int count)
+    {
+        SteamTitle("Rival 0");
+        for (int i = 1; i <= count; i++)
+        {
+            SignIn("Rival " + i);
+            SteamLeaderboard.UpdateScore(1000 * i);
+        }
+        Engine.Reset();
+        SteamTitle("Alvevia Pilot");
     }
 
     static void SteamTitle(string user)
