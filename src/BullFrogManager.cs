@@ -11,7 +11,7 @@ public class BullFrogManager : MonoBehaviour
 
     void Start()
     {
-        GameObject instance = (GameObject) Instantiate(bullfrogPhase1, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        GameObject instance = Instantiate(bullfrogPhase1, new Vector3(0f, 0f, 0f), Quaternion.identity);
 
         instance.gameObject.transform.parent = gameObject.transform;
     }
@@ -21,7 +21,7 @@ public class BullFrogManager : MonoBehaviour
         // Guards against a second phase 2 if more than one death calls this.
         if (FindObjectOfType<BullFrogPhase2>() == null)
         {
-            GameObject instance = (GameObject)Instantiate(bullfrogPhase2, new Vector3(0f, 0f, 0f), Quaternion.identity);
+            GameObject instance = Instantiate(bullfrogPhase2, new Vector3(0f, 0f, 0f), Quaternion.identity);
 
             instance.gameObject.transform.parent = gameObject.transform;
         }
