@@ -190,7 +190,7 @@ public class KnightMK1 : Enemy
 
     private float GetPlayersAngle()
     {
-        Vector2 diff = (Vector2)(spawnPoint.position - player.transform.position);
+        Vector2 diff = spawnPoint.position - player.transform.position;
         // Vector2.Angle is unsigned, so the sign of the result is set from whether the player is
         // above the spawn point.
         float relativeY = (spawnPoint.position.y < player.transform.position.y) ? -1 : 1;
