@@ -683,10 +683,10 @@ public class DeathComet : Boss
         }
         
         ps.ForEach(particle => particle.Stop());
-        List<UbhShotCtrl> ubhShotss = new List<UbhShotCtrl>();
-        ubhShotss.AddRange(ubhShots);
-        ubhShotss.Add(headShot);
-        ubhShotss.ForEach(ubhShot => ubhShot.StopShotRoutine());
+        List<UbhShotCtrl> allShots = new List<UbhShotCtrl>();
+        allShots.AddRange(ubhShots);
+        allShots.Add(headShot);
+        allShots.ForEach(ubhShot => ubhShot.StopShotRoutine());
         StartCoroutine(FadeOutOnDeath());
         bossExplosion.transform.parent = null;
         bossExplosion.SetActive(true);
