@@ -163,13 +163,13 @@ public class DeathComet : Boss
 
     private IEnumerator FlyToNewPositon(bool shootSkulls)
     {
-        Vector3 direction = MID_POSITION;
+        Vector3 destination = MID_POSITION;
         
         // From near the middle, go to a random side. From anywhere else, go back to MID_POSITION,
         // so the boss moves side to side through the centre.
         if (transform.position.x < 0.1f && transform.position.x > -0.1f)
         {
-            direction = UnityEngine.Random.Range(0, 2) == 0 ? LEFT_POSITION : RIGHT_POSITION;
+            destination = UnityEngine.Random.Range(0, 2) == 0 ? LEFT_POSITION : RIGHT_POSITION;
         }
 
         audio[2].Play();
@@ -178,7 +178,7 @@ public class DeathComet : Boss
         // distance, so the boss may stop short of the target.
         for (float i = 0f; i < 0.25f; i += 0.01f)
         {
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, destination, i);
             yield return new WaitForSeconds(0.01f);
         }
 
