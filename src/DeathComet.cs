@@ -190,12 +190,10 @@ public class DeathComet : Boss
 
     private IEnumerator FlyToGivenPositon(Vector3 givenPosition)
     {
-        Vector3 direction = givenPosition;
-        
         audio[2].Play();
         for (float i = 0f; i < 0.25f; i += 0.01f)
         {
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, givenPosition, i);
             yield return new WaitForSeconds(0.01f);
         }
     }
