@@ -645,7 +645,7 @@ public class Fel : Boss
 
     IEnumerator Death()
     {
-        float shakeMagnitude = 0.1f;
+        float explosionDelay = 0.1f;
         StartCoroutine(FadeOutFlapping());
         this.FadeOutHealthBar();
         // Death assumes LegReachAttack has already created the danger zone and that it has at
@@ -670,7 +670,7 @@ public class Fel : Boss
         this.bossExplosion.transform.parent = null;
         this.bossExplosion.SetActive(true);
         List<Transform> explosionPoints = GetExplosionPointsFromParent(this.explosionPointsParent);
-        yield return StartCoroutine(this._explosionController.Explode(this._explosionController.explosionPoolMedium, explosionPoints, shakeMagnitude, this.explosionColor));
+        yield return StartCoroutine(this._explosionController.Explode(this._explosionController.explosionPoolMedium, explosionPoints, explosionDelay, this.explosionColor));
         // The danger zone is destroyed only after both particle systems have fully died out, so
         // particles already emitted finish instead of vanishing at once.
         yield return new WaitUntil(() => !dangerZoneParticles[0].IsAlive() && !dangerZoneParticles[1].IsAlive());
