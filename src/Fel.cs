@@ -582,13 +582,13 @@ public class Fel : Boss
             }
             // One random angle serves both lasers: the second fires at its negative, so the two
             // beams mirror each other. For example -195 and 195 degrees.
-            var rando = Random.Range(-180f, -210f);
+            var laserAngle = Random.Range(-180f, -210f);
             if (!this.isDead && this.felFootRight != null && this.felFootLeft != null)
             {
                 yield return new WaitForAll(new IEnumerator[]
                 {
-                    this.FireFelsLaser(false, Vector3.zero, 3f, this.felsLaser, rando),
-                    this.FireFelsLaser(false, Vector3.zero, 3f, this.felsSecondLaser, -rando),
+                    this.FireFelsLaser(false, Vector3.zero, 3f, this.felsLaser, laserAngle),
+                    this.FireFelsLaser(false, Vector3.zero, 3f, this.felsSecondLaser, -laserAngle),
                     this.felFootRight.ShootRandomLeftOrRight(3),
                     this.felFootLeft.ShootRandomLeftOrRight(3)
                 });
