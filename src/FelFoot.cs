@@ -61,14 +61,14 @@ public class FelFoot : MonoBehaviour
 
         // Only the first segment is made here; each segment spawns the next once it moves far
         // enough from origin.
-        FelLeg legPrefab = Instantiate(felLeg, transform.position, Quaternion.identity);
+        FelLeg firstLeg = Instantiate(felLeg, transform.position, Quaternion.identity);
         // The first segment follows the foot itself; later segments follow the segment before
         // them.
-        legPrefab.parent = gameObject;
-        legPrefab.segmentNumber = 1;
-        legPrefab.maxSegments = maxSegments;
-        legPrefab.Initialize(origin, legObjectPool.transform);
-        legPrefab.GetComponent<FelLeg>().fel = fel;
+        firstLeg.parent = gameObject;
+        firstLeg.segmentNumber = 1;
+        firstLeg.maxSegments = maxSegments;
+        firstLeg.Initialize(origin, legObjectPool.transform);
+        firstLeg.GetComponent<FelLeg>().fel = fel;
 
         yield return null;
     }
