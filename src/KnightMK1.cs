@@ -393,10 +393,10 @@ public class KnightMK1 : Enemy
         // finalHealth is used up.
         while (finalHealth > 0f && !isDead)
         {
-            float mod = Random.Range(-150f, -30f);
+            float burstAngle = Random.Range(-150f, -30f);
             for (int j = 0; j < 10; j++)
             {
-                GameObject bullet = Instantiate(yellowBullet, mainTurret.position - new Vector3(Random.Range(-0.015f, 0.015f), Random.Range(-0.015f, 0.015f), 0), Quaternion.Euler(0f, 0f, mod + Random.Range(-10f, 10f)));
+                GameObject bullet = Instantiate(yellowBullet, mainTurret.position - new Vector3(Random.Range(-0.015f, 0.015f), Random.Range(-0.015f, 0.015f), 0), Quaternion.Euler(0f, 0f, burstAngle + Random.Range(-10f, 10f)));
                 yield return new WaitForSeconds(0.01f);
             }
             yield return new WaitForSeconds(0.25f);
