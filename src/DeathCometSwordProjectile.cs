@@ -33,9 +33,7 @@ public class DeathCometSwordProjectile : MonoBehaviour
             rb.AddForce(direction * force);
 
             //make the sword face the player
-            Vector3 playerPos = player.transform.position;
-            Vector3 playerDir = new Vector3(playerPos.x, playerPos.y, playerPos.z);
-            transform.LookAt2D(playerDir);
+            transform.LookAt2D(player.transform.position);
 
             //make the trail bullet face opposite the sword
             swordBulletTrail.m_shotList[0].m_shotObj.GetComponent<UbhRandomShot>().m_randomCenterAngle = transform.eulerAngles.z + 90;
