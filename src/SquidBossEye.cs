@@ -41,12 +41,12 @@ public class SquidBossEye : Enemy
     }
 
 
-    public void Blink(bool x) {
-        animator.SetBool("isClosed", x);
+    public void Blink(bool isClosed) {
+        animator.SetBool("isClosed", isClosed);
     }
 
-    public void Roll(bool x) {
-        animator.SetBool("isRolling", x);
+    public void Roll(bool isRolling) {
+        animator.SetBool("isRolling", isRolling);
     }
 
 
