@@ -311,9 +311,9 @@ public class VakternEye : Boss
         }
     }
 
-    private void TriggerNextForm(bool x)
+    private void TriggerNextForm(bool isNextPhase)
     {
-        vakternsBodyAnimator.SetBool("isNextPhase", x);
+        vakternsBodyAnimator.SetBool("isNextPhase", isNextPhase);
     }
 
     public override void Damage(float damage)
