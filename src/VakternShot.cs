@@ -38,9 +38,9 @@ public class VakternShot : Enemy
         StartCoroutine(Grow());
     }
     
-    public void SetGravityScale(float x)
+    public void SetGravityScale(float gravityScale)
     {
-        appliedGravity = x;
+        appliedGravity = gravityScale;
     }
     
     private IEnumerator Grow()
