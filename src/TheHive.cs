@@ -240,8 +240,7 @@ public class TheHive : Boss
 
     private IEnumerator SpawnWasp(Vector3 spawnPoint, int direction = 1)
     {
-        var _wasp = Instantiate(wasp, spawnPoint, Quaternion.identity);
-        GameObject waspObj = _wasp;
+        GameObject waspObj = Instantiate(wasp, spawnPoint, Quaternion.identity);
         waspObj.GetComponent<Wasp>().direction = direction;
         // waspObj becomes null through Unity's destroyed-object comparison once the wasp is
         // removed, ending the wait.
