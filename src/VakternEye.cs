@@ -346,7 +346,7 @@ public class VakternEye : Boss
 
     public override IEnumerator ExplodeFromParent(GameObject explosionPointsGroup)
     {
-        float explosionScale = 0.125f;
+        float explosionDelay = 0.125f;
         
         HandleWeaponPickups(dropRate, 12);
         HandleScore(score);
@@ -361,8 +361,8 @@ public class VakternEye : Boss
         bossExplosion.SetActive(true);
         
         // Flicker lasts as long as the explosion chain, 0.125 seconds per explosion point.
-        base.StartCoroutine(base.Flicker(explosionPoints.Count * explosionScale));
-        yield return StartCoroutine(_explosionController.Explode(_explosionController.explosionPoolMedium, explosionPoints, explosionScale, explosionColor));
+        base.StartCoroutine(base.Flicker(explosionPoints.Count * explosionDelay));
+        yield return StartCoroutine(_explosionController.Explode(_explosionController.explosionPoolMedium, explosionPoints, explosionDelay, explosionColor));
         // The object is destroyed only after every explosion has played.
         Destroy(gameObject);
     }
