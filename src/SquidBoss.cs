@@ -499,12 +499,12 @@ public class SquidBoss : Boss
       if (isMoving)
       {
          // Elapsed time times speed over distance gives the Lerp fraction; for example, a distance
-         // of 2.5 at speed 5 ends after 0.5 s. A move of zero distance divides by zero, and x then
-         // becomes infinity or NaN.
-         float x = ((Time.time - startTime) * moveSpeed / distance);
-         transform.position = Vector3.Lerp(startPosition, moveHere, x);
+         // of 2.5 at speed 5 ends after 0.5 s. A move of zero distance divides by zero, and
+         // fracJourney then becomes infinity or NaN.
+         float fracJourney = ((Time.time - startTime) * moveSpeed / distance);
+         transform.position = Vector3.Lerp(startPosition, moveHere, fracJourney);
 
-         if (x >= 1)
+         if (fracJourney >= 1)
          {
             isMoving = false;
             StartCoroutine(FadeInBodyFast());
