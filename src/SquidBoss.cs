@@ -552,12 +552,12 @@ public class SquidBoss : Boss
 
          for (int i = 0; i < eyes.Length; i++)
          {
-            var e = eyes[i].GetComponent<Eye>();
-            e.SetOriginAngle(i * 0.8f);
-            e.SetCenter(transform.position);
-            e.rotateSpeed = 2.5f;
-            e.health = 10;
-            e.offsetModifier = 0.75f;
+            var eye = eyes[i].GetComponent<Eye>();
+            eye.SetOriginAngle(i * 0.8f);
+            eye.SetCenter(transform.position);
+            eye.rotateSpeed = 2.5f;
+            eye.health = 10;
+            eye.offsetModifier = 0.75f;
          }
       }
    }
