@@ -375,9 +375,9 @@ public class SquidBoss : Boss
          {
             sounds[3].Play();
             // 24 shots 15 degrees apart make a full circle; i adds a further 3 degrees per wave.
-            var gm = Instantiate(dumbSpread, spreadShootPoint.position, Quaternion.Euler(0, 0, 15f * k + i * 3));
-            gm.GetComponent<SpriteRenderer>().sortingOrder = 3;
-            gm.GetComponent<Spread>().useAfterSpread = false;
+            var spreadObj = Instantiate(dumbSpread, spreadShootPoint.position, Quaternion.Euler(0, 0, 15f * k + i * 3));
+            spreadObj.GetComponent<SpriteRenderer>().sortingOrder = 3;
+            spreadObj.GetComponent<Spread>().useAfterSpread = false;
          }
       }
    }
