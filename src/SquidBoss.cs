@@ -450,10 +450,10 @@ public class SquidBoss : Boss
          {
             if (!isDead)
             {
-               GameObject centralSpider = Instantiate(spiderEggs, transform.position, Quaternion.identity);
-               centralSpider.GetComponent<SpriteRenderer>().sortingOrder = -2;
+               GameObject egg = Instantiate(spiderEggs, transform.position, Quaternion.identity);
+               egg.GetComponent<SpriteRenderer>().sortingOrder = -2;
                // Each egg gets a random value between -0.899 and 0.899 through Init.
-               centralSpider.SendMessage("Init", Random.Range(-0.899f, 0.899f));
+               egg.SendMessage("Init", Random.Range(-0.899f, 0.899f));
                yield return new WaitForSeconds(0.02f);
             }
          }
