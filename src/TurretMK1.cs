@@ -12,7 +12,7 @@ public class TurretMK1 : Enemy
 
     private SpriteRenderer sr;
     private Animator animator;
-    private PolygonCollider2D box;
+    private PolygonCollider2D polygon;
     private bool isDead = false;
     private GameObject camera;
 
@@ -27,7 +27,7 @@ public class TurretMK1 : Enemy
     {
         sr = this.GetComponent<SpriteRenderer>();
         animator = this.GetComponent<Animator>();
-        box = this.GetComponent<PolygonCollider2D>();
+        polygon = this.GetComponent<PolygonCollider2D>();
         camera = GameObject.FindGameObjectWithTag("MainCamera");
     }
 
@@ -74,7 +74,7 @@ public class TurretMK1 : Enemy
         if (health <= 0f && !isDead)
         {
             isDead = true;
-            box.enabled = false;
+            polygon.enabled = false;
             StartCoroutine("Die");
         }
         else
