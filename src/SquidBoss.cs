@@ -375,9 +375,9 @@ public class SquidBoss : Boss
          {
             sounds[3].Play();
             // 24 shots 15 degrees apart make a full circle; i adds a further 3 degrees per wave.
-            var gm = Instantiate(dumbSpread, spreadShootPoint.position, Quaternion.Euler(0, 0, 15f * k + i * 3));
-            gm.GetComponent<SpriteRenderer>().sortingOrder = 3;
-            gm.GetComponent<Spread>().useAfterSpread = false;
+            var spreadObj = Instantiate(dumbSpread, spreadShootPoint.position, Quaternion.Euler(0, 0, 15f * k + i * 3));
+            spreadObj.GetComponent<SpriteRenderer>().sortingOrder = 3;
+            spreadObj.GetComponent<Spread>().useAfterSpread = false;
          }
       }
    }
@@ -450,10 +450,10 @@ public class SquidBoss : Boss
          {
             if (!isDead)
             {
-               GameObject centralSpider = Instantiate(spiderEggs, transform.position, Quaternion.identity);
-               centralSpider.GetComponent<SpriteRenderer>().sortingOrder = -2;
+               GameObject egg = Instantiate(spiderEggs, transform.position, Quaternion.identity);
+               egg.GetComponent<SpriteRenderer>().sortingOrder = -2;
                // Each egg gets a random value between -0.899 and 0.899 through Init.
-               centralSpider.SendMessage("Init", Random.Range(-0.899f, 0.899f));
+               egg.SendMessage("Init", Random.Range(-0.899f, 0.899f));
                yield return new WaitForSeconds(0.02f);
             }
          }
@@ -499,12 +499,12 @@ public class SquidBoss : Boss
       if (isMoving)
       {
          // Elapsed time times speed over distance gives the Lerp fraction; for example, a distance
-         // of 2.5 at speed 5 ends after 0.5 s. A move of zero distance divides by zero, and x then
-         // becomes infinity or NaN.
-         float x = ((Time.time - startTime) * moveSpeed / distance);
-         transform.position = Vector3.Lerp(startPosition, moveHere, x);
+         // of 2.5 at speed 5 ends after 0.5 s. A move of zero distance divides by zero, and
+         // fracJourney then becomes infinity or NaN.
+         float fracJourney = ((Time.time - startTime) * moveSpeed / distance);
+         transform.position = Vector3.Lerp(startPosition, moveHere, fracJourney);
 
-         if (x >= 1)
+         if (fracJourney >= 1)
          {
             isMoving = false;
             StartCoroutine(FadeInBodyFast());
@@ -552,12 +552,12 @@ public class SquidBoss : Boss
 
          for (int i = 0; i < eyes.Length; i++)
          {
-            var e = eyes[i].GetComponent<Eye>();
-            e.SetOriginAngle(i * 0.8f);
-            e.SetCenter(transform.position);
-            e.rotateSpeed = 2.5f;
-            e.health = 10;
-            e.offsetModifier = 0.75f;
+            var eye = eyes[i].GetComponent<Eye>();
+            eye.SetOriginAngle(i * 0.8f);
+            eye.SetCenter(transform.position);
+            eye.rotateSpeed = 2.5f;
+            eye.health = 10;
+            eye.offsetModifier = 0.75f;
          }
       }
    }
