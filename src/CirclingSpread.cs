@@ -88,20 +88,20 @@ public class CirclingSpread : MonoBehaviour
 
         // Each component is checked, so prefabs lacking a particle system, collider or sprite
         // still die cleanly.
-        ParticleSystem a = GetComponentInChildren<ParticleSystem>();
-        if(a != null)
+        ParticleSystem particles = GetComponentInChildren<ParticleSystem>();
+        if(particles != null)
         {
-            a.Stop();
+            particles.Stop();
         }
-        CircleCollider2D b = GetComponent<CircleCollider2D>();
-        if(b != null)
+        CircleCollider2D circle = GetComponent<CircleCollider2D>();
+        if(circle != null)
         {
-            b.enabled = false;
+            circle.enabled = false;
         }
-        SpriteRenderer c = GetComponent<SpriteRenderer>();
-        if(c != null)
+        SpriteRenderer sr = GetComponent<SpriteRenderer>();
+        if(sr != null)
         {
-            c.enabled = false;
+            sr.enabled = false;
         }
         yield return new WaitForSeconds (2f);
         Destroy (this.gameObject);
