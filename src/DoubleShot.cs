@@ -53,7 +53,7 @@ public class DoubleShot : MonoBehaviour
     public void UpgradePlayer(Player player)
     {
         // Bullet count is only raised, never lowered, by this pickup.
-        if (player && player.GetBulletCount() < 2)
+        if (player && player.GetBulletCount() < newBulletCount)
         {
             player.SetBulletCount(newBulletCount);
         }
