@@ -25,7 +25,7 @@ public class PlayerLevelManager : MonoBehaviour
 		if(currentLevel < pointsToLevel.Count)
 		{
 			// Example: 3 points toward a threshold of 10 gives a fill of 0.3.
-			levelMeterFill.fillAmount = (float)currentPoints / (float)pointsToLevel[currentLevel];
+			levelMeterFill.fillAmount = (float)currentPoints / pointsToLevel[currentLevel];
 		}
 
 		if (PlayerLeveledUp())
