@@ -15,9 +15,7 @@ public class EnergyBarUI : MonoBehaviour
 
   public void UpdateEnergyBar(float energy, float maxEnergy) {
     // maxEnergy must be nonzero; energy 30 of 60 fills half the cells.
-    float newRatio = energy / maxEnergy;
-
-    cells.fillAmount = newRatio;
+    cells.fillAmount = energy / maxEnergy;
   }
 
   /// <summary>
