@@ -11,8 +11,8 @@ public class AspectRatioBoundaries : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        float width = (float)Screen.width;
-        float height = (float)Screen.height;
+        float width = Screen.width;
+        float height = Screen.height;
         float ratio = width / height;
         // 16:10 is 1.6 and 16:9 is about 1.78, so only 16:9 and wider screens keep the boundaries
         // set in the scene.
