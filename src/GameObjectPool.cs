@@ -19,15 +19,15 @@ public class GameObjectPool : MonoBehaviour
         List<GameObject> newGameObjects = new List<GameObject>();
         for(int i = 0; i < numberToSpawn; i++)
         {
-            var gameObject = Instantiate(
+            var newGameObject = Instantiate(
                     prefabs[Random.Range(0, prefabs.Count)], 
                     spawnPositions[Random.Range(0, spawnPositions.Count)], 
                     Quaternion.identity);
 
             // Parenting makes spawned objects move with the pool and be destroyed with it.
-            gameObject.transform.parent = this.transform;
+            newGameObject.transform.parent = this.transform;
 
-            newGameObjects.Add(gameObject);
+            newGameObjects.Add(newGameObject);
         }
         pool.AddRange(newGameObjects);
         
