@@ -100,11 +100,11 @@ public class GuppyChild : GuppyObject {
             image.color = new Color(image.color.r, image.color.g, image.color.b, 1f);
         }
     }
-    public void SetDefaultToggle(bool x){
+    public void SetDefaultToggle(bool isSelected){
         if (animator == null) {
             animator = GetComponent<Animator>();
         }
-        animator.SetBool("isSelected", x);
+        animator.SetBool("isSelected", isSelected);
     }
     public void SetDefaultSelect(int index) {
         if (text == null) {
