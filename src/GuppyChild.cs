@@ -156,10 +156,10 @@ public class GuppyChild : GuppyObject {
     }
     bool adjustingSlider;
     int sliderValue;
-    public void IncrementSlider(int i) {
+    public void IncrementSlider(int amount) {
         // text must hold an integer, since the value lives only in the text; the result is clamped
         // to sliderMin through sliderMax.
-        int request = int.Parse(text.text) + i;
+        int request = int.Parse(text.text) + amount;
         if (request > sliderMax) {
             request = sliderMax;
         }
