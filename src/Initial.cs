@@ -16,7 +16,7 @@ public class Initial : MonoBehaviour
     Text text;
     Image[] arrows;
 
-    string alphaNumeric = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+    string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
     /// <summary>
     /// Index 0 means every slot starts at "A" until the player moves it.
     /// </summary>
@@ -70,13 +70,13 @@ public class Initial : MonoBehaviour
 
     void UpdateCharacter()
     {
-        text.text = alphaNumeric[index].ToString();
+        text.text = alphabet[index].ToString();
     }
 
     public void IncrementCharacter()
     {
         // Wraps from Z back to A.
-        if (index + 1 < alphaNumeric.Length)
+        if (index + 1 < alphabet.Length)
         {
             index++;
         }
@@ -97,13 +97,13 @@ public class Initial : MonoBehaviour
         }
         else
         {
-            index = alphaNumeric.Length - 1;
+            index = alphabet.Length - 1;
         }
         UpdateCharacter();
     }
 
     public string GetInitial()
     {
-        return alphaNumeric[index].ToString();
+        return alphabet[index].ToString();
     }
 }
