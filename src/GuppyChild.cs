@@ -100,11 +100,11 @@ public class GuppyChild : GuppyObject {
             image.color = new Color(image.color.r, image.color.g, image.color.b, 1f);
         }
     }
-    public void SetDefaultToggle(bool x){
+    public void SetDefaultToggle(bool isSelected){
         if (animator == null) {
             animator = GetComponent<Animator>();
         }
-        animator.SetBool("isSelected", x);
+        animator.SetBool("isSelected", isSelected);
     }
     public void SetDefaultSelect(int index) {
         if (text == null) {
@@ -156,10 +156,10 @@ public class GuppyChild : GuppyObject {
     }
     bool adjustingSlider;
     int sliderValue;
-    public void IncrementSlider(int i) {
+    public void IncrementSlider(int amount) {
         // text must hold an integer, since the value lives only in the text; the result is clamped
         // to sliderMin through sliderMax.
-        int request = int.Parse(text.text) + i;
+        int request = int.Parse(text.text) + amount;
         if (request > sliderMax) {
             request = sliderMax;
         }
