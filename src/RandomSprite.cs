@@ -52,11 +52,11 @@ public class RandomSprite : MonoBehaviour
     /// Writes the same _ReferenceValue to this material and the planet texture's material.
     /// planetTexture must be assigned and must have a SpriteRenderer.
     /// </summary>
-    public void Init(int x)
+    public void Init(int referenceValue)
     {
         sr = GetComponent<SpriteRenderer>();
-        sr.material.SetInt("_ReferenceValue", x);
-        planetTexture.transform.GetComponent<SpriteRenderer>().material.SetInt("_ReferenceValue", x);
+        sr.material.SetInt("_ReferenceValue", referenceValue);
+        planetTexture.transform.GetComponent<SpriteRenderer>().material.SetInt("_ReferenceValue", referenceValue);
 
     }
 
