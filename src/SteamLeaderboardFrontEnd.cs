@@ -156,13 +156,9 @@ public class SteamLeaderboardFrontEnd : MonoBehaviour
     /// </summary>
     string TrimPlayerName(string name)
     {
-        var playerNameLength = name.Length;
-
-        if (playerNameLength > 30)
+        if (name.Length > 30)
         {
-            var newName = name.Substring(0, 30) + "...";
-
-            return newName;
+            return name.Substring(0, 30) + "...";
         }
 
         return name;
