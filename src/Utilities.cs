@@ -9,9 +9,7 @@ public static class Utilities
     /// </summary>
     public static Enemy GetClosestEnemy(List<Enemy> list, Transform target)
     {
-        List<Enemy> newList = list.Where(enemy => enemy != null).ToList().OrderBy(enemy =>
-        Vector2.Distance(target.position, enemy.transform.position)).ToList();
-
-        return newList.FirstOrDefault();
+        return list.Where(enemy => enemy != null).ToList().OrderBy(enemy =>
+        Vector2.Distance(target.position, enemy.transform.position)).ToList().FirstOrDefault();
     }
 }
