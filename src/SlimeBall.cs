@@ -93,8 +93,8 @@ public class SlimeBall : Enemy
     }
 
     private void SpawnLaser(Quaternion rotation, float damage, Vector3 laserDirection) {
-        GameObject obj = Instantiate(playerBullet, transform.position, rotation);
-        obj.GetComponent<Laser>().Init(damage, laserDirection);
+        GameObject laser = Instantiate(playerBullet, transform.position, rotation);
+        laser.GetComponent<Laser>().Init(damage, laserDirection);
     }
 
     /// <summary>
