@@ -73,13 +73,13 @@ public class SlimeBall : Enemy
         StartCoroutine(FadeOut());
     }
 
-    private IEnumerator MoveToPoint(Vector3 direction) {
+    private IEnumerator MoveToPoint(Vector3 target) {
         // Each move has about 100 steps at least 0.01 seconds apart, so a move takes about a
         // second, longer at low frame rates.
         for (float i = 0; i < 1; i+= 0.01f) {
             // The start point is the current position, so each step moves further toward the
             // target than a fixed lerp would.
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, target, i);
             yield return new WaitForSeconds(0.01f);
         }
     }

@@ -34,11 +34,11 @@ public class Spearhead : Enemy
     {
         // Target is straight below the start at y -2; the loop ends at -1.5, before the target is
         // reached.
-        Vector3 direction = new Vector3(transform.position.x, -2f, 0f);
+        Vector3 target = new Vector3(transform.position.x, -2f, 0f);
         // Tiny t per step from the current position gives slow movement that speeds up as t grows.
         for (float i = 0; transform.position.y > -1.5f && !isDead; i+= 0.0003f)
         {
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, target, i);
             yield return new WaitForSeconds(0.01f);
         }
         // Reached after dying or passing y -1.5; Explode may already have destroyed it.

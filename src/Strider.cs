@@ -26,11 +26,11 @@ public class Strider : Enemy {
     IEnumerator FlyDown() {
         // The target is straight below at y -3, while the loop ends at -2, so the target is never
         // reached.
-        Vector3 direction = new Vector3(transform.position.x, -3f, 0f);
+        Vector3 target = new Vector3(transform.position.x, -3f, 0f);
         float i = 0f;
 
         while (transform.position.y > -2f && !isDead) {
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, target, i);
             yield return new WaitForSeconds(0.01f);
             // The interpolation factor grows slowly, so the descent speeds up as it continues.
             i += 0.0001f;

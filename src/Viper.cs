@@ -25,12 +25,12 @@ public class Viper : Enemy {
     }
 
     IEnumerator FlyDown() {
-        Vector3 direction = new Vector3(transform.position.x, -3f, 0f);
+        Vector3 target = new Vector3(transform.position.x, -3f, 0f);
         float i = 0f;
 
         // The same descent as Strider.
         while (transform.position.y > -2f && !isDead) {
-            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, direction, i);
+            transform.position = BezierCurveManager.HandleStraightLineMove(transform.position, target, i);
             yield return new WaitForSeconds(0.01f);
             i += 0.0001f;
         }
