@@ -40,8 +40,8 @@ public class SlimeCapsuleParent : Enemy
             // The slime ball spawns 0.025 units below the capsule center.
             Instantiate(slimeBall, transform.position - new Vector3(0f, 0.025f, 0f), Quaternion.identity);
             Instantiate(steam, transform.position, Quaternion.identity);
-            foreach (SlimeCapsuleSegment n in GetComponentsInChildren<SlimeCapsuleSegment>()) {
-                n.AddForce();
+            foreach (SlimeCapsuleSegment segment in GetComponentsInChildren<SlimeCapsuleSegment>()) {
+                segment.AddForce();
             }
             isHit = true;
             box.enabled = false;
