@@ -89,11 +89,11 @@ public class Spore : Enemy {
             // A random 0.15 to 0.35 s gap keeps the trail uneven; trails must hold at least one
             // prefab.
             yield return new WaitForSeconds (Random.Range(0.15f,0.35f));
-            GameObject g = Instantiate (trails[Random.Range(0,trails.Length)], 
+            GameObject trail = Instantiate (trails[Random.Range(0,trails.Length)], 
                                         transform.position + new Vector3(0.005f,-0.005f,0f), 
                                         Quaternion.identity);
             // Trail pieces go to layer 0 so they do not use the spore's own layer.
-            g.layer = 0;
+            trail.layer = 0;
         }
     }
 
