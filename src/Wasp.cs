@@ -102,7 +102,7 @@ public class Wasp : Enemy
 
         while (!isDead)
         {
-            foreach (List<Vector2> paths in movementPaths)
+            foreach (List<Vector2> path in movementPaths)
             {
                 // Each curve starts from wherever the previous one ended, so the paths chain
                 // without jumps.
@@ -112,7 +112,7 @@ public class Wasp : Enemy
                 while (f <= 1f && !isDead)
                 {
                     Vector3 previousPosition = transform.position;
-                    transform.position = BezierCurveManager.HandleBezierCurveMovement(origin, paths[0], paths[1], paths[2], f);
+                    transform.position = BezierCurveManager.HandleBezierCurveMovement(origin, path[0], path[1], path[2], f);
 
                     // Raises the parameter rate by 10% when the step is too short and lowers it by
                     // 10% when too long, keeping on-screen speed roughly even along the curve.
