@@ -126,7 +126,7 @@ public class SquidMed : Enemy {
 
             // Always eight slots, one per eye; a missing eye gets an empty placeholder so the
             // spread keeps its layout.
-            for (int i = 0; i < 8; i++) {
+            for (int i = 0; i < NUMBER_OF_EYES; i++) {
 
                 if (eyes[i] != null) {
                     GameObject circle = Instantiate(circleSpread, eyes[i].transform.position, Quaternion.identity);
