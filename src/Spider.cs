@@ -75,14 +75,14 @@ public class Spider : Enemy {
             animator.SetBool("isShooting", false);
 
             // randomly calculate destination
-            Vector3 rightPos = new Vector3(Random.Range(-1.6f, -0.4f), Random.Range(0.5f, 1f));
-            Vector3 leftPos = new Vector3(Random.Range(0.4f, 1.6f), Random.Range(0.5f, 1f));
+            Vector3 leftPos = new Vector3(Random.Range(-1.6f, -0.4f), Random.Range(0.5f, 1f));
+            Vector3 rightPos = new Vector3(Random.Range(0.4f, 1.6f), Random.Range(0.5f, 1f));
 
             // Picks the farther of the two candidates, so each hop crosses to the other side.
-            if (Vector3.Distance(rightPos, transform.position) > Vector3.Distance(leftPos, transform.position)) {
-                MoveSetup(rightPos);
-            } else {
+            if (Vector3.Distance(leftPos, transform.position) > Vector3.Distance(rightPos, transform.position)) {
                 MoveSetup(leftPos);
+            } else {
+                MoveSetup(rightPos);
             }
 
             yield return new WaitForSeconds(4f);
