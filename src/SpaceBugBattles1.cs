@@ -141,9 +141,9 @@ public class SpaceBugBattles1 : MonoBehaviour
         Instantiate(squid, new Vector2(x, y), Quaternion.identity);
     }
 
-    void SpawnDonuts(int x)
+    void SpawnDonuts(int count)
     {
-        for (int i = 0; i < x; i++)
+        for (int i = 0; i < count; i++)
         {
             Instantiate(donut, new Vector2(Random.Range(-1.2f, 1.2f), Random.Range(-.1f, 1f)), Quaternion.identity);
         }
