@@ -191,15 +191,15 @@ public class WaveServiceEasy : MonoBehaviour
 
         levelsStack.Clear();
 
-        var tmp = new List<int>();
+        var levelNumbers = new List<int>();
         for (var i = 1; i <= maxLevels; i++)
         {
-            tmp.Add(i);
+            levelNumbers.Add(i);
         }
 
         // Take(maxLevels) keeps the whole shuffled list, since the list holds exactly maxLevels
         // items.
-        foreach (var lvl in tmp.Shuffle().Take(maxLevels))
+        foreach (var lvl in levelNumbers.Shuffle().Take(maxLevels))
         {
             levelsStack.Push(lvl);
         }

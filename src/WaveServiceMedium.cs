@@ -149,13 +149,13 @@ public class WaveServiceMedium : MonoBehaviour
     // The stack is normally empty when this runs. Clearing it keeps any leftovers from mixing into
     // the new cycle.
     levelsStack.Clear();
-    var myList = new List<int> { };
-    for (int tmp = 1; tmp <= maxLevels; tmp += 1)
+    var levelNumbers = new List<int> { };
+    for (int level = 1; level <= maxLevels; level += 1)
     {
-      myList.Add(tmp);
+      levelNumbers.Add(level);
     }
 
-    foreach (var item in myList.Shuffle().Take(maxLevels).ToList())
+    foreach (var item in levelNumbers.Shuffle().Take(maxLevels).ToList())
     {
       levelsStack.Push(item);
     }
