@@ -82,7 +82,7 @@ public class SpaceBugBattles1 : MonoBehaviour
                 if (!sceneEnd)
                 {
                     Vector2 aSpawnPoint1 = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(2f, 6f));
-                    GameObject spawnedEnemy = Instantiate(spaceBug1, aSpawnPoint1, Quaternion.identity);
+                    Instantiate(spaceBug1, aSpawnPoint1, Quaternion.identity);
                 }
             }
         }

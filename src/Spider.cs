@@ -115,7 +115,7 @@ public class Spider : Enemy {
             }
 
             // One fade sprite per frame while moving builds the trail.
-            GameObject fade = Instantiate(spiderFade, transform.position, Quaternion.identity);
+            Instantiate(spiderFade, transform.position, Quaternion.identity);
         }
 
     }
