@@ -54,17 +54,17 @@ public class SpaceFish : Enemy
 
 
     private IEnumerator Move() {
-        Vector3[] vectors = new Vector3[4];
-        vectors[0] = transform.position;
-        vectors[1] = transform.position + new Vector3(0f, -0.25f, 0f);
-        vectors[2] = transform.position + new Vector3(0f, -0.50f, 0f);
-        vectors[3] = transform.position + new Vector3(0f, -0.75f, 0f);
+        Vector3[] points = new Vector3[4];
+        points[0] = transform.position;
+        points[1] = transform.position + new Vector3(0f, -0.25f, 0f);
+        points[2] = transform.position + new Vector3(0f, -0.50f, 0f);
+        points[3] = transform.position + new Vector3(0f, -0.75f, 0f);
 
         while(!isDead) {
              // Steps of 0.004 give 250 frames, each at least 0.01 seconds, so one curve takes at
              // least about 2.5 seconds.
              for (float i = 0; i <= 1 && !isDead; i += 0.004f) {
-                transform.position = BezierCurveManager.HandleBezierCurveMovement(vectors[0], vectors[1], vectors[2], vectors[3], i);
+                transform.position = BezierCurveManager.HandleBezierCurveMovement(points[0], points[1], points[2], points[3], i);
                 yield return new WaitForSeconds(0.01f);
             }
             isFloating = true;
@@ -72,7 +72,7 @@ public class SpaceFish : Enemy
             isFloating = false;
             // The next curve starts at the current position so that there is no jump; the other
             // three control points are random within x ±2 and y -0.5 to 1.
-            vectors = RandomizeArray(vectors);
+            points = RandomizeArray(points);
         }
     }
 
