@@ -52,11 +52,11 @@ public class RandomEncounterManager : MonoBehaviour
       return null;
     }
 
-    GameObject toSpawn = SpawnEncounter(encountersList[i].encounter);
+    GameObject spawned = SpawnEncounter(encountersList[i].encounter);
 
     encountersList.Remove(encountersList[i]);
 
-    return toSpawn;
+    return spawned;
   }
 
   public GameObject GetNextEncounter() {
@@ -66,11 +66,11 @@ public class RandomEncounterManager : MonoBehaviour
 
     int randomIndex = GetRandomEncounterIndex();
 
-    GameObject toSpawn = SpawnEncounter(encountersList[randomIndex].encounter);
+    GameObject spawned = SpawnEncounter(encountersList[randomIndex].encounter);
 
     encountersList.Remove(encountersList[randomIndex]);
 
-    return toSpawn;
+    return spawned;
   }
 
   private int GetRandomEncounterIndex() {
