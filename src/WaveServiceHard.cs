@@ -94,11 +94,11 @@ public class WaveServiceHard : MonoBehaviour
 
     public void StartRandomNextWave()
     {
-        string randomMethodName = GetNextLevel();
-        Debug.Log(randomMethodName);
+        string nextLevel = GetNextLevel();
+        Debug.Log(nextLevel);
         // The coroutine is started by name. The string must exactly match a HardN method, or Unity
         // starts nothing and the wave never finishes.
-        StartCoroutine("Hard" + randomMethodName);
+        StartCoroutine("Hard" + nextLevel);
     }
 
    string GetNextLevel()
@@ -134,9 +134,9 @@ public class WaveServiceHard : MonoBehaviour
 
         // Take(maxLevels) keeps the whole shuffled list. Pushing reverses it, which is harmless
         // because the order is already random.
-        foreach (int s in shuffleList.Shuffle().Take(maxLevels))
+        foreach (int level in shuffleList.Shuffle().Take(maxLevels))
         {
-            levelsStack.Push(s);
+            levelsStack.Push(level);
         }
     }
 
