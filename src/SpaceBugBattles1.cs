@@ -82,7 +82,7 @@ public class SpaceBugBattles1 : MonoBehaviour
                 if (!sceneEnd)
                 {
                     Vector2 aSpawnPoint1 = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(2f, 6f));
-                    GameObject spawnedEnemy = Instantiate(spaceBug1, aSpawnPoint1, Quaternion.identity);
+                    Instantiate(spaceBug1, aSpawnPoint1, Quaternion.identity);
                 }
             }
         }
@@ -141,9 +141,9 @@ public class SpaceBugBattles1 : MonoBehaviour
         Instantiate(squid, new Vector2(x, y), Quaternion.identity);
     }
 
-    void SpawnDonuts(int x)
+    void SpawnDonuts(int count)
     {
-        for (int i = 0; i < x; i++)
+        for (int i = 0; i < count; i++)
         {
             Instantiate(donut, new Vector2(Random.Range(-1.2f, 1.2f), Random.Range(-.1f, 1f)), Quaternion.identity);
         }
