@@ -189,18 +189,18 @@ public class EasyYellowWavesService : MonoBehaviour {
         // count as gone. A smaller one throws IndexOutOfRangeException on the extra assignment.
         GameObject[] waveObjs = new GameObject[6];
 
-        waveObjs[0] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs[2] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1.6f, 0.2f), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(cyclopsRight, new Vector2(1.6f, 0.2f), Quaternion.identity);
+        waveObjs[2] = Instantiate(cyclopsLeft, new Vector2(-1.6f, 0.2f), Quaternion.identity);
+        waveObjs[3] = Instantiate(cyclopsRight, new Vector2(1.6f, 0.2f), Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs[4] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity);
-        waveObjs[5] = (GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity);
+        waveObjs[4] = Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity);
+        waveObjs[5] = Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity);
 
         // The check runs every waveLoopTime (0.25 s). A wave can therefore be marked done up to
         // 0.25 s after its last creature is destroyed.
@@ -216,19 +216,19 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
         // Random.Range with floats can return either end of the range. The caterpillar's height is
         // therefore anywhere from -0.25 to 0.8 inclusive.
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -241,17 +241,17 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -264,16 +264,16 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         GameObject[] waveObjs = new GameObject[6];
 
-        waveObjs[0] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1.2f, Random.Range(.25f, 1f)), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1.4f, Random.Range(.25f, 1f)), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsLeft, new Vector2(-1.2f, Random.Range(.25f, 1f)), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsLeft, new Vector2(-1.4f, Random.Range(.25f, 1f)), Quaternion.identity);
         
         // Caterpillars start at x -2.85 on the left and 2.6 on the right. Cyclops in this wave
         // start nearer the middle.
-        waveObjs[2] = (GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[2] = Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[3] = Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
 
-        waveObjs[4] = (GameObject)Instantiate(cyclopsRight, new Vector2(1.2f, Random.Range(.25f, 1f)), Quaternion.identity);
-        waveObjs[5] = (GameObject)Instantiate(cyclopsRight, new Vector2(1.4f, Random.Range(.25f, 1f)), Quaternion.identity);
+        waveObjs[4] = Instantiate(cyclopsRight, new Vector2(1.2f, Random.Range(.25f, 1f)), Quaternion.identity);
+        waveObjs[5] = Instantiate(cyclopsRight, new Vector2(1.4f, Random.Range(.25f, 1f)), Quaternion.identity);
 
         while (LoopWhileAliveArray(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -286,20 +286,20 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall,new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall,new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         // The 0.2 s gap keeps the two caterpillars from spawning in the same frame.
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -312,19 +312,19 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft ,new Vector2(-.9f, 0.5f), Quaternion.identity));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft ,new Vector2(-.9f, 0.5f), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity));
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -337,13 +337,13 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -356,8 +356,8 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         GameObject[] waveObjs = new GameObject[2];
 
-        waveObjs[0] = (GameObject)Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[0] = Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[1] = Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
 
         while (LoopWhileAliveArray(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -370,13 +370,13 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -389,9 +389,9 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarRightMed, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -404,9 +404,9 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
         yield return new WaitForSeconds(.2f);
-        waveObjs.Add((GameObject)Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(caterpillarLeftMed, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -421,11 +421,11 @@ public class EasyYellowWavesService : MonoBehaviour {
 
         // Left cyclops get a random x in -1.9..0 and y in 0..0.9. The right-side waves use x in
         // 0..1.9.
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         // A random delay of 0 to 0.3 s. A result of 0 still waits for a frame, so the spawns are
         // not in the same frame.
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .3f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -439,11 +439,11 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -458,15 +458,15 @@ public class EasyYellowWavesService : MonoBehaviour {
 
         // Indices 0, 1, 3 and 4 are filled while index 2 stays null. The null slot counts as gone
         // in the liveness check, so only the four caterpillars keep the wave running.
-        waveObjs[0] = (GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[0] = Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[1] = Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
 
         // The second pair arrives 2.5 s after the first, whether or not the first pair is still
         // alive.
         yield return new WaitForSeconds(2.5f);
 
-        waveObjs[3] = (GameObject)Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
-        waveObjs[4] = (GameObject)Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[3] = Instantiate(caterpillarLeftSmall, new Vector2(-2.85f, Random.Range(-.25f, .8f)), Quaternion.identity);
+        waveObjs[4] = Instantiate(caterpillarRightSmall, new Vector2(2.6f, Random.Range(-.25f, .8f)), Quaternion.identity);
 
         while (LoopWhileAliveArray(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -479,13 +479,13 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -498,13 +498,13 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         GameObject[] waveObjs = new GameObject[4];
 
-        waveObjs[0] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
 
-        waveObjs[2] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity);
+        waveObjs[2] = Instantiate(cyclopsLeft, new Vector2(-.9f, 0.5f), Quaternion.identity);
+        waveObjs[3] = Instantiate(cyclopsRight, new Vector2(.9f, 0.5f), Quaternion.identity);
 
         while (LoopWhileAliveArray(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -517,9 +517,9 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -532,20 +532,20 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         GameObject[] waveObjs = new GameObject[6];
 
-        waveObjs[0] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
 
         // A 3 s pause before the next group. The wave lasts at least 3.25 s even if the first pair
         // is destroyed at once.
         yield return new WaitForSeconds(3f);
 
-        waveObjs[2] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1.2f, 0.8f), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(cyclopsRight, new Vector2(1.2f, 0.6f), Quaternion.identity);
+        waveObjs[2] = Instantiate(cyclopsLeft, new Vector2(-1.2f, 0.8f), Quaternion.identity);
+        waveObjs[3] = Instantiate(cyclopsRight, new Vector2(1.2f, 0.6f), Quaternion.identity);
 
         yield return new WaitForSeconds(.25f);
 
-        waveObjs[4] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-.7f, 0.6f), Quaternion.identity);
-        waveObjs[5] = (GameObject)Instantiate(cyclopsRight, new Vector2(.7f, 0.8f), Quaternion.identity);
+        waveObjs[4] = Instantiate(cyclopsLeft, new Vector2(-.7f, 0.6f), Quaternion.identity);
+        waveObjs[5] = Instantiate(cyclopsRight, new Vector2(.7f, 0.8f), Quaternion.identity);
 
         while (LoopWhileAliveArray(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -559,18 +559,18 @@ public class EasyYellowWavesService : MonoBehaviour {
         GameObject[] waveObjs = new GameObject[6];
 
         // This wave uses the right-side prefab at both negative and positive x.
-        waveObjs[0] = (GameObject)Instantiate(cyclopsRight, new Vector2(-1f, 0.5f), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsRight, new Vector2(-1f, 0.5f), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsRight, new Vector2(1f, 0.5f), Quaternion.identity);
 
         yield return new WaitForSeconds(3f);
 
-        waveObjs[2] = (GameObject)Instantiate(cyclopsRight, new Vector2(-1.2f, 0.8f), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(cyclopsRight, new Vector2(1.2f, 0.6f), Quaternion.identity);
+        waveObjs[2] = Instantiate(cyclopsRight, new Vector2(-1.2f, 0.8f), Quaternion.identity);
+        waveObjs[3] = Instantiate(cyclopsRight, new Vector2(1.2f, 0.6f), Quaternion.identity);
 
         yield return new WaitForSeconds(.25f);
 
-        waveObjs[4] = (GameObject)Instantiate(cyclopsRight, new Vector2(-.7f, 0.6f), Quaternion.identity);
-        waveObjs[5] = (GameObject)Instantiate(cyclopsRight, new Vector2(.7f, 0.8f), Quaternion.identity);
+        waveObjs[4] = Instantiate(cyclopsRight, new Vector2(-.7f, 0.6f), Quaternion.identity);
+        waveObjs[5] = Instantiate(cyclopsRight, new Vector2(.7f, 0.8f), Quaternion.identity);
 
         // The extra 1 s wait means the wave cannot finish sooner than 1 s after its last spawn,
         // even if all creatures are already gone.
@@ -588,18 +588,18 @@ public class EasyYellowWavesService : MonoBehaviour {
         GameObject[] waveObjs = new GameObject[6];
 
         // This wave uses the left-side prefab at both negative and positive x.
-        waveObjs[0] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
-        waveObjs[1] = (GameObject)Instantiate(cyclopsLeft, new Vector2(1f, 0.5f), Quaternion.identity);
+        waveObjs[0] = Instantiate(cyclopsLeft, new Vector2(-1f, 0.5f), Quaternion.identity);
+        waveObjs[1] = Instantiate(cyclopsLeft, new Vector2(1f, 0.5f), Quaternion.identity);
 
         yield return new WaitForSeconds(3f);
 
-        waveObjs[2] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-1.2f, 0.8f), Quaternion.identity);
-        waveObjs[3] = (GameObject)Instantiate(cyclopsLeft, new Vector2(1.2f, 0.6f), Quaternion.identity);
+        waveObjs[2] = Instantiate(cyclopsLeft, new Vector2(-1.2f, 0.8f), Quaternion.identity);
+        waveObjs[3] = Instantiate(cyclopsLeft, new Vector2(1.2f, 0.6f), Quaternion.identity);
 
         yield return new WaitForSeconds(.25f);
 
-        waveObjs[4] = (GameObject)Instantiate(cyclopsLeft, new Vector2(-.7f, 0.6f), Quaternion.identity);
-        waveObjs[5] = (GameObject)Instantiate(cyclopsLeft, new Vector2(.7f, 0.8f), Quaternion.identity);
+        waveObjs[4] = Instantiate(cyclopsLeft, new Vector2(-.7f, 0.6f), Quaternion.identity);
+        waveObjs[5] = Instantiate(cyclopsLeft, new Vector2(.7f, 0.8f), Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
 
@@ -614,11 +614,11 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -632,13 +632,13 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -652,10 +652,10 @@ public class EasyYellowWavesService : MonoBehaviour {
     {
         List<GameObject> waveObjs = new List<GameObject>();
 
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .3f));
         // Mixes sides, with one right cyclops on positive x and one left cyclops on negative x.
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
@@ -669,13 +669,13 @@ public class EasyYellowWavesService : MonoBehaviour {
         List<GameObject> waveObjs = new List<GameObject>();
 
         // Alternates right and left cyclops, each within its own half of the x range.
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsRight, new Vector2(UnityEngine.Random.Range(0f, 1.9f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
         yield return new WaitForSeconds(UnityEngine.Random.Range(0f, .2f));
-        waveObjs.Add((GameObject)Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
+        waveObjs.Add(Instantiate(cyclopsLeft, new Vector2(UnityEngine.Random.Range(-1.9f, 0f), UnityEngine.Random.Range(0f, 0.9f)), Quaternion.identity));
 
         while (LoopWhileAliveList(waveObjs)) {
             yield return new WaitForSeconds(waveLoopTime);
