@@ -36,12 +36,12 @@ public class CaterpillarParent : MonoBehaviour
     /// Counts the caterpillars that are still alive.
     /// </summary>
     public int GetChildrenNumber() {
-        int num = 0;
+        int aliveCount = 0;
         for(var i = 0; i < children.Length; i++) {
             if(children[i]) {
-                num += 1;
+                aliveCount += 1;
             }
         }
-        return num;
+        return aliveCount;
     }
 }
