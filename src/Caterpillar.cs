@@ -47,8 +47,8 @@ public class Caterpillar : Enemy
             // Vector from the player to this caterpillar.
             Vector2 target = transform.position - player.transform.position;
             // Vector2.Angle is unsigned, so the sign comes from which one is higher.
-            float m = transform.position.y < player.transform.position.y ? -1f : 1f;
-            return Vector2.Angle(-Vector2.right, target) * m;
+            float sign = transform.position.y < player.transform.position.y ? -1f : 1f;
+            return Vector2.Angle(-Vector2.right, target) * sign;
         } else
         {
             return 0f;
