@@ -121,18 +121,18 @@ public class Ghost : Enemy
         }
     }
     private void FadeEyesIn() {
-        foreach (GameObject n in eyes) {
+        foreach (GameObject eye in eyes) {
             // Eyes destroyed separately become null, so they are skipped.
-            if (n) {
-                n.SendMessage("PublicFadeIn", transform.position);
+            if (eye) {
+                eye.SendMessage("PublicFadeIn", transform.position);
             }
         }
     }
 
     private void FadeEyesOut() {
-        foreach (GameObject n in eyes) {
-            if (n) {
-                n.SendMessage("PublicFadeOut");
+        foreach (GameObject eye in eyes) {
+            if (eye) {
+                eye.SendMessage("PublicFadeOut");
             }
         }
     }
@@ -164,11 +164,11 @@ public class Ghost : Enemy
     /// </summary>
     private IEnumerator DestroyEyes() {
         if (eyesSpawned) {
-            foreach (GameObject n in eyes) {
-                if (n) {
+            foreach (GameObject eye in eyes) {
+                if (eye) {
                     // Ten damage is sent to each eye; with SmallEye's health of 2 that is enough
                     // to kill it.
-                    n.SendMessage("Damage", 10.0f);
+                    eye.SendMessage("Damage", 10.0f);
                     yield return null;
                 }
             }
