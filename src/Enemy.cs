@@ -400,9 +400,9 @@ public class Enemy : MonoBehaviour
                 {
                     // A small random offset keeps stacked pickups from spawning on the same point.
                     Vector3 offset = new Vector3(Random.Range(-0.05f, 0.05f), Random.Range(-0.05f, 0.05f), 0);
-                    GameObject obj = Instantiate(smallEnergyPickup, spawnPoint + offset, Quaternion.identity);
+                    GameObject pickup = Instantiate(smallEnergyPickup, spawnPoint + offset, Quaternion.identity);
 
-                    obj.GetComponentInChildren<GenericPickup>().SetDrop(friendlyFire);
+                    pickup.GetComponentInChildren<GenericPickup>().SetDrop(friendlyFire);
                 }
             }
         }
