@@ -334,7 +334,7 @@ public class Enemy : MonoBehaviour
 
     private string HandleWeaponType()
     {
-        string friendlyFire;
+        string dropType;
 
         GetInheritedPlayer();
 
@@ -345,23 +345,23 @@ public class Enemy : MonoBehaviour
             switch (Random.Range(0, 3))
             {
                 case 0:
-                    friendlyFire = "grey";
+                    dropType = "grey";
                     break;
 
                 case 1:
-                    friendlyFire = "red";
+                    dropType = "red";
                     break;
 
                 case 2:
-                    friendlyFire = "green";
+                    dropType = "green";
                     break;
 
                 default:
-                    friendlyFire = "";
+                    dropType = "";
                     break;
             }
 
-            return friendlyFire;
+            return dropType;
         }
 
         return "";
@@ -388,9 +388,9 @@ public class Enemy : MonoBehaviour
     {
         if (Random.Range(1f, 100f) <= chance)
         {
-            string friendlyFire = HandleWeaponType();
+            string dropType = HandleWeaponType();
 
-            if (friendlyFire.Length > 0)
+            if (dropType.Length > 0)
             {
                 // The int overload excludes the upper bound, hence +1; e.g. maxAmount 3 gives 1, 2
                 // or 3 pickups.
@@ -402,7 +402,7 @@ public class Enemy : MonoBehaviour
                     Vector3 offset = new Vector3(Random.Range(-0.05f, 0.05f), Random.Range(-0.05f, 0.05f), 0);
                     GameObject pickup = Instantiate(smallEnergyPickup, spawnPoint + offset, Quaternion.identity);
 
-                    pickup.GetComponentInChildren<GenericPickup>().SetDrop(friendlyFire);
+                    pickup.GetComponentInChildren<GenericPickup>().SetDrop(dropType);
                 }
             }
         }
