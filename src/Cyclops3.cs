@@ -62,9 +62,9 @@ public class Cyclops3 : Enemy
             yield return new WaitForSeconds(Random.Range(1f, 4f));
             // Fires two spreads mirrored around the vertical, tilted a random 10 to 30 degrees
             // each way.
-            float x = Random.Range(10f, 30f);
-            Instantiate(spread, transform.position , Quaternion.Euler(0, 0, x));
-            Instantiate(spread, transform.position , Quaternion.Euler(0, 0, -x));
+            float angle = Random.Range(10f, 30f);
+            Instantiate(spread, transform.position , Quaternion.Euler(0, 0, angle));
+            Instantiate(spread, transform.position , Quaternion.Euler(0, 0, -angle));
         }
     }
 
