@@ -49,9 +49,9 @@ public class Cyclops1Child : Enemy
         transform.parent.gameObject.SendMessage("StartSpawn");
     }
 
-    public void Damage(float x) {
+    public void Damage(float damage) {
         // Passes the hit to the parent, which owns the real health.
-        transform.parent.gameObject.SendMessage("Damage", x);
+        transform.parent.gameObject.SendMessage("Damage", damage);
     }
 
     public void SetWaitTime(float x) {
