@@ -272,9 +272,9 @@ public class EndlessMode : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 randomEncounterManager.PlayWarning();
                 yield return new WaitForSeconds(.5f);
-                var red = new List<GameObject>();
-                red.Add(randomEncounterManager.GetEncounter(randomEncounterIndex));
-                while (LoopWhileAlive(red))
+                var encounterObjs = new List<GameObject>();
+                encounterObjs.Add(randomEncounterManager.GetEncounter(randomEncounterIndex));
+                while (LoopWhileAlive(encounterObjs))
                 {
                     yield return new WaitForSeconds(waveLoopTime);
                 }
