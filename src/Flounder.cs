@@ -53,8 +53,8 @@ public class Flounder : Enemy
     /// are given.
     /// </summary>
     public override void Explode() {
-        DamageRelay droneBodyRelay = GetComponentInChildren<DamageRelay>();
-        _explosionController.Explode(droneBodyRelay.transform, _explosionController.explosionPoolSmall, explosionColor);
+        DamageRelay bodyRelay = GetComponentInChildren<DamageRelay>();
+        _explosionController.Explode(bodyRelay.transform, _explosionController.explosionPoolSmall, explosionColor);
         HandleWeaponPickups(1);
         HandleScore(score);
         Destroy(gameObject);
