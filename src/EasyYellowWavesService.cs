@@ -147,8 +147,8 @@ public class EasyYellowWavesService : MonoBehaviour {
     /// test false. The method returns true as soon as any creature still exists.
     /// </summary>
     private bool LoopWhileAlive(params GameObject[] args) {
-        foreach (var eh in args) {
-            if(eh) {
+        foreach (var waveObj in args) {
+            if(waveObj) {
                 return true;
             }
         }
@@ -161,8 +161,8 @@ public class EasyYellowWavesService : MonoBehaviour {
     /// gone.
     /// </summary>
     private bool LoopWhileAliveArray(GameObject[] args) {
-        foreach (var eh in args) {
-            if(eh) {
+        foreach (var waveObj in args) {
+            if(waveObj) {
                 return true;
             }
         }
@@ -174,8 +174,8 @@ public class EasyYellowWavesService : MonoBehaviour {
     /// Same check for a list. An empty list returns false, which would end the wave at once.
     /// </summary>
     private bool LoopWhileAliveList(List<GameObject> args) {
-        foreach (var eh in args) {
-            if(eh) {
+        foreach (var waveObj in args) {
+            if(waveObj) {
                 return true;
             }
         }
