@@ -139,9 +139,9 @@ public class MediumYellowWavesService : MonoBehaviour
     /// </summary>
     bool LoopWhileAlive(params GameObject[] args)
     {
-        foreach(GameObject v in args)
+        foreach(GameObject waveObj in args)
         {
-            if (v)
+            if (waveObj)
             {
                 return true;
             }
@@ -151,9 +151,9 @@ public class MediumYellowWavesService : MonoBehaviour
 
        bool LoopWhileAliveArray(GameObject[] args)
     {
-        foreach(GameObject v in args)
+        foreach(GameObject waveObj in args)
         {
-            if (v)
+            if (waveObj)
             {
                 return true;
             }
@@ -163,9 +163,9 @@ public class MediumYellowWavesService : MonoBehaviour
 
        bool LoopWhileAlive(List<GameObject> args)
     {
-        foreach(GameObject v in args)
+        foreach(GameObject waveObj in args)
         {
-            if (v)
+            if (waveObj)
             {
                 return true;
             }
