@@ -57,8 +57,8 @@ public class Block : MonoBehaviour
     /// <summary>
     /// It becomes solid and visible again once its health is above zero, whatever it was before.
     /// </summary>
-    public void Heal(float x) {
-        health += x;
+    public void Heal(float amount) {
+        health += amount;
         if (health > maxHealth) {
             health = maxHealth;
         }
