@@ -466,7 +466,7 @@ public class DeathComet : Boss
 
     private IEnumerator ResetHeadAndTorso()
     {
-        // Same as MID_POSITION. The torso goes back to a fixed spot under it.
+        // The torso goes back to a fixed spot under it.
         Vector3 destination = MID_POSITION;
         Vector3 torsoDestination = new Vector3(0f, -0.2f, 0f);
 
