@@ -361,7 +361,7 @@ public class VakternEye : Boss
         bossExplosion.SetActive(true);
         
         // Flicker lasts as long as the explosion chain, 0.125 seconds per explosion point.
-        base.StartCoroutine(base.Flicker(explosionPoints.Count * explosionDelay));
+        StartCoroutine(Flicker(explosionPoints.Count * explosionDelay));
         yield return StartCoroutine(_explosionController.Explode(_explosionController.explosionPoolMedium, explosionPoints, explosionDelay, explosionColor));
         // The object is destroyed only after every explosion has played.
         Destroy(gameObject);

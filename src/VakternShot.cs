@@ -127,7 +127,7 @@ public class VakternShot : Enemy
             collision.gameObject.SendMessage("Damage");
         }
         SpawnExplosion();
-        UnityEngine.Object.Destroy(base.gameObject);
+        Destroy(gameObject);
     }
     
     public override void Damage(float damage)
